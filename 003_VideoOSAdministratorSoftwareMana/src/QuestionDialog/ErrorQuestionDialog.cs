@@ -1,0 +1,23 @@
+using VideoOS.Administrator.PluginInterfaces;
+
+namespace VideoOS.Administrator.SoftwareManagerPlugin.QuestionDialog
+{
+    /// <summary>
+    /// Error prompt that offers a single OK option.
+    /// </summary>
+    public class ErrorQuestionDialog : BaseDialog
+    {
+        public ErrorQuestionDialog()
+            : base("Error", "Error", "None")
+        { }
+
+        protected override IQuestionDialogOption10[] GetOptions()
+        {
+            // The lone OK option is built with both flags false.
+            return new QuestionDialogOption[] 
+            { 
+                CreateOption("OK", false, false)
+            };
+        }
+    }
+}

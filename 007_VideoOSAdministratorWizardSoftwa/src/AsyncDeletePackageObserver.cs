@@ -1,0 +1,112 @@
+using VideoOS.Administrator.Wizard.SoftwareManagement.OEM.Localized;
+using VideoOS.SoftwareManager.Core.Host;
+using VideoOS.SoftwareManager.Core.Observer;
+using VideoOS.SoftwareManager.Core.Task;
+
+namespace VideoOS.Administrator.Wizard.SoftwareManagement
+{
+    /// <summary>
+    /// Observer dealing with deleting packages from the Software Manager
+    /// </summary>
+    /// <seealso cref="VideoOS.SoftwareManager.Core.Observer.Observer" />
+    internal class AsyncDeletePackageObserver : Observer
+    {
+        #region Private fields
+
+        /// <summary>
+        /// reference to the page that will update the UI
+        /// </summary>
+        private UploadPage _uploadPage;
+
+        /// <summary>
+        /// the host that the package deletion will be called on
+        /// </summary>
+        private Host _host;
+
+        #endregion
+        /// <summary>
+        /// The page and host are kept for the observer's lifetime; every update for this observer
+        /// is written to the grid row of this one host.
+        /// </summary>
+        public AsyncDeletePackageObserver(UploadPage uploadPage, Host host)
+        {
+            _uploadPage = uploadPage;
+            _host = host;
+        }
+
+        /// <summary>
+        /// This method is called when the information that observer is interested about changes.
+        /// </summary>
+        /// <param name="subject">The changed subject.</param>
+        public override void Update(Observable subject)
+        {
+            // The subject is treated as a TaskSuite; a subject of any other type makes the cast
+            // yield null and the status check below throws.
+            TaskSuite uploadTask = subject as TaskSuite;
+            if ((uploadTask as Task).Status == TaskStatus.START)
+            {
+                // Start and running states show progress 0; only a finished task moves the row to
+                // 100.
+                _uploadPage.UpdateGridCell(_host.ID, 0, LocalizedStrings.TaskDeletePackage, ObserverHelper
+                    .TranslateTask(uploadTask.CurrentTask), LocalizedStrings.TaskStatusStarted, 
+                    ObserverType.DeletePackage, false);
+            }
+            else if ((uploadTask as Task).Status == TaskStatus.RUNNING)
+            {
+                _uploadPage.UpdateGridCell(_host.ID, 0, LocalizedStrings.TaskDeletePackage, ObserverHelper
+                    .TranslateTask(uploadTask.CurrentTask), LocalizedStrings.TaskStatusRunning, 
+                    ObserverType.DeletePackage, false);
+            }
+            else if ((uploadTask as Task).Status == TaskStatus.STOP)
+            {
+                // A stopped task passes true as the last argument, as soft and hard failures do,
+                // while success, warning and unknown results pass false.
+                _uploadPage.UpdateGridCell(_host.ID, 0, LocalizedStrings.TaskDeletePackage, ObserverHelper
+                    .TranslateTask(uploadTask.CurrentTask), LocalizedStrings.TaskStatusTermination, 
+                    ObserverType.DeletePackage, true);
+            }
+            else if ((uploadTask as Task).Status == TaskStatus.FINISH)
+            {
+                if ((uploadTask as Task).Result == TaskResult.SUCCESS)
+                {
+                    _uploadPage.UpdateGridCell(_host.ID, 100, LocalizedStrings.TaskDeletePackage, ObserverHelper
+                        .TranslateTask(uploadTask.CurrentTask), LocalizedStrings.TaskResultSuccess, 
+                        ObserverType.DeletePackage, false);
+                }
+                else if ((uploadTask as Task).Result == TaskResult.SOFTFAIL)
+                {
+                    _uploadPage.UpdateGridCell(_host.ID, 100, LocalizedStrings.TaskDeletePackage, ObserverHelper
+                        .TranslateTask(uploadTask.CurrentTask), LocalizedStrings.Stopped, 
+                        ObserverType.DeletePackage, true);
+                }
+                else if ((uploadTask as Task).Result == TaskResult.HARDFAIL)
+                {
+                    // Remaining tasks for this host are stopped before the row shows the error, so
+                    // nothing queued after a hard failure is left to run on that host.
+                    _uploadPage.StopRemainingTasks(_host.ID);
+                    _uploadPage.UpdateGridCell(_host.ID, 100, LocalizedStrings.TaskDeletePackage, ObserverHelper
+                        .TranslateTask(uploadTask.CurrentTask), LocalizedStrings.TaskResultError, 
+                        ObserverType.DeletePackage, true);
+                }
+                else if ((uploadTask as Task).Result == TaskResult.WARN)
+                {
+                    _uploadPage.UpdateGridCell(_host.ID, 100, LocalizedStrings.TaskDeletePackage, ObserverHelper
+                    .TranslateTask(uploadTask.CurrentTask), LocalizedStrings.TaskResultWarning, 
+                    ObserverType.DeletePackage, false);
+                }
+                else
+                {
+                    // Any result not matched above still finishes the row at 100 with an
+                    // unknown-result text.
+                    _uploadPage.UpdateGridCell(_host.ID, 100, LocalizedStrings.TaskDeletePackage, ObserverHelper
+                       .TranslateTask(uploadTask.CurrentTask), LocalizedStrings.TaskResultUnknown, 
+                       ObserverType.DeletePackage, false);
+                }
+
+                // Every finished task is recorded as completed for the host, whatever its result;
+                // start, running and stop states are never recorded.
+                _uploadPage.AddCompletedTask(_host.ID, uploadTask);
+            }
+        }
+    }
+}

@@ -1,0 +1,67 @@
+using System;
+using System.Drawing;
+using DevAge.Drawing;
+using DevAge.Drawing.VisualElements;
+using System.Drawing.Drawing2D;
+using DevAge.Drawing.Borders;
+
+namespace VideoOS.Common.Controls.GridView
+{
+    /// <summary>
+    /// A text that is drawn rotated by n Degrees
+    /// </summary>
+    public class RotatedText : TextGDI
+    {
+        public float Angle;
+
+        public RotatedText(float angle)
+        {
+            Angle = angle;
+        }
+
+        protected override void OnDraw(GraphicsCache graphics, RectangleF area)
+        {
+            // The graphics state is saved and then restored in the finally block, so the transform
+            // and text settings do not leak into later drawing in the grid.
+            GraphicsState oldState = graphics.Graphics.Save();
+
+            try 
+            {
+                graphics.Graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
+                // The origin moves to the bottom-left of the area, 10 pixels in, and the text is
+                // drawn from there at the given angle. With StringAlignment.Far the baseline sits
+                // at that origin.
+                graphics.Graphics.TranslateTransform(area.X + 10, area.Y + area.Height);
+                graphics.Graphics.RotateTransform(Angle);
+                StringFormat.Alignment = StringAlignment.Near;
+                StringFormat.LineAlignment = StringAlignment.Far;
+                graphics.Graphics.DrawString(Value,  Font, graphics.BrushsCache.GetBrush(ForeColor), 0, 0, StringFormat);
+            }
+            finally
+            {
+                graphics.Graphics.Restore(oldState);
+            }
+
+            
+        }
+
+        protected override SizeF OnMeasureContent(MeasureHelper measure, SizeF maxSize)
+        {
+            SizeF preSize = base.OnMeasureContent(measure, maxSize);
+            // Both terms are multiplied by the angle in radians as well as by its sine or cosine.
+            // At 90 degrees, for example, the factors are about 1.57 and 0 rather than 1 and 0.
+            float AngleRadians = Angle * System.Convert.ToSingle(Math.PI) / 180;
+            float sinForX = AngleRadians * System.Convert.ToSingle(Math.Sin(AngleRadians));
+            float cosForX = AngleRadians * System.Convert.ToSingle(Math.Cos(AngleRadians));
+
+            float x =
+                Math.Abs(preSize.Width * sinForX);
+            float y =
+                Math.Abs(preSize.Width * cosForX);
+            x += Math.Abs(preSize.Height * cosForX);
+            y += Math.Abs(preSize.Height * sinForX);
+            // The width and height are returned in swapped order.
+            return new SizeF(y, x);
+        }
+    }
+}

@@ -1,0 +1,93 @@
+namespace VideoOS.Common.Proxy.Server
+{
+    using System;
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "2.0.50727.42"), System.Xml.Serialization.XmlTypeAttribute(Namespace="http://videoos.net/2/XProtectCSServerCommand"), System.Serializable, System.Diagnostics.DebuggerStepThroughAttribute, System.ComponentModel.DesignerCategoryAttribute("code")]
+    public class ViewGroupInfo
+    {
+        
+        private Guid idField;
+        
+        private string nameField;
+        
+        private ViewGroupType viewGroupTypeField;
+        
+        private bool readOnlyField;
+        
+        private DateTime lastModifiedTimeField;
+        
+        private string lastModifiedUserField;
+
+        public Guid Id
+        {
+            get
+            {
+                return this.idField;
+            }
+            set
+            {
+                this.idField = value;
+            }
+        }
+
+        public string Name
+        {
+            get
+            {
+                return this.nameField;
+            }
+            set
+            {
+                this.nameField = value;
+            }
+        }
+
+        public ViewGroupType ViewGroupType
+        {
+            get
+            {
+                return this.viewGroupTypeField;
+            }
+            set
+            {
+                this.viewGroupTypeField = value;
+            }
+        }
+
+        public bool ReadOnly
+        {
+            get
+            {
+                return this.readOnlyField;
+            }
+            set
+            {
+                this.readOnlyField = value;
+            }
+        }
+
+        public DateTime LastModifiedTime
+        {
+            get
+            {
+                return this.lastModifiedTimeField;
+            }
+            set
+            {
+                this.lastModifiedTimeField = value;
+            }
+        }
+
+        public string LastModifiedUser
+        {
+            get
+            {
+                return this.lastModifiedUserField;
+            }
+            set
+            {
+                this.lastModifiedUserField = value;
+            }
+        }
+    }
+}

@@ -33,6 +33,16 @@ namespace VideoOS.Sdk.UI
         private double _playSpeed;
 
         /// <summary>
+        /// Creates an audio control with its player and a SystemInfo of its own, at full volume.
+        /// </summary>
+        public AudioControl()
+        {
+            InitializeComponent();
+            _systemInfo = new SystemInfo();
+            _volume = 1.0;
+        }
+
+        /// <summary>
         /// This callback only records the outcome in DeviceConnectionState. SelectAudioDevice reads
         /// that value in its wait loop.
         /// </summary>
@@ -353,6 +363,7 @@ namespace VideoOS.Sdk.UI
         {
             components = new System.ComponentModel.Container();
             _audioPlayerActiveX = new AudioPlayerActiveXImplClass();
+            _audioPlayerActiveX.OnConnectionAttemptCompleted += _audioPlayerActiveX_OnConnectionAttemptCompleted;
         }
         private System.ComponentModel.IContainer components;
 

@@ -36,7 +36,7 @@ namespace SoftwareManagerDeploymentService.Commands
             {
                 // The handle stays zero when OpenPolicy fails, so only a handle that was really
                 // opened is closed.
-                if (policyHandle.ToInt32() != 0)
+                if (policyHandle != IntPtr.Zero)
                 {
                     Win32Api.LsaClose(policyHandle);
                 }
@@ -64,7 +64,7 @@ namespace SoftwareManagerDeploymentService.Commands
             }
             finally
             {
-                if (policyHandle.ToInt32() != 0)
+                if (policyHandle != IntPtr.Zero)
                 {
                     Win32Api.LsaClose(policyHandle);
                 }
@@ -186,10 +186,9 @@ namespace SoftwareManagerDeploymentService.Commands
             for (int i = 0; i < privilegeCount; i++)
             {
                 // Walks the LSA_UNICODE_STRING array returned by LsaEnumerateAccountRights; entry
-                // i starts at privileges + i * sizeof(LSA_UNICODE_STRING), and the pointer is cut
-                // to int before the offset is added.
+                // i starts at privileges + i * sizeof(LSA_UNICODE_STRING).
                 Win32Api.LSA_UNICODE_STRING lusPrivilege =
-                    (Win32Api.LSA_UNICODE_STRING)Marshal.PtrToStructure((IntPtr)((int)privileges + i * Marshal.SizeOf(typeof(Win32Api.LSA_UNICODE_STRING))),
+                    (Win32Api.LSA_UNICODE_STRING)Marshal.PtrToStructure(IntPtr.Add(privileges, i * Marshal.SizeOf(typeof(Win32Api.LSA_UNICODE_STRING))),
                             typeof(Win32Api.LSA_UNICODE_STRING));
 
                 privilege = (lusPrivilege).ToString();

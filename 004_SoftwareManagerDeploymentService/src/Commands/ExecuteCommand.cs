@@ -137,7 +137,15 @@ namespace SoftwareManagerDeploymentService.Commands
                 }
                 else
                 {
-                    Logger.Log(string.Format("New process started: {0} {1}", ext.Id, ext.ProcessName));
+                    try
+                    {
+                        Logger.Log(string.Format("New process started: {0} {1}", ext.Id, ext.ProcessName));
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        // It may also end between the check and the read.
+                        Logger.Log("New process started but finished before retriving id and name");
+                    }
                 }
 
                 // If the watcher failed it clears the list, so this falls back to a plain wait for
@@ -234,7 +242,7 @@ namespace SoftwareManagerDeploymentService.Commands
                         try
                         {
                             ManagementBaseObject stoppedProcess = watcher.WaitForNextEvent();
-                            string processName = (string)stoppedProcess["Name"];
+                            string processName = (string)stoppedProcess["ProcessName"];
                             lock (_processLock)
                             {
                                 foreach (string watchedProcess in _watchedProcesses)

@@ -1,0 +1,3 @@
+#!/bin/sh
+# Test installer that fails.
+exit 3

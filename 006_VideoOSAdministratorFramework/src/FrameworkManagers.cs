@@ -184,7 +184,7 @@ namespace VideoOS.Administrator.Framework
             Assembly frameworkAssembly = Assembly.GetExecutingAssembly();
             string namespaceName = frameworkAssembly.GetName().Name;
             // Plugin assemblies are probed in the "plugins" subfolder.
-            AppDomain.CurrentDomain.SetupInformation.PrivateBinPath = "plugins";
+            AppDomain.CurrentDomain.AppendPrivatePath("plugins");
 
             LogFactory = new LogFactory();
             PluginManager = new VideoOS.Administrator.Framework.Plugins.PluginManager();

@@ -1,4 +1,4 @@
-using VideoOS.Administrator.Framework.FrameworkManagers;
+using static VideoOS.Administrator.Framework.FrameworkManagers;
 using VideoOS.Administrator.OEM;
 
 namespace VideoOS.Administrator.Framework

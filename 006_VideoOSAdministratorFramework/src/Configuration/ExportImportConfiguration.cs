@@ -4,7 +4,7 @@ using VideoOS.Administrator.Configuration;
 using VideoOS.Administrator.PluginInterfaces;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
-using VideoOS.Administrator.Framework.FrameworkManagers;
+using VideoOS.Administrator.Framework;
 
 namespace VideoOS.Administrator.Framework.Configuration
 {
@@ -22,8 +22,8 @@ namespace VideoOS.Administrator.Framework.Configuration
 
         public void Import()
         {
-            if (FrameworkManagers.FrameworkManagers.SurveillanceContext != null)
-                ConfigurationVersion = FrameworkManagers.FrameworkManagers.SurveillanceContext.Values["SLC_Prefix"];
+            if (FrameworkManagers.SurveillanceContext != null)
+                ConfigurationVersion = FrameworkManagers.SurveillanceContext.Values["SLC_Prefix"];
 
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
@@ -114,8 +114,8 @@ namespace VideoOS.Administrator.Framework.Configuration
 
         public void Export(bool Clone)
         {
-            if (FrameworkManagers.FrameworkManagers.SurveillanceContext != null)
-                ConfigurationVersion = FrameworkManagers.FrameworkManagers.SurveillanceContext.Values["SLC_Prefix"];
+            if (FrameworkManagers.SurveillanceContext != null)
+                ConfigurationVersion = FrameworkManagers.SurveillanceContext.Values["SLC_Prefix"];
 
             XmlDocument doc = new XmlDocument();
             doc.AppendChild(doc.CreateXmlDeclaration("1.0", "UTF-8", null));

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using Aga.Controls.Tree;
 using VideoOS.Administrator.Framework.Tree;
-using VideoOS.Administrator.ManagementApplication.Standard;
+using VideoOS.Administrator.Framework;
 using NodeCollection = Aga.Controls.Tree.Node.NodeCollection;
 using Aga.Controls.Tree.NodeControls;
 using VideoOS.Administrator.PluginInterfaces;
@@ -681,8 +681,8 @@ namespace VideoOS.Administrator.Framework.PropertyDialogs
         {
             Control.CheckForIllegalCrossThreadCalls = false; // Handle plugin controls not built within this framwork and thus can have other thread requirements for access to GUI
             TabCheckBox.CheckStateChanged += new EventHandler<TreePathEventArgs>(TabCheckBox_CheckStateChanged);
-            HeaderRightIcon.Image = VideoOS.Administrator.ManagementApplication.Standard.FrameworkManagers.BitmapResources.DialogLogoIcon;
-            HeaderLeftIcon.BackgroundImage = VideoOS.Administrator.ManagementApplication.Standard.FrameworkManagers.BitmapResources.DialogFillerIcon;
+            HeaderRightIcon.Image = FrameworkManagers.BitmapResources.DialogLogoIcon;
+            HeaderLeftIcon.BackgroundImage = FrameworkManagers.BitmapResources.DialogFillerIcon;
             HeaderLeftIcon.BackgroundImageLayout = ImageLayout.Tile;
             // The header is sized to the logo. The content panel sits below it and leaves room for
             // the button panel at the bottom.

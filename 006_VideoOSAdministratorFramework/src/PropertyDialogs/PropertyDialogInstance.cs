@@ -4,7 +4,7 @@ using VideoOS.Administrator.Framework.Tree;
 using System;
 using System.Windows.Forms;
 using VideoOS.Administrator.Framework.QuestionDialogs;
-using VideoOS.Administrator.Framework.FrameworkManagers;
+using VideoOS.Administrator.Framework;
 
 namespace VideoOS.Administrator.Framework.PropertyDialogs
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using VideoOS.Administrator.PluginInterfaces;
 using VideoOS.Administrator.Framework.Tree;
-using Message = VideoOS.Administrator.PluginInterfaces.Message10;
 using VideoOS.Administrator.Framework.QuestionDialogs;
 
 namespace VideoOS.Administrator.Framework.PropertyDialogs

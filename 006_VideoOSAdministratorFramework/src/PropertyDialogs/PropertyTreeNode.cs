@@ -1,7 +1,6 @@
 using System;
 using VideoOS.Administrator.PluginInterfaces;
 using VideoOS.Administrator.Configuration;
-using VideoOS.Administrator.Controls;
 using System.Drawing;
 using VideoOS.Administrator.Framework.Tree;
 

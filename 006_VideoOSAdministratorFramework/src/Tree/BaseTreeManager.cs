@@ -496,7 +496,7 @@ namespace VideoOS.Administrator.Framework.Tree
                 {
                     // HasChildNode covers the selection lying anywhere below a stale node.
                     if (SelectedNode != null &&
-                        (SelectedNode == tn || tn.HasChildNode(SelectedNode)))
+                        (SelectedNode == tn || tn.HasChildNode(SelectedNode, int.MaxValue)))
                     {
                         // Handle select last (just before null)...
                         if (tn.TreeNodeDescription.SelectParentOnDelete)

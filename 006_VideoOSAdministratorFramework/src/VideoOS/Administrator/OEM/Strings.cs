@@ -1,4 +1,4 @@
-using VideoOS.Administrator.Framework.FrameworkManagers;
+using VideoOS.Administrator.Framework;
 
 namespace VideoOS.Administrator.OEM
 {

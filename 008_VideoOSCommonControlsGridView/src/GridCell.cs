@@ -477,12 +477,10 @@ namespace VideoOS.Common.Controls.GridView
 
         internal override void CreateCell(GridViewControl gridViewControl, int row, int col)
         {
-            // This first Button only gets centered text and is never added to the grid. The cell
-            // that is placed in the grid is the new Button on the next line, which keeps its
-            // default view.
+            // The button's text is centered.
             var cell = new Button(Value);
             cell.View.TextAlignment = DevAge.Drawing.ContentAlignment.MiddleCenter;
-            gridViewControl.grid[row, col] = new Button(Value);
+            gridViewControl.grid[row, col] = cell;
             gridViewControl.grid[row, col].Editor = null;
             gridViewControl.grid[row, col].Controller.AddController(new ButtonEventHandler());
 

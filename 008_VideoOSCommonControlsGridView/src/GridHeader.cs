@@ -70,10 +70,9 @@ namespace VideoOS.Common.Controls.GridView
             // leaves the other flags in place.
             if (AllowShrink)
                 Grid.grid.Columns[Col].AutoSizeMode |= AutoSizeMode.MinimumSize;
-            // The exclusive-or toggles EnableStretch rather than clearing it, so stretching is
-            // removed only when the flag was already set on the column.
+            // Without AllowStretch the EnableStretch flag is cleared and the other flags stay.
             if (!AllowStretch)
-                Grid.grid.Columns[Col].AutoSizeMode ^= AutoSizeMode.EnableStretch;
+                Grid.grid.Columns[Col].AutoSizeMode &= ~AutoSizeMode.EnableStretch;
         }
     }
 
@@ -172,30 +171,36 @@ namespace VideoOS.Common.Controls.GridView
                     }
                 }
 
-                // Anything unrecognised, including an unknown unit or a different number of parts,
-                // reports "greater". The result is therefore not symmetric for such pairs.
-                return 1;
+                // Anything unrecognised, such as an unknown unit or a different number of parts, sorts
+                // after every GB and TB value, and such entries sort among themselves by their text.
+                bool knownX = sx.Length == 2 && (sx[1] == _gB || sx[1] == _tB);
+                bool knownY = sy.Length == 2 && (sy[1] == _gB || sy[1] == _tB);
+                if (knownX != knownY)
+                    return knownX ? -1 : 1;
+                return string.CompareOrdinal(S1, S2);
             }
 
             /// <summary>
             /// The numbers are parsed as whole ints in the current culture, with thousands
-            /// separators allowed. A decimal value such as "1.5", or a parse failure, returns 1
-            /// instead of a real comparison.
+            /// separators allowed. A number that does not parse, such as a decimal value like "1.5",
+            /// sorts after those that do, and such numbers sort among themselves by their text.
             /// </summary>
             private int CompareNum(string x, string y)
             {
                 int X;
                 int Y;
 
-                if (int.TryParse(x, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | 
-                    NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out X) 
-                    && int.TryParse(y, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | 
-                    NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out Y))
+                bool parsedX = int.TryParse(x, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | 
+                    NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out X);
+                bool parsedY = int.TryParse(y, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | 
+                    NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out Y);
+                if (parsedX && parsedY)
                 {
                     return X.CompareTo(Y);
                 }
-                else
-                    return 1;
+                if (parsedX != parsedY)
+                    return parsedX ? -1 : 1;
+                return string.CompareOrdinal(x, y);
             }
         }
     }

@@ -48,11 +48,11 @@ namespace VideoOS.Common.Controls.GridView
         protected override SizeF OnMeasureContent(MeasureHelper measure, SizeF maxSize)
         {
             SizeF preSize = base.OnMeasureContent(measure, maxSize);
-            // Both terms are multiplied by the angle in radians as well as by its sine or cosine.
-            // At 90 degrees, for example, the factors are about 1.57 and 0 rather than 1 and 0.
+            // The rotated text's bounding box: at 90 degrees, for example, the factors are 1 and 0, so
+            // the width and height trade places.
             float AngleRadians = Angle * System.Convert.ToSingle(Math.PI) / 180;
-            float sinForX = AngleRadians * System.Convert.ToSingle(Math.Sin(AngleRadians));
-            float cosForX = AngleRadians * System.Convert.ToSingle(Math.Cos(AngleRadians));
+            float sinForX = System.Convert.ToSingle(Math.Sin(AngleRadians));
+            float cosForX = System.Convert.ToSingle(Math.Cos(AngleRadians));
 
             float x =
                 Math.Abs(preSize.Width * sinForX);

@@ -127,8 +127,9 @@ namespace Administrator.SoftwareManagerApplication.Util
 			
 			Culture = PluginServer.Culture;
 			// Only the thread calling InitializePlugin gets the host culture; other threads keep
-			// their own.
-			Thread.CurrentThread.CurrentUICulture = Culture;
+			// their own. A host without a culture leaves the thread's culture as it is.
+			if (Culture != null)
+				Thread.CurrentThread.CurrentUICulture = Culture;
 			
 			Assembly asm = Assembly.GetExecutingAssembly();
 			string baseName = asm.GetName().Name;

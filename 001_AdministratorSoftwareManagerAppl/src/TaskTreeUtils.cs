@@ -140,8 +140,7 @@ namespace Administrator.SoftwareManagerApplication.Util
                                     break;
                                 case TaskResult.NotUpdated:
                                 // Any result not listed above, including NotUpdated, is counted
-                                // here. This count is never written to the report, and neither is
-                                // hostUnknownCount.
+                                // here and written as the stopped hosts.
                                 default:
                                     hostNotUpdatedCount++;
                                     break;
@@ -166,6 +165,12 @@ namespace Administrator.SoftwareManagerApplication.Util
 
                     if (hostWarningCount > 0)
                         sb.AppendLine(string.Format(LocalizedStrings.ExportHostsWarning, hostWarningCount));
+
+                    if (hostUnknownCount > 0)
+                        sb.AppendLine(string.Format(LocalizedStrings.ExportHostsUnknown, hostUnknownCount));
+
+                    if (hostNotUpdatedCount > 0)
+                        sb.AppendLine(string.Format(LocalizedStrings.ExportHostsStopped, hostNotUpdatedCount));
                     
                     sb.AppendLine();
 
@@ -508,9 +513,9 @@ namespace Administrator.SoftwareManagerApplication.Util
         /// <param name="taskNode">The tree node for task</param>
         private void CreateWin32NetUseTaskData(Win32NetUseTask task, TreeNode taskNode)
         {
-            // The format text is chosen by the Delete flag: true shows the disconnect text and
-            // false shows the connect text.
-            AddDetailNode(taskNode, string.Format(LocalizedStrings.NetUseDelete, task.Delete ? LocalizedStrings.NetUseDisconnect : LocalizedStrings.NetUseConnect), Color.Black);
+            // The format text is chosen by the Delete flag: true shows the disconnect text (host,
+            // share) and false shows the connect text (host, share, user).
+            AddDetailNode(taskNode, string.Format(task.Delete ? LocalizedStrings.NetUseDisconnect : LocalizedStrings.NetUseConnect, task.Host.Info.HostName, task.Share, task.Host.Info.User), Color.Black);
             AddDetailNode(taskNode, string.Format(LocalizedStrings.ComandLine, task.CommandLine), Color.Black);
             AddDetailNode(taskNode, string.Format(LocalizedStrings.NetUseStdOut, task.StdOut), Color.Black);
             AddDetailNode(taskNode, string.Format(LocalizedStrings.NetUseStdErr, task.StdErr), Color.Black);

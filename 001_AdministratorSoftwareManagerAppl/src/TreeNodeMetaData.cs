@@ -13,12 +13,12 @@ namespace Administrator.SoftwareManagerApplication.Util
         }
 
         /// <summary>
-        /// Result is UNKNOWN until set, and the parameterless constructor leaves Task null.
+        /// Result is Unknown until set, and the parameterless constructor leaves Task null.
         /// </summary>
         public TreeNodeMetaData(Task task)
         {
             _task = task;
-            _result = TaskResult.UNKNOWN;
+            _result = TaskResult.Unknown;
         }
 
         public Task Task

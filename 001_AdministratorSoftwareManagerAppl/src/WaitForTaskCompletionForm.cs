@@ -200,7 +200,9 @@ namespace Administrator.SoftwareManagerApplication.Util
             // at once.
             if (IsTasksRunning())
             {
-                _monitorThread.Start();
+                // The monitor thread starts once the form has its handle, which its BeginInvoke
+                // needs when the tasks end before the dialog is up.
+                this.Load += delegate { _monitorThread.Start(); };
                 // Blocks the caller until the monitor thread closes the form.
                 this.ShowDialog();
             }

@@ -134,7 +134,10 @@ namespace VideoOS.Administrator.SoftwareManagerApplication
         private void TreeManager_UpdateTreeNodeEvent(BaseTreeNode<ITreeNode10> Node)
         {
             // A node mapped to the top-level collection has an owner not created here, so the cast
-            // can give null and nothing is updated.
+            // can give null and nothing is updated. The root is mapped only once a child is added
+            // under it; until then there is nothing to update.
+            if (!FrameTreeNodeToNode.ContainsKey(Node))
+                return;
             AdministratorTreeNode ExistingNode = FrameTreeNodeToNode[Node].Owner as AdministratorTreeNode;
             if (ExistingNode == null)
                 return;

@@ -40,19 +40,19 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin
                 case TaskStatus.NotStarted:
                     _pane.UpdateMultiGridCell((int)ServerGridColumn.InstalledPackages, _host.ID, packages, String.Format(OEM.Localized.LocalizedStrings.InstalledPackages, OEM.Localized.LocalizedStrings.TaskStatusNotStarted), task.Result);
                     break;
-                case TaskStatus.Starting:
+                case TaskStatus.Started:
                     _pane.UpdateMultiGridCell((int)ServerGridColumn.InstalledPackages, _host.ID, packages, String.Format(OEM.Localized.LocalizedStrings.InstalledPackages, OEM.Localized.LocalizedStrings.TaskStatusStarted), task.Result);
                     break;
-                case TaskStatus.Task:
+                case TaskStatus.Running:
                     _pane.UpdateMultiGridCell((int)ServerGridColumn.InstalledPackages, _host.ID, packages, String.Format(OEM.Localized.LocalizedStrings.InstalledPackages, OEM.Localized.LocalizedStrings.TaskStatusRunning), task.Result);
                     break;
                 case TaskStatus.Paused:
                     _pane.UpdateMultiGridCell((int)ServerGridColumn.InstalledPackages, _host.ID, packages, String.Format(OEM.Localized.LocalizedStrings.InstalledPackages, OEM.Localized.LocalizedStrings.TaskStatusPaused), task.Result);
                     break;
-                case TaskStatus.Stopping:
+                case TaskStatus.Termination:
                     _pane.UpdateMultiGridCell((int)ServerGridColumn.InstalledPackages, _host.ID, packages, String.Format(OEM.Localized.LocalizedStrings.InstalledPackages, OEM.Localized.LocalizedStrings.TaskStatusStopping), task.Result);
                     break;
-                case TaskStatus.Done:
+                case TaskStatus.Completed:
                     switch (task.Result)
                     {
                         case TaskResult.Success:
@@ -81,7 +81,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin
                         case TaskResult.Error:
                             _pane.UpdateMultiGridCell((int)ServerGridColumn.InstalledPackages, _host.ID, packages, String.Format(OEM.Localized.LocalizedStrings.InstalledPackages, OEM.Localized.LocalizedStrings.TaskResultError), task.Result);
                             break;
-                        case TaskResult.Terminated:
+                        case TaskResult.TerminatedByUser:
                             _pane.UpdateMultiGridCell((int)ServerGridColumn.InstalledPackages, _host.ID, packages, String.Format(OEM.Localized.LocalizedStrings.InstalledPackages, OEM.Localized.LocalizedStrings.TaskResultTerminatedByUser), task.Result);
                             break;
                         case TaskResult.Unknown:

@@ -28,7 +28,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin
 			FileShareGetPackagesTask task = subject as FileShareGetPackagesTask;
 			// Notifications before Done are ignored. Results other than Success or Error leave the
 			// cursor unchanged.
-			if (task.Status == TaskStatus.Done)
+			if (task.Status == TaskStatus.Completed)
 			{
 				if (task.Result == TaskResult.Success)
 				{

@@ -47,10 +47,10 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin
                 case VideoOS.SoftwareManager.Core.Task.TaskStatus.Paused:
                 _pane.UpdatePingGridCell(statusCol, _host.ID, string.Format(LocalizedStrings.PingTask, LocalizedStrings.TaskStatusPaused), task.Result);
                     break;
-                case VideoOS.SoftwareManager.Core.Task.TaskStatus.Stopping:
+                case VideoOS.SoftwareManager.Core.Task.TaskStatus.Termination:
                 _pane.UpdatePingGridCell(statusCol, _host.ID, string.Format(LocalizedStrings.PingTask, LocalizedStrings.TaskStatusStopping), task.Result);
                     break;
-                case VideoOS.SoftwareManager.Core.Task.TaskStatus.Stopped:
+                case VideoOS.SoftwareManager.Core.Task.TaskStatus.Completed:
                     // Only a stopped task shows its result; the other states show progress text,
                     // while task.Result is passed along in every case.
                     switch (task.Result)

@@ -58,10 +58,10 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin
                 case TaskStatus.Paused:
                     _pane.UpdateGridCell(statusCol, _host.ID, string.Format(OEM.Localized.LocalizedStrings.Reboot, OEM.Localized.LocalizedStrings.TaskStatusPaused), task.Result);
                     break;
-                case TaskStatus.Stopping:
+                case TaskStatus.Termination:
                     _pane.UpdateGridCell(statusCol, _host.ID, string.Format(OEM.Localized.LocalizedStrings.Reboot, OEM.Localized.LocalizedStrings.TaskStatusStopping), task.Result);
                     break;
-                case TaskStatus.Stopped:
+                case TaskStatus.Completed:
                     // A stopped task is recorded as completed before its cell is updated, and this
                     // happens again on every Stopped notification it receives.
                     _pane.AddCompletedTestTask(_host.ID, task);

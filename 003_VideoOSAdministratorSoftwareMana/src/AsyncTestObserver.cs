@@ -42,19 +42,19 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin
                 case TaskStatus.NotStarted:
                     _pane.UpdateGridCell(statusCol, _host.ID, String.Format(OEM.Localized.LocalizedStrings.Test, OEM.Localized.LocalizedStrings.TaskStatusNotStarted), task.Result);
                     break;
-                case TaskStatus.Starting:
+                case TaskStatus.Started:
                     _pane.UpdateGridCell(statusCol, _host.ID, String.Format(OEM.Localized.LocalizedStrings.Test, OEM.Localized.LocalizedStrings.TaskStatusStarted), task.Result);
                     break;
-                case TaskStatus.Task:
+                case TaskStatus.Running:
                     _pane.UpdateGridCell(statusCol, _host.ID, String.Format(OEM.Localized.LocalizedStrings.Test, OEM.Localized.LocalizedStrings.TaskStatusRunning), task.Result);
                     break;
                 case TaskStatus.Paused:
                     _pane.UpdateGridCell(statusCol, _host.ID, String.Format(OEM.Localized.LocalizedStrings.Test, OEM.Localized.LocalizedStrings.TaskStatusPaused), task.Result);
                     break;
-                case TaskStatus.Stopping:
+                case TaskStatus.Termination:
                     _pane.UpdateGridCell(statusCol, _host.ID, String.Format(OEM.Localized.LocalizedStrings.Test, OEM.Localized.LocalizedStrings.TaskStatusStopping), task.Result);
                     break;
-                case TaskStatus.Done:
+                case TaskStatus.Completed:
                     // The finished task is handed to the pane before the cell text changes, so the
                     // pane already holds it when the final result shows.
                     _pane.AddCompletedTestTask(_host.ID, task);
@@ -71,7 +71,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin
                         case TaskResult.Error:
                             _pane.UpdateGridCell(statusCol, _host.ID, String.Format(OEM.Localized.LocalizedStrings.Test, OEM.Localized.LocalizedStrings.TaskResultError), task.Result);
                             break;
-                        case TaskResult.Terminated:
+                        case TaskResult.TerminatedByUser:
                             _pane.UpdateGridCell(statusCol, _host.ID, String.Format(OEM.Localized.LocalizedStrings.Test, OEM.Localized.LocalizedStrings.TaskResultTerminatedByUser), task.Result);
                             break;
                         case TaskResult.Unknown:

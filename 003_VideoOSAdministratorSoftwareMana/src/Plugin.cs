@@ -127,7 +127,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin
         /// <summary>
         /// The ResourceManager for bitmap resources
         /// </summary>
-        public static BitmapResourceManager BitmapResources { get; private set; }
+        public static ResourceManagers.BitmapResourceManager BitmapResources { get; private set; }
 
         /// <summary>
         /// SM Config from Server
@@ -297,7 +297,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin
             #region Resource managers
             // ---------------- resource managers -----------------
 
-            BitmapResources = new BitmapResourceManager();
+            BitmapResources = new ResourceManagers.BitmapResourceManager();
 
             TreeStrings = new ResourceManager(baseName + ".OEM.Localized.TreeStrings", assembly);
             LocalizedStrings = new ResourceManager(baseName + ".OEM.Localized.LocalizedStrings", assembly);

@@ -498,8 +498,10 @@ namespace VideoOS.Administrator.Framework
         public static void HideSplashScreen()
         {
             // The form is closed from the calling thread and the splash thread is then joined.
-            // This needs ShowSplashScreen to have run first, because SplashForm and SplashThread
-            // are null until then.
+            // Without ShowSplashScreen first, SplashForm and SplashThread are null and there is
+            // nothing to close.
+            if (SplashForm == null)
+                return;
             SplashForm.Close();
             SplashThread.Join();
         }

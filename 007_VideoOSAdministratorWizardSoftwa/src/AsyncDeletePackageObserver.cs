@@ -43,7 +43,7 @@ namespace VideoOS.Administrator.Wizard.SoftwareManagement
             // The subject is treated as a TaskSuite; a subject of any other type makes the cast
             // yield null and the status check below throws.
             TaskSuite uploadTask = subject as TaskSuite;
-            if ((uploadTask as Task).Status == TaskStatus.START)
+            if ((uploadTask as Task).Status == TaskStatus.Started)
             {
                 // Start and running states show progress 0; only a finished task moves the row to
                 // 100.
@@ -51,13 +51,13 @@ namespace VideoOS.Administrator.Wizard.SoftwareManagement
                     .TranslateTask(uploadTask.CurrentTask), LocalizedStrings.TaskStatusStarted, 
                     ObserverType.DeletePackage, false);
             }
-            else if ((uploadTask as Task).Status == TaskStatus.RUNNING)
+            else if ((uploadTask as Task).Status == TaskStatus.Running)
             {
                 _uploadPage.UpdateGridCell(_host.ID, 0, LocalizedStrings.TaskDeletePackage, ObserverHelper
                     .TranslateTask(uploadTask.CurrentTask), LocalizedStrings.TaskStatusRunning, 
                     ObserverType.DeletePackage, false);
             }
-            else if ((uploadTask as Task).Status == TaskStatus.STOP)
+            else if ((uploadTask as Task).Status == TaskStatus.Termination)
             {
                 // A stopped task passes true as the last argument, as soft and hard failures do,
                 // while success, warning and unknown results pass false.
@@ -65,21 +65,21 @@ namespace VideoOS.Administrator.Wizard.SoftwareManagement
                     .TranslateTask(uploadTask.CurrentTask), LocalizedStrings.TaskStatusTermination, 
                     ObserverType.DeletePackage, true);
             }
-            else if ((uploadTask as Task).Status == TaskStatus.FINISH)
+            else if ((uploadTask as Task).Status == TaskStatus.Completed)
             {
-                if ((uploadTask as Task).Result == TaskResult.SUCCESS)
+                if ((uploadTask as Task).Result == TaskResult.Success)
                 {
                     _uploadPage.UpdateGridCell(_host.ID, 100, LocalizedStrings.TaskDeletePackage, ObserverHelper
                         .TranslateTask(uploadTask.CurrentTask), LocalizedStrings.TaskResultSuccess, 
                         ObserverType.DeletePackage, false);
                 }
-                else if ((uploadTask as Task).Result == TaskResult.SOFTFAIL)
+                else if ((uploadTask as Task).Result == TaskResult.TerminatedByUser)
                 {
                     _uploadPage.UpdateGridCell(_host.ID, 100, LocalizedStrings.TaskDeletePackage, ObserverHelper
                         .TranslateTask(uploadTask.CurrentTask), LocalizedStrings.Stopped, 
                         ObserverType.DeletePackage, true);
                 }
-                else if ((uploadTask as Task).Result == TaskResult.HARDFAIL)
+                else if ((uploadTask as Task).Result == TaskResult.Error)
                 {
                     // Remaining tasks for this host are stopped before the row shows the error, so
                     // nothing queued after a hard failure is left to run on that host.
@@ -88,7 +88,7 @@ namespace VideoOS.Administrator.Wizard.SoftwareManagement
                         .TranslateTask(uploadTask.CurrentTask), LocalizedStrings.TaskResultError, 
                         ObserverType.DeletePackage, true);
                 }
-                else if ((uploadTask as Task).Result == TaskResult.WARN)
+                else if ((uploadTask as Task).Result == TaskResult.Warning)
                 {
                     _uploadPage.UpdateGridCell(_host.ID, 100, LocalizedStrings.TaskDeletePackage, ObserverHelper
                     .TranslateTask(uploadTask.CurrentTask), LocalizedStrings.TaskResultWarning, 

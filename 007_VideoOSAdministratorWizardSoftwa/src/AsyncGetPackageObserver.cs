@@ -29,7 +29,7 @@ namespace VideoOS.Administrator.Wizard.SoftwareManagement
             // leave the combobox unchanged, and an empty package array adds nothing.
             if(task.Status == TaskStatus.Completed && task.Result == TaskResult.Success)
             {
-                for(int i = 0; i < task.Packages.Length; i++)
+                for(int i = 0; i < task.Packages.Count; i++)
                     _wizardSetupPage.UpdateCombobox(_repositoryID, task.Packages[i]);
             }
         }

@@ -30,7 +30,7 @@ namespace VideoOS.Administrator.Wizard.SoftwareManagement
 
             // Progress stays at 0 for every state before Completed and jumps to 100 once the task
             // completes. No in-between percentage is reported.
-            if(task.Status == TaskStatus.Initializing) // Just initialized
+            if(task.Status == TaskStatus.Started) // Just initialized
             {
                 _uploadPage.UpdateGridCell(_host.ID, 0, string.Format(LocalizedStrings.TaskInstall, task.Package.DisplayName), ObserverHelper.TranslateTask(task.CurrentTask), LocalizedStrings.TaskStatusStarted, ObserverType.Install, false);
             }
@@ -38,7 +38,7 @@ namespace VideoOS.Administrator.Wizard.SoftwareManagement
             {
                 _uploadPage.UpdateGridCell(_host.ID, 0, string.Format(LocalizedStrings.TaskInstall, task.Package.DisplayName), ObserverHelper.TranslateTask(task.CurrentTask), LocalizedStrings.TaskStatusRunning, ObserverType.Install, false);
             }
-            else if(task.Status == TaskStatus.Terminating) // Task is terminating
+            else if(task.Status == TaskStatus.Termination) // Task is terminating
             {
                 // The last argument is true for Terminating, Stopped and Error and false for the
                 // other states.
@@ -50,7 +50,7 @@ namespace VideoOS.Administrator.Wizard.SoftwareManagement
                 {
                     _uploadPage.UpdateGridCell(_host.ID, 100, string.Format(LocalizedStrings.TaskInstall, task.Package.DisplayName), ObserverHelper.TranslateTask(task.CurrentTask), LocalizedStrings.TaskResultSuccess, ObserverType.Install, false);
                 }
-                else if(task.Result == TaskResult.Stopped) // The task was response for terminating it self, and have been terminated
+                else if(task.Result == TaskResult.TerminatedByUser) // The task was response for terminating it self, and have been terminated
                 {
                     _uploadPage.UpdateGridCell(_host.ID, 100, string.Format(LocalizedStrings.TaskInstall, task.Package.DisplayName), ObserverHelper.TranslateTask(task.CurrentTask), LocalizedStrings.Stopped, ObserverType.Install, true);
                 }

@@ -44,7 +44,7 @@ namespace VideoOS.Administrator.Wizard.SoftwareManagement
             // TaskSuite, for the current step; a subject of another type yields null and the
             // status check throws.
             PackageUnInstallerTask uploadTask = subject as PackageUnInstallerTask;
-            if ((uploadTask as Task).Status == TaskStatus.START)
+            if ((uploadTask as Task).Status == TaskStatus.Started)
             {
                 // The task label is built from the package display name, so each uninstall row
                 // names the package it acts on.
@@ -53,14 +53,14 @@ namespace VideoOS.Administrator.Wizard.SoftwareManagement
                     .TranslateTask((uploadTask as TaskSuite).CurrentTask), LocalizedStrings.TaskStatusStarted, 
                     ObserverType.Uninstall, false);
             }
-            else if ((uploadTask as Task).Status == TaskStatus.RUNNING)
+            else if ((uploadTask as Task).Status == TaskStatus.Running)
             {
                 _uploadPage.UpdateGridCell(_host.ID, 0, string.Format(LocalizedStrings.TaskUninstall, 
                     uploadTask.Package.DisplayName), ObserverHelper.TranslateTask
                     ((uploadTask as TaskSuite).CurrentTask), LocalizedStrings.TaskStatusRunning, 
                     ObserverType.Uninstall, false);
             }
-            else if ((uploadTask as Task).Status == TaskStatus.STOP)
+            else if ((uploadTask as Task).Status == TaskStatus.Termination)
             {
                 // A stopped task passes true as the last argument, as soft and hard failures do,
                 // while success, warning and unknown results pass false.
@@ -68,22 +68,22 @@ namespace VideoOS.Administrator.Wizard.SoftwareManagement
                     uploadTask.Package.DisplayName), ObserverHelper.TranslateTask((uploadTask as TaskSuite)
                     .CurrentTask), LocalizedStrings.TaskStatusTermination, ObserverType.Uninstall, true);
             }
-            else if ((uploadTask as Task).Status == TaskStatus.FINISH)
+            else if ((uploadTask as Task).Status == TaskStatus.Completed)
             {
-                if ((uploadTask as Task).Result == TaskResult.SUCCESS)
+                if ((uploadTask as Task).Result == TaskResult.Success)
                 {
                     _uploadPage.UpdateGridCell(_host.ID, 100, string.Format(LocalizedStrings.TaskUninstall, 
                         uploadTask.Package.DisplayName), ObserverHelper.TranslateTask
                         ((uploadTask as TaskSuite).CurrentTask), LocalizedStrings.TaskResultSuccess, 
                         ObserverType.Uninstall, false);
                 }
-                else if ((uploadTask as Task).Result == TaskResult.SOFTFAIL)
+                else if ((uploadTask as Task).Result == TaskResult.TerminatedByUser)
                 {
                     _uploadPage.UpdateGridCell(_host.ID, 100, string.Format(LocalizedStrings.TaskUninstall, 
                         uploadTask.Package.DisplayName), ObserverHelper.TranslateTask((uploadTask as TaskSuite)
                         .CurrentTask), LocalizedStrings.Stopped, ObserverType.Uninstall, true);
                 }
-                else if ((uploadTask as Task).Result == TaskResult.HARDFAIL)
+                else if ((uploadTask as Task).Result == TaskResult.Error)
                 {
                     // Remaining tasks for this host are stopped before the row shows the error, so
                     // nothing queued after a hard failure is left to run on that host.
@@ -92,7 +92,7 @@ namespace VideoOS.Administrator.Wizard.SoftwareManagement
                         uploadTask.Package.DisplayName), ObserverHelper.TranslateTask((uploadTask as
                         TaskSuite).CurrentTask), LocalizedStrings.TaskResultError, ObserverType.Uninstall, true);
                 }
-                else if ((uploadTask as Task).Result == TaskResult.WARN)
+                else if ((uploadTask as Task).Result == TaskResult.Warning)
                 {
                     _uploadPage.UpdateGridCell(_host.ID, 100, string.Format(LocalizedStrings.TaskUninstall, 
                         uploadTask.Package.DisplayName), ObserverHelper.TranslateTask((uploadTask as TaskSuite)

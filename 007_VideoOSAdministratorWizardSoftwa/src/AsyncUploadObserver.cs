@@ -51,7 +51,7 @@ namespace VideoOS.Administrator.Wizard.SoftwareManagement
                 _uploadPage.UpdateGridCell(_host.ID, progress, string.Format(LocalizedStrings.TaskUpload, task.Package.DisplayName), ObserverHelper.TranslateTask(task.CurrentTask), LocalizedStrings.TaskStatusRunning, ObserverType.Upload, false);
                 
             }
-            else if (task.Status == TaskStatus.Terminating)
+            else if (task.Status == TaskStatus.Termination)
             {
                 // The last argument is true only for terminating, stopped and error rows; every
                 // other state passes false.

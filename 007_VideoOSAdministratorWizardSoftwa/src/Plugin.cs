@@ -103,7 +103,7 @@ namespace VideoOS.Administrator.Wizard.SoftwareManagement
 
         string IPlugin.PluginName
         {
-            get { return "User Access Configuration"; }
+            get { return "Software Management Wizard"; }
         }
 
         string IPlugin.PluginVersion

@@ -46,7 +46,9 @@ namespace VideoOS.Administrator.Wizard.SoftwareManagement
         /// <value>The group.</value>
         string IWizardType10.Group
         {
-            get { return "Wizard"; }
+            // Hidden from the framework's Wizards menu, which would run it without servers and
+            // Manager: the servers pane's Manage button runs it with both set.
+            get { return "Hidden"; }
         }
 
         /// <summary>

@@ -281,7 +281,7 @@ namespace VideoOS.Administrator.Wizard.SoftwareManagement
             this.PostSummaryPage.Controls.Add(this.PostSummary);
             this.PostSummaryPage.Controls.Add(this.PostSummaryHeader);
             resources.ApplyResources(this.PostSummaryPage, "PostSummaryPage");
-            this.PostSummaryPage.FinishPage = false;
+            this.PostSummaryPage.FinishPage = true;
             this.PostSummaryPage.Name = "PostSummaryPage";
             this.PostSummaryPage.CloseFromNext += new VideoOS.UI.WizardControl.PageEventHandler(this.PostSummaryPage_CloseFromNext);
             this.PostSummaryPage.CloseFromBack += new VideoOS.UI.WizardControl.PageEventHandler(this.PostSummaryPage_CloseFromBack);

@@ -99,7 +99,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.Configuration
                     configElem.AppendChild(repositoryConfElem);
 
                     // Create empty serverconfiguration element
-                    XmlElement serverConfElem = doc.CreateElement("Servers");
+                    XmlElement serverConfElem = doc.CreateElement("Hosts");
                     configElem.AppendChild(serverConfElem);
 
                     // Add Configuration to document and save document
@@ -238,7 +238,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.Configuration
         /// <returns></returns>
         public bool ContainsServer(string host)
         {
-            foreach (var h in _hostConfigurations)
+            foreach (Host h in _hostConfigurations)
             {
                 // The configured name is compared first, ignoring case, before any DNS lookup is
                 // tried.
@@ -318,7 +318,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.Configuration
         {
             // The DNS entry is keyed by host name, so the name is read from the host before the
             // host is removed.
-            foreach (var host in _hostConfigurations)
+            foreach (Host host in _hostConfigurations)
             {
                 if (host.ID.Equals(hostID))
                 {
@@ -358,7 +358,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.Configuration
             // Hosts are collected first so the host collection is not changed while it is being
             // enumerated.
             var hostIDs = new System.Collections.Generic.List<Host>();
-            foreach (var host in _hostConfigurations)
+            foreach (Host host in _hostConfigurations)
             {
                 if (host.LocalRepository != repositoryLocation)
                 {

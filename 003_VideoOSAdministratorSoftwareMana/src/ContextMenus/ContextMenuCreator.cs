@@ -5,8 +5,8 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using VideoOS.Administrator.PluginInterfaces;
-using VideoOS.Administrator.Framework.FrameworkManagers;
-using VideoOS.Administrator.Framework.Resources;
+using VideoOS.Administrator.Framework;
+using VideoOS.Administrator.Framework.ResourceManagers;
 
 using VideoOS.Administrator.SoftwareManagerPlugin.OEM.Localized;
 
@@ -159,7 +159,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.ContextMenus
 
         void ShowAboutClick(object Sender, EventArgs args)
         {
-            using (VideoOS.Administrator.SoftwareManagerPlugin.Forms.SoftwareManagerAboutBox dlg = new Forms.SoftwareManagerAboutBox())
+            using (VideoOS.Administrator.Framework.Forms.AboutBox dlg = new VideoOS.Administrator.Framework.Forms.AboutBox())
             {
                 dlg.ShowDialog();
             }

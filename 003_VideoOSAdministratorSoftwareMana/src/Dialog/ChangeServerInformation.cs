@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using VideoOS.Administrator.Framework.FrameworkManagers;
+using VideoOS.Administrator.Framework;
 using VideoOS.Administrator.SoftwareManagerPlugin.OEM.Localized;
 
 namespace VideoOS.Administrator.SoftwareManagerPlugin.Dialog
@@ -279,7 +279,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.Dialog
                 Plugin.SMConfigurationManager.ChangeAllHostCredentials(this.userTextBox.Text, this.passwordTextBox.Text, this.useDefaultCredentialsCheckBox.Checked);
             }
             Plugin.SMConfigurationManager.Save();
-            StatusPaneManager.Load();
+            FrameworkManagers.StatusPaneManager.Load();
 
             Close();
         }

@@ -14,7 +14,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.QuestionDialog
         protected override IQuestionDialogOption10[] GetOptions()
         {
             // The lone OK option is built with both flags false.
-            return new QuestionDialogOption[] 
+            return new VideoOS.Administrator.Framework.QuestionDialogs.FrameworkQuestionDialogOption[] 
             { 
                 CreateOption("OK", false, false)
             };

@@ -85,6 +85,9 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.StatusPanes
         void IStatusPane10.PreparePane(IContextIdentifier Context, out Control Panel)
         {
             _pane = new ServersStatusPaneControl();
+            // The observers' updates go to the UI thread through the grid's handle; LoadConfigData
+            // starts the first tasks before the framework docks the pane, so the handle is made now.
+            _pane.CreateControl();
             _currentContext = Context;
 
             _pane.HeaderText.Text = Plugin.StatusPaneStrings.GetString("ServersHeader", Plugin.Culture);
@@ -295,7 +298,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.StatusPanes
             string label = Plugin.LocalizedStrings.GetString("MsgBoxRemoveServerText", Plugin.Culture);
             string caption = Plugin.LocalizedStrings.GetString("MsgBoxRemoveServerCaption", Plugin.Culture);
             // Column 3 holds the host name that is shown in the confirmation text.
-            string result = Plugin.QuestionDialogServer.ShowQuestionDialog("YesNo", string.Format(label, _pane.ServerGrid.grid[_mousePosition.Row, 3]), caption);
+            string result = Plugin.QuestionDialogServer.ShowQuestionDialog("YesNo", string.Format(label, _pane.ServerGrid.grid[_mousePosition.Row, 3]), string.Format(caption, _pane.ServerGrid.grid[_mousePosition.Row, 3]));
             if (result.Equals("Yes"))
             {
                 Guid hostID = new Guid(_pane.ServerGrid.grid[_mousePosition.Row, 0].ToString());

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using SourceGrid;
-using VideoOS.Administrator.Framework.FrameworkManagers;
+using VideoOS.Administrator.Framework;
 using VideoOS.Administrator.SoftwareManagerPlugin.Dialog;
 using VideoOS.Administrator.SoftwareManagerPlugin.OEM.Localized;
 using VideoOS.Administrator.SoftwareManagerPlugin.ResourceManagers;

@@ -1,6 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
-using VideoOS.Administrator.Framework.FrameworkManagers;
+using VideoOS.Administrator.Framework;
 using VideoOS.Administrator.PluginInterfaces;
 
 namespace VideoOS.Administrator.SoftwareManagerPlugin.StatusPanes

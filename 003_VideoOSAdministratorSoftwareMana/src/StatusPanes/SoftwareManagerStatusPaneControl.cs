@@ -34,8 +34,9 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.StatusPanes
 		private void richTextBoxIntro_Click(object sender, EventArgs e)
 		{
 			// This runs on every click, because the read-only box shows a caret again each time it
-			// gets focus.
-			HideCaret(richTextBoxIntro.Handle);
+			// gets focus. user32 is there only on Windows (under Mono the call throws).
+			if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+				HideCaret(richTextBoxIntro.Handle);
 		}
 // Hide caret. Not very nice with DLLImport but is the only way
       // it seems to work, all other solutions failed

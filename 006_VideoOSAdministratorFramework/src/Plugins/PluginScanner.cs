@@ -37,11 +37,11 @@ namespace VideoOS.Administrator.Framework.Plugins
 
 			foreach(FileInfo file in files)
 			{
-				// The full path is lowercased, so ".DLL" files match and the lowercased path is
-				// what gets stored in PluginInfo.
-				string fileName = file.FullName.ToLower();
+				// The extension is matched case-insensitively, so ".DLL" files match; the real path
+				// is what gets stored in PluginInfo, as file names can be case-sensitive.
+				string fileName = file.FullName;
 				
-				if (fileName.EndsWith(".dll")) // IF IT"s a DLL, we continue the processing
+				if (fileName.EndsWith(".dll", StringComparison.OrdinalIgnoreCase)) // IF IT"s a DLL, we continue the processing
 				{
 					// A null result means the file could not be loaded or inspected; it is
 					// skipped, and the scan goes on.

@@ -28,6 +28,10 @@ namespace VideoOS.Administrator.Framework.QuestionDialogs
         /// <returns>Array of choices in response to the dialog</returns>
         protected abstract IQuestionDialogOption10[] GetOptions();
         /// <summary>
+        /// The string table that the texts are looked up in: the framework's, or a plugin's for its own dialogs
+        /// </summary>
+        protected virtual System.Resources.ResourceManager Strings { get { return FrameworkManagers.QuestionDialogStrings; } }
+        /// <summary>
         /// Protected to ensure that only derived classes can call
         /// </summary>
         protected FrameworkQuestionDialog(string DialogName, string IconId, string dialogType)
@@ -59,24 +63,24 @@ namespace VideoOS.Administrator.Framework.QuestionDialogs
             get
             {
                 // For the directory-delete dialog this looks up "Type_FileError".
-                return FrameworkManagers.QuestionDialogStrings.GetString("Type_" + _DialogType, FrameworkManagers.Culture);
+                return Strings.GetString("Type_" + _DialogType, FrameworkManagers.Culture);
             }
         }
         /// <summary>
         /// Unlike CreateOption, these lookups have no fallback; whatever GetString returns,
         /// including null, is passed on.
         /// </summary>
-        string IQuestionDialog10.Description { get { return FrameworkManagers.QuestionDialogStrings.GetString(DialogName + "_Description", FrameworkManagers.Culture); } }
-        string IQuestionDialog10.QueryAction { get { return FrameworkManagers.QuestionDialogStrings.GetString(DialogName + "_QueryAction", FrameworkManagers.Culture); } }
+        string IQuestionDialog10.Description { get { return Strings.GetString(DialogName + "_Description", FrameworkManagers.Culture); } }
+        string IQuestionDialog10.QueryAction { get { return Strings.GetString(DialogName + "_QueryAction", FrameworkManagers.Culture); } }
         /// <summary>
         /// The value is stored as given and not checked against the option ids; it stays null until
         /// set.
         /// </summary>
         string IQuestionDialog10.DefaultAction { set { Default_ = value; } get { return Default_; } }
         string IQuestionDialog10.IconId { get { return IconId_; } }
-        string IQuestionDialog10.Caption { get { return FrameworkManagers.QuestionDialogStrings.GetString(DialogName + "_Caption", FrameworkManagers.Culture); } }
-        string IQuestionDialog10.BoxCaption { get { return FrameworkManagers.QuestionDialogStrings.GetString(DialogName + "_BoxCaption", FrameworkManagers.Culture); } }
-        string IQuestionDialog10.Message { get { return FrameworkManagers.QuestionDialogStrings.GetString(DialogName + "_Message", FrameworkManagers.Culture); } }
+        string IQuestionDialog10.Caption { get { return Strings.GetString(DialogName + "_Caption", FrameworkManagers.Culture); } }
+        string IQuestionDialog10.BoxCaption { get { return Strings.GetString(DialogName + "_BoxCaption", FrameworkManagers.Culture); } }
+        string IQuestionDialog10.Message { get { return Strings.GetString(DialogName + "_Message", FrameworkManagers.Culture); } }
         #endregion
         #region Utilities for derived classes
         protected FrameworkQuestionDialogOption CreateOption(string OptionId, bool Radio, bool Default)
@@ -85,8 +89,8 @@ namespace VideoOS.Administrator.Framework.QuestionDialogs
             // something. For this dialog that would be "DeleteDirectoryError_Retry", with
             // description "DeleteDirectoryError_RetryDescription" (no underscore before
             // "Description").
-            string caption = FrameworkManagers.QuestionDialogStrings.GetString(DialogName + "_" + OptionId, FrameworkManagers.Culture);
-            string description = FrameworkManagers.QuestionDialogStrings.GetString(DialogName + "_" + OptionId + "Description", FrameworkManagers.Culture);
+            string caption = Strings.GetString(DialogName + "_" + OptionId, FrameworkManagers.Culture);
+            string description = Strings.GetString(DialogName + "_" + OptionId + "Description", FrameworkManagers.Culture);
             if (caption == null)
                 caption = DialogName + "_" + OptionId;
             if (description == null)

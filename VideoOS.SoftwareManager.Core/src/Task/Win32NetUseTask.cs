@@ -13,6 +13,7 @@ namespace VideoOS.SoftwareManager.Core.Task
     {
         private readonly Host _host;
         private readonly bool _delete;
+        private string _share;
         private string _commandLine;
         private string _stdOut;
         private string _stdErr;
@@ -34,6 +35,22 @@ namespace VideoOS.SoftwareManager.Core.Task
         public bool Delete
         {
             get { return _delete; }
+        }
+
+        /// <summary>
+        /// Gets the host whose admin share is used.
+        /// </summary>
+        public Host Host
+        {
+            get { return _host; }
+        }
+
+        /// <summary>
+        /// Gets the admin share connected or disconnected, once the task has run.
+        /// </summary>
+        public string Share
+        {
+            get { return _share; }
         }
 
         /// <summary>
@@ -67,6 +84,7 @@ namespace VideoOS.SoftwareManager.Core.Task
         {
             string share = ServersFolder.AdminShare(_host, _host.LocalRepository);
             share = share.Substring(0, share.IndexOf('$') + 1);
+            _share = share;
             string arguments = "use \"" + share + "\"" + (_delete ? " /delete /y" : "");
             _commandLine = "net.exe " + arguments;
             if (!_delete && _host.Info.HasCredentials)

@@ -84,6 +84,10 @@ namespace VideoOS.Administrator.SoftwareManagerApplication
             }
 
             Control.CheckForIllegalCrossThreadCalls = false;
+            // Under Mono a click in the menu or the toolbar focuses it; like the other controls they
+            // validate, so the pane that is left is validated at once and not kept pending.
+            MainMenu.CausesValidation = true;
+            AdministratorToolbarManager.CausesValidation = true;
 
             // Replaces the caption set by UpdateCaption above.
             this.Text = "Brightline Software Manager";

@@ -75,6 +75,7 @@ namespace Tests.ResultUtilities
             TreeNode connect = suite.Nodes[5];
             Assert.Equal(TaskResult.Success, ResultOf(connect));
             Assert.Contains(@"Host: RESULT-UP Path: \\RESULT-UP\C$ admin", connect.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            Assert.Contains("Result: Success", connect.Nodes.Cast<TreeNode>().Select(n => n.Text));
             Assert.Contains(@"Host: RESULT-UP \\RESULT-UP\C$", suite.Nodes[7].Nodes.Cast<TreeNode>().Select(n => n.Text));
 
             // The unreachable server stops at its first check, which shows its error in red.

@@ -21,8 +21,20 @@ namespace Tests.Start
         public void MainLoadsTheSignedPluginOnceWithTheCultureAndEndsOnAParseError()
         {
             Environment.CurrentDirectory = Path.GetTempPath();
-
-            typeof(AdministratorForm).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "-NoSuchArgument" } });
+            // A remembered answer of a question dialog, kept in the configuration.
+            IQuestionDialog10 exit = FrameworkManagers.QuestionDialogManager.QuestionDialogs.Single(d => d.Id == "ExitApplication");
+            exit.DefaultAction = null;
+            SetValue("ApplicationBehavior/Dialog/ExitApplication/Default", "Save");
+            try
+            {
+                typeof(AdministratorForm).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "-NoSuchArgument" } });
+                Assert.Equal("Save", exit.DefaultAction);
+            }
+            finally
+            {
+                exit.DefaultAction = null;
+                SetValue("ApplicationBehavior/Dialog/ExitApplication/Default", null);
+            }
 
             // Main works from the program's folder, where it found plugins/StartTestPlugin.dll.
             Assert.Equal(Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory).TrimEnd('/'), Environment.CurrentDirectory.TrimEnd('/'));

@@ -427,9 +427,13 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.StatusPanes
             {
                 if (_pane != null)
                 {
-                    TestResultForm testResultForm = new TestResultForm(_completedTestTasks);
-                    // ShowDialog is called on this worker thread, owned by the pane's form.
-                    testResultForm.ShowDialog(_pane.FindForm());
+                    // The form is shown on the pane's UI thread, owned by the pane's form; this worker
+                    // waits until it closes. (A second UI thread hangs in Mono's X11 when the tree scrolls.)
+                    _pane.Invoke(new MethodInvoker(() =>
+                    {
+                        TestResultForm testResultForm = new TestResultForm(_completedTestTasks);
+                        testResultForm.ShowDialog(_pane.FindForm());
+                    }));
                 }
                 SetEnableDisableButtonStates();
             }

@@ -218,12 +218,13 @@ namespace Tests.SoftwareManagerPlugin
             ServersStatusPaneControl pane = ServersPane("PLUGIN-TEST");
             pane.selectAllButton.PerformClick();
             Pump(() => pane.testServersButton.Enabled);
+            // The results form is modal on the UI thread: read and closed while it is shown.
+            string result = null;
+            WhenShown<TestResultForm>(f => { result = Find(f, c => c.Name == "_resultLabel").Text; f.Close(); });
             pane.testServersButton.PerformClick();
 
-            Func<TestResultForm> results = () => Application.OpenForms.OfType<TestResultForm>().FirstOrDefault(f => f.Visible);
-            Pump(() => results() != null && Find(results(), c => c.Name == "_resultLabel").Text != "");
-            Assert.Equal("Result: Success", Find(results(), c => c.Name == "_resultLabel").Text);
-            results().Invoke((Action)results().Close);
+            Pump(() => result != null);
+            Assert.Equal("Result: Success", result);
             Pump(() => Cell(pane, "PLUGIN-TEST", ServerGridColumn.Status) == "Test: Success");
         }
 

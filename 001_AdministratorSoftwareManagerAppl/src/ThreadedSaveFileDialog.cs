@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 using System.Threading;
 using System.Diagnostics;
@@ -10,6 +11,7 @@ namespace Administrator.SoftwareManagerApplication.Util
 	/// This class provides the ability to do other things while the
 	/// SaveFileDialog is still open.
 	/// The user is free to choose filename and close the dialog.
+	/// Under Mono it is shown modally on the caller's thread instead (see Show).
 	/// </summary>
 	public class ThreadedSaveFileDialog
 	{
@@ -60,6 +62,13 @@ namespace Administrator.SoftwareManagerApplication.Util
 			// Later calls on the same instance do nothing once the thread has started.
 			if (_thread.ThreadState == System.Threading.ThreadState.Unstarted)
 			{
+				// Under Mono all threads share one X connection: a dialog on a second thread waits
+				// for X events that the owner's thread takes, and freezes both.
+				if (Type.GetType("Mono.Runtime") != null)
+				{
+					ShowDialog(owner);
+					return;
+				}
 				_thread.Start(owner);
 				
 				// Blocks only until the worker thread is running, not until the dialog closes.
@@ -106,8 +115,8 @@ namespace Administrator.SoftwareManagerApplication.Util
 			
 			DialogResult result = dialog.ShowDialog((IWin32Window)data);
 			
-			// Raised on the dialog thread, not the owner's thread; handlers must marshal any work
-			// on controls back to their own thread.
+			// Raised on the dialog thread, which is not the owner's thread except under Mono;
+			// handlers must marshal any work on controls back to their own thread.
 			if (_saveFileDialogFinishedEvent != null)
 			{
 				_saveFileDialogFinishedEvent(this, result, dialog.FileName);

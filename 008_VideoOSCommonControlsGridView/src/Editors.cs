@@ -149,7 +149,7 @@ namespace VideoOS.Common.Controls.GridView
         private int _MaxItemsInCell;
 
         /// <summary>
-        /// The grid and position of the one cell this editor shows its texts in
+        /// The grid and position (as made) of the one cell this editor shows its texts in
         /// </summary>
         internal Grid _Grid;
         internal Position _Pos;
@@ -171,11 +171,16 @@ namespace VideoOS.Common.Controls.GridView
             List<string> lines = _Text.Take(_MaxItemsInCell).ToList();
             if (_Text.Count > _MaxItemsInCell)
                 lines.Add("...");
-            if (_Grid != null && _Pos.Row < _Grid.RowsCount)
+            // The row the cell is in now (sorting moves it): the one whose cell in the column has this editor.
+            int row = -1;
+            for (int r = 0; _Grid != null && r < _Grid.RowsCount && row < 0; r++)
+                if (_Grid[r, _Pos.Column] != null && _Grid[r, _Pos.Column].Editor == this)
+                    row = r;
+            if (row >= 0)
             {
                 int height = lines.Count * _Grid.Font.Height + 6;
-                if (_Grid.Rows[_Pos.Row].Height < height)
-                    _Grid.Rows[_Pos.Row].Height = height;
+                if (_Grid.Rows[row].Height < height)
+                    _Grid.Rows[row].Height = height;
             }
             return string.Join(Environment.NewLine, lines);
         }

@@ -21,7 +21,7 @@ namespace Tests.DeploymentService
         [Fact]
         public void WindowModeRunsTheExecuteCommandOfTheCommandFile()
         {
-            using (var folder = new ServiceFolder(ServiceFolder.Command("Execute", "commandline", "/bin/sh -c \"echo installed > result.txt; exit 3\"")))
+            using (var folder = new ServiceFolder(ServiceFolder.Command("Execute", "commandline", "\"/bin/sh\" -c \"echo installed > result.txt; exit 3\"")))
             {
                 folder.Run("mono", ServiceName + ".exe -X");
                 Assert.Equal("installed\n", File.ReadAllText(folder.PathOf("result.txt")));

@@ -137,11 +137,19 @@ namespace Tests.GridView
         public void MultilineCellShowsItsFirstItemsGrowsItsRowAndListsAllInItsToolTip()
         {
             var items = Enumerable.Range(1, 7).Select(i => "p" + i).ToList();
-            var view = View(new GridCellMultiline(items, 3, 2500));
+            var view = View(new GridCellMultiline(items, 3, 2500), new GridCell("b", true));
             Assert.Equal(string.Join(Environment.NewLine, "p1", "p2", "p3", "..."), view.grid[1, 0].ToString());
             Assert.True(view.grid.Rows[1].Height >= 4 * view.grid.Font.Height);
             Assert.Equal("p1, p2, p3, p4, p5" + Environment.NewLine + "p6, p7", view.grid[1, 0].ToolTipText);
             Assert.False(new CellContext(view.grid, new Position(1, 0)).StartEdit());
+
+            // Sorted below a plain row, it grows the row it is in now, not the one at its old place.
+            view.AddRow(new object[] { new GridCell("single", true), new GridCell("a", true) });
+            Click(view, 0, 1);
+            view.grid.AutoSizeCells();
+            Assert.Equal("single", view.grid[1, 0].ToString());
+            Assert.True(view.grid.Rows[2].Height >= 4 * view.grid.Font.Height);
+            Assert.True(view.grid.Rows[1].Height < 2 * view.grid.Font.Height);
         }
 
         [Fact]

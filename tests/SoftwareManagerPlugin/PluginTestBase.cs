@@ -122,7 +122,8 @@ namespace Tests.SoftwareManagerPlugin
             MenuStrip menu = new MenuStrip();
             FrameworkManagers.ContextMenuManager.FillMenu(menu.Items, "SoftwareManagerMainMenu", new ContextIdentifier { Type = "SoftwareManagerMainMenu" });
             ToolStripMenuItem parent = (ToolStripMenuItem)menu.Items.Cast<ToolStripItem>().Single(i => i.Text == top);
-            parent.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == item).PerformClick();
+            // An item is found by its text or by its id.
+            parent.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == item || (i.Tag is IContextMenuItem10 && ((IContextMenuItem10)i.Tag).Id == item)).PerformClick();
         }
 
         /// <summary>

@@ -172,7 +172,7 @@ namespace Tests.SoftwareManagerPlugin
                 Set(f, "okButton", "addressTextBox", "PLUGIN-NO-MGMT");
                 Set(f, "okButton", "addressTextBox", "PLUGIN-MGMT", "repositoryTextBox", @"D:\Repository");
             });
-            Menu("Servers", "Add XProtect server...");
+            Menu("Servers", "AddXPServer");
             Assert.Equal(new[] { "PLUGIN-XP1", "PLUGIN-XP2" }, Plugin.SMManager.Hosts.Select(h => h.Info.HostName).OrderBy(n => n));
             Assert.All(Plugin.SMManager.Hosts, h => Assert.Equal(@"D:\Repository", h.LocalRepository));
 

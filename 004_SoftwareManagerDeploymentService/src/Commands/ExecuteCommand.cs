@@ -119,7 +119,8 @@ namespace SoftwareManagerDeploymentService.Commands
 
             try
             {
-                ProcessStartInfo processStartInfo = new ProcessStartInfo(executable, arguments);
+                // The program is started without the quotes that SplitArguments keeps around it.
+                ProcessStartInfo processStartInfo = new ProcessStartInfo(executable.Trim('"'), arguments);
                 // UseShellExecute must be false for CreateNoWindow to take effect.
                 processStartInfo.UseShellExecute = false;
                 processStartInfo.CreateNoWindow = true;

@@ -12,7 +12,6 @@ namespace VideoOS.SoftwareManager.Core.Package
     ///   &lt;DisplayName&gt;Demo Product 1.0&lt;/DisplayName&gt;
     ///   &lt;Version&gt;1.0&lt;/Version&gt;
     ///   &lt;ProductName&gt;Demo Product&lt;/ProductName&gt;
-    ///   &lt;Eula&gt;Licence text&lt;/Eula&gt;
     ///   &lt;Install Program="msiexec /i" File="Demo.msi" Arguments="/qn"&gt;
     ///     &lt;Parameter Name="TARGETDIR" Value="C:\Demo" /&gt;
     ///   &lt;/Install&gt;
@@ -40,7 +39,6 @@ namespace VideoOS.SoftwareManager.Core.Package
         private string _displayName;
         private string _version;
         private string _productName;
-        private string _eula;
         private string _installFile;
         private string _installProgram;
         private string _installArguments;
@@ -65,7 +63,6 @@ namespace VideoOS.SoftwareManager.Core.Package
             package._displayName = Text(root, "DisplayName") ?? package._name;
             package._version = Text(root, "Version") ?? "";
             package._productName = Text(root, "ProductName");
-            package._eula = Text(root, "Eula") ?? "";
 
             XmlElement install = root["Install"];
             if (install != null && install.GetAttribute("File").Length > 0)
@@ -134,14 +131,6 @@ namespace VideoOS.SoftwareManager.Core.Package
         public string ProductName
         {
             get { return _productName; }
-        }
-
-        /// <summary>
-        /// Gets the licence text that must be accepted before installing; empty when there is none.
-        /// </summary>
-        public string Eula
-        {
-            get { return _eula; }
         }
 
         /// <summary>

@@ -83,6 +83,16 @@ namespace VideoOS.Administrator.SoftwareManagerApplication
                 FrameworkManagers.ConfigurationManager.EndWrite();
             }
 
+            // The last run did not shut down: the user chooses (or has chosen for good) to load its
+            // last restore point or to discard it.
+            if (FrameworkManagers.ConfigurationManager.ClosedDownIncorrectly)
+            {
+                if (FrameworkManagers.QuestionDialogManager.ShowQuestionDialog("ClosedDownIncorrectly", null) == "Load")
+                    RecoverCallBack(this);
+                else
+                    DiscardRecoveryCallBack(this);
+            }
+
             Control.CheckForIllegalCrossThreadCalls = false;
             // Under Mono a click in the menu or the toolbar focuses it; like the other controls they
             // validate, so the pane that is left is validated at once and not kept pending.

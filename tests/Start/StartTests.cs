@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Linq;
 using Tests.Framework;
 using VideoOS.Administrator.Framework;
 using VideoOS.Administrator.PluginInterfaces;
@@ -50,6 +52,64 @@ namespace Tests.Start
             Assert.True(FrameworkManagers.CommandLineManager.ParseError);
             Assert.Null(FrameworkManagers.TopFrameworkForm as AdministratorForm);
             Assert.DoesNotContain(System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>(), f => f.Visible);
+        }
+
+        [Fact]
+        public void MainLoadsTheLastRestorePointOfARunThatDidNotShutDown()
+        {
+            // A run that made a restore point and did not shut down; the answer to "not closed
+            // correctly" is remembered as Load. The program runs in a domain of its own, with its
+            // own framework and configuration folder.
+            string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Recovery");
+            string store = Path.Combine(Path.Combine(folder, "VideoOS"), "Administrator");
+            if (Directory.Exists(folder))
+                Directory.Delete(folder, true);
+            Directory.CreateDirectory(store);
+            File.WriteAllText(Path.Combine(store, "Configuration.xml"), "<Configuration><Sample><Setting>saved</Setting></Sample>" +
+                "<ApplicationBehavior><Dialog><ClosedDownIncorrectly><Default>Load</Default></ClosedDownIncorrectly></Dialog></ApplicationBehavior></Configuration>");
+            string restorePoint = Path.Combine(store, "Crashed_1.xml");
+            File.WriteAllText(restorePoint, "<Configuration><Sample><Setting>recovered</Setting></Sample></Configuration>");
+            File.WriteAllText(Path.Combine(store, "RestorePoints.xml"), "<RestorePoints><RestorePointSession><Timestamp>2026-01-01-00-00-00-000</Timestamp>" +
+                "<RestorePoint><XmlFile>" + restorePoint + "</XmlFile><Timestamp>2026-01-01-00-01-00-000</Timestamp><Description>Change</Description></RestorePoint>" +
+                "</RestorePointSession></RestorePoints>");
+
+            string configuration = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", folder);
+            AppDomain program = AppDomain.CreateDomain("Program", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                program.DoCallBack(CloseTheMainWindowOnceShown);
+                program.ExecuteAssembly(typeof(AdministratorForm).Assembly.Location, new string[0]);
+                Assert.Equal("recovered", program.GetData("Setting"));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configuration);
+                AppDomain.Unload(program);
+            }
+            // The crashed run and this one are both ended, so the next start asks nothing.
+            XElement[] sessions = XDocument.Load(Path.Combine(store, "RestorePoints.xml")).Root.Elements("RestorePointSession").ToArray();
+            Assert.Equal(2, sessions.Length);
+            Assert.All(sessions, s => Assert.NotNull(s.Element("StopTime")));
+            Assert.Equal("Restore: Change", (string)sessions[1].Element("RestorePoint").Element("Description"));
+        }
+
+        /// <summary>
+        /// In the program's domain: keeps the configuration the main window starts with, and closes it.
+        /// </summary>
+        static void CloseTheMainWindowOnceShown()
+        {
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                AdministratorForm form = Application.OpenForms.OfType<AdministratorForm>().FirstOrDefault(f => f.Visible);
+                if (form == null)
+                    return;
+                timer.Dispose();
+                AppDomain.CurrentDomain.SetData("Setting", FrameworkManagers.ConfigurationManager.RootNode["Sample/Setting"].Value);
+                form.Close();
+            };
+            timer.Start();
         }
     }
 }

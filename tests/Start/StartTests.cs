@@ -96,6 +96,7 @@ namespace Tests.Start
 
         /// <summary>
         /// In the program's domain: keeps the configuration the main window starts with, and closes it.
+        /// (Not WhenShown: FrameworkTestBase's static start would point this domain at its own folder.)
         /// </summary>
         static void CloseTheMainWindowOnceShown()
         {

@@ -58,7 +58,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin
                     // The finished task is handed to the pane before the cell text changes, so the
                     // pane already holds it when the final result shows.
                     _pane.AddCompletedTestTask(_host.ID, task);
-                    // Only a Done task carries a meaningful result, so the result picks the text
+                    // Only a Completed task carries a meaningful result, so the result picks the text
                     // here while earlier states show progress.
                     switch (task.Result)
                     {

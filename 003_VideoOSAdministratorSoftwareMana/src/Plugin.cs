@@ -303,6 +303,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin
             LocalizedStrings = new ResourceManager(baseName + ".OEM.Localized.LocalizedStrings", assembly);
             StatusPaneStrings = new ResourceManager(baseName + ".OEM.Localized.StatusPaneStrings", assembly);
             ContextMenuStrings = new ResourceManager(baseName + ".OEM.Localized.ContextMenuStrings", assembly);
+            PropertyDialogStrings = new ResourceManager(baseName + ".OEM.Localized.PropertyDialogStrings", assembly);
           
             // The question dialog server is queried here, after the string tables. It must still
             // be in place before the credential prompt, which runs in StartingMainForm.

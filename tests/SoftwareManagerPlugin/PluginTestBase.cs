@@ -145,9 +145,10 @@ namespace Tests.SoftwareManagerPlugin
         }
 
         /// <summary>
-        /// Runs act on the first shown form of type T that matches, once it shows.
+        /// Runs act on the first shown form of type T that matches, once it shows; disposing the timer
+        /// returned stops the watch.
         /// </summary>
-        protected static void WhenShown<T>(Func<T, bool> match, Action<T> act) where T : Form
+        protected static System.Windows.Forms.Timer WhenShown<T>(Func<T, bool> match, Action<T> act) where T : Form
         {
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += (s, e) =>
@@ -159,6 +160,7 @@ namespace Tests.SoftwareManagerPlugin
                 act(form);
             };
             timer.Start();
+            return timer;
         }
 
         /// <summary>

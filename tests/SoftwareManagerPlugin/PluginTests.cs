@@ -9,6 +9,7 @@ using SourceGrid;
 using Tests.Core;
 using VideoOS.Administrator.Framework;
 using VideoOS.Administrator.Framework.Forms;
+using VideoOS.Administrator.Framework.QuestionDialogs;
 using VideoOS.Administrator.Framework.StatusPanes;
 using VideoOS.Administrator.SoftwareManagerPlugin;
 using VideoOS.Administrator.SoftwareManagerPlugin.Dialog;
@@ -66,6 +67,8 @@ namespace Tests.SoftwareManagerPlugin
         {
             Fill<DefaultCredentials>("okButton", "userTextBox", @"DOM\smith", "passwordTextBox", "secret");
             Server.FireStartingMainform();
+            // The plugin's string tables are in place, the property dialogs' one too.
+            Assert.Null(Plugin.PropertyDialogStrings.GetString("None", Plugin.Culture));
             Credentials credentials = Plugin.SMConfigurationManager.DefaultCredentials;
             Assert.Equal(new[] { "smith", "secret", "DOM" }, new[] { credentials.User, credentials.Password, credentials.Domain });
             Assert.Contains(@"<DefaultCredentials Username=""smith"" Domain=""DOM"" />", File.ReadAllText(ConfigurationFile));
@@ -331,6 +334,16 @@ namespace Tests.SoftwareManagerPlugin
             Host host = Plugin.SMManager.Hosts.Single();
             Assert.Equal(new[] { "PLUGIN-KEEP", @"D:\Repository" }, new[] { host.Info.HostName, host.LocalRepository });
             Assert.Equal(Servers.Folder, ((VideoOS.SoftwareManager.Core.Repository.FileShareRepository)Plugin.SMConfigurationManager.Repository[Plugin.SMConfigurationManager.RepositoryID]).Location);
+
+            // A host given another name is saved under it (no error dialog shows).
+            List<string> errors = new List<string>();
+            using (WhenShown<QuestionDialogForm>(f => true, f => { errors.Add(f.Text); f.Close(); }))
+            {
+                Plugin.SMConfigurationManager.ChangeHostInformation(host.ID, "PLUGIN-KEPT", @"D:\Repository", "", "", true);
+                Plugin.SMConfigurationManager.Save();
+            }
+            Assert.Empty(errors);
+            Assert.Contains(@"<Host Name=""PLUGIN-KEPT""", File.ReadAllText(ConfigurationFile));
         }
     }
 }

@@ -251,14 +251,13 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.Configuration
             IPHostEntry hostEntry = null;
             try
             {
-                // This is a blocking network lookup. A name that cannot be resolved returns false
-                // before the raw name is compared with the stored DNS names.
+                // This is a blocking network lookup. A name that cannot be resolved is still
+                // compared with the stored DNS names below.
                 hostEntry = Dns.GetHostEntry(host);
             }
             catch
             {
                 //not handled 
-                return false;
             }
 
             if (hostEntry != null && _fullyQualifiedDNSNames.ContainsValue(hostEntry.HostName.ToLower()))
@@ -537,6 +536,22 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.Configuration
                 }
 
                 _hostConfigurations.Remove(hostGuid);
+                if (host.Info.HostName != hostName)
+                {
+                    // The DNS names are keyed by host name, so a new name takes the old one's place,
+                    // resolved as AddServer resolves it; Save reads it under the new name.
+                    _fullyQualifiedDNSNames.Remove(host.Info.HostName);
+                    IPHostEntry hostEntry = null;
+                    try
+                    {
+                        hostEntry = Dns.GetHostEntry(hostName);
+                    }
+                    catch
+                    {
+                        //Ignore if not resolved, use host name directly
+                    }
+                    _fullyQualifiedDNSNames.Add(hostName, hostEntry != null ? hostEntry.HostName.ToLower() : hostName.ToLower());
+                }
                 ExtendedHostInfo info;
                 if (useDefaultCredentials)
                 {

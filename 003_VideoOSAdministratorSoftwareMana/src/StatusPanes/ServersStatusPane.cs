@@ -310,7 +310,8 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.StatusPanes
 
                 _packageInformation.Remove(hostID);
                 _taskResult.Remove(hostID);
-                _checkedInformation.Remove(hostID);
+                // The ticks are keyed by the immutable host ID of column 8.
+                _checkedInformation.Remove(new Guid(_pane.ServerGrid.grid[_mousePosition.Row, 8].ToString()));
                 _statusInformation.Remove(hostID);
 
                 _updatePackageInformation.Remove(hostID);
@@ -427,10 +428,14 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.StatusPanes
             {
                 if (_pane != null)
                 {
-                    // The form is shown on the pane's UI thread, owned by the pane's form; this worker
-                    // waits until it closes. (A second UI thread hangs in Mono's X11 when the tree scrolls.)
-                    _pane.Invoke(new MethodInvoker(() =>
+                    // The form is shown on the pane's UI thread, owned by the pane's form. This worker
+                    // does not wait for it, so ClosePane's Join cannot block on it, and a pane closed
+                    // before the call runs shows nothing. (A second UI thread hangs in Mono's X11 when
+                    // the tree scrolls.)
+                    _pane.BeginInvoke(new MethodInvoker(() =>
                     {
+                        if (_stopThreads)
+                            return;
                         TestResultForm testResultForm = new TestResultForm(_completedTestTasks);
                         testResultForm.ShowDialog(_pane.FindForm());
                     }));

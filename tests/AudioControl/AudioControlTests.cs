@@ -4,6 +4,7 @@ using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
 using VideoOS.Common.Proxy.Server;
@@ -112,6 +113,19 @@ namespace Tests.AudioControl
             Assert.Equal(ConnectStates.FailedToConnect, _audio.DeviceConnectionState);
             Assert.Null(_audio.SelectedAudioDevice);
             Assert.False(_audio.HasSelectedDevice);
+        }
+
+        [Fact]
+        public void SelectingGivesUpWhenThePlayerNeverReportsTheAttempt()
+        {
+            Assert.True(_audio.Connect("localhost", "operator", "secret", AuthenticationType.Basic));
+            // The player's connection-attempt event gets lost: the control's handler is taken off it.
+            object player = typeof(VideoOS.Sdk.UI.AudioControl).GetField("_audioPlayerActiveX", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_audio);
+            player.GetType().GetField("OnConnectionAttemptCompleted", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(player, null);
+            var select = Task.Run(() => _audio.SelectAudioDevice("Lobby"));
+            Assert.True(select.Wait(20000));
+            Assert.False(select.Result);
+            Assert.Null(_audio.SelectedAudioDevice);
         }
 
         [Fact]

@@ -33,6 +33,11 @@ namespace VideoOS.Sdk.UI
         private double _playSpeed;
 
         /// <summary>
+        /// How long, in milliseconds, SelectAudioDevice waits for the player's connection-attempt callback.
+        /// </summary>
+        private const int ConnectTimeout = 10000;
+
+        /// <summary>
         /// Creates an audio control with its player and a SystemInfo of its own, at full volume.
         /// </summary>
         public AudioControl()
@@ -159,9 +164,12 @@ namespace VideoOS.Sdk.UI
                 if (returnvalue)
                 {
                     // This loop waits for the connection-attempt callback to move the state away
-                    // from TryingToLogOn. It checks every 10 ms and exits only once the callback
-                    // has set Connected or FailedToConnect.
-                    while (DeviceConnectionState == ConnectStates.TryingToLogOn)
+                    // from TryingToLogOn. It checks every 10 ms and exits once the callback has set
+                    // Connected or FailedToConnect, or after ConnectTimeout ms without it, which
+                    // counts as not connected.
+                    DateTime start = DateTime.UtcNow;
+                    while (DeviceConnectionState == ConnectStates.TryingToLogOn
+                        && (DateTime.UtcNow - start).TotalMilliseconds < ConnectTimeout)
                     {
                         Thread.Sleep(10);
                     }
@@ -174,8 +182,8 @@ namespace VideoOS.Sdk.UI
                 }
             }
 
-            // A null device, no server connection, a rejected connect call or FailedToConnect all
-            // end here with no selection.
+            // A null device, no server connection, a rejected connect call, FailedToConnect or no
+            // callback in time all end here with no selection.
             _selectedAudioDevice = null;
             return false;
         }
@@ -351,6 +359,9 @@ namespace VideoOS.Sdk.UI
                 {
                     components.Dispose();
                 }
+                // The player is disconnected from its device, so no connection outlives the control.
+                if (disposing)
+                    SelectAudioDevice((AudioDevice)null);
             }
             finally
             {

@@ -181,19 +181,19 @@ namespace VideoOS.Common.Controls.GridView
             }
 
             /// <summary>
-            /// The numbers are parsed as whole ints in the current culture, with thousands
-            /// separators allowed. A number that does not parse, such as a decimal value like "1.5",
-            /// sorts after those that do, and such numbers sort among themselves by their text.
+            /// The numbers are parsed in the current culture, with thousands separators and a
+            /// fraction such as "1.5" allowed. A number that does not parse sorts after those that
+            /// do, and such numbers sort among themselves by their text.
             /// </summary>
             private int CompareNum(string x, string y)
             {
-                int X;
-                int Y;
+                double X;
+                double Y;
 
-                bool parsedX = int.TryParse(x, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | 
-                    NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out X);
-                bool parsedY = int.TryParse(y, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | 
-                    NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out Y);
+                bool parsedX = double.TryParse(x, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | 
+                    NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands | NumberStyles.AllowDecimalPoint, CultureInfo.CurrentCulture, out X);
+                bool parsedY = double.TryParse(y, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | 
+                    NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands | NumberStyles.AllowDecimalPoint, CultureInfo.CurrentCulture, out Y);
                 if (parsedX && parsedY)
                 {
                     return X.CompareTo(Y);

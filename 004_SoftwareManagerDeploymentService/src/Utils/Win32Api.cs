@@ -142,11 +142,11 @@ namespace SoftwareManagerDeploymentService.Utils
                 // The buffer is unmanaged memory owned by this struct; Clean must be called to
                 // free it, and calling SetTo twice without Clean leaks the first buffer.
                 Buffer = Marshal.StringToHGlobalUni(str);
-                // Length is in bytes and here counts the terminating null, two bytes per UTF-16
-                // character; "abc" gives (3 + 1) * 2 = 8. Strings over 32766 characters overflow
-                // the ushort.
-                Length = (ushort)((str.Length + 1) * 2);
-                MaximumLength = this.Length;
+                // Lengths are in bytes, two per UTF-16 character: Length leaves out the terminating
+                // null and MaximumLength counts it; "abc" gives 6 and 8. Strings over 32766
+                // characters overflow the ushort.
+                Length = (ushort)(str.Length * 2);
+                MaximumLength = (ushort)((str.Length + 1) * 2);
             }
             /// <summary>
             /// Returns a <see cref="T:System.String"/> that represents this instance.

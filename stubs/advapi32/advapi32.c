@@ -205,11 +205,23 @@ int LookupAccountName(const char *systemName, const char *accountName, uint8_t *
     return 1;
 }
 
-/* LSA's memory: mapped pages, whose addresses (as on 64-bit Windows) do not fit in 32 bits. */
+/* LSA's memory: mapped pages, whose addresses (as on 64-bit Windows) do not fit in 32 bits. The
+   mapping's size is kept in front of the block, for LsaFreeMemory. */
 static void *lsa_alloc(size_t size)
 {
-    void *memory = mmap(NULL, size, PROT_READ | PROT_WRITE, MAP_PRIVATE | MAP_ANONYMOUS, -1, 0);
-    return memory == MAP_FAILED ? NULL : memory;
+    size_t *memory = mmap(NULL, sizeof *memory + size, PROT_READ | PROT_WRITE, MAP_PRIVATE | MAP_ANONYMOUS, -1, 0);
+    if (memory == MAP_FAILED)
+        return NULL;
+    *memory = sizeof *memory + size;
+    return memory + 1;
+}
+
+/* Frees memory that an LSA call handed out. */
+uint32_t LsaFreeMemory(void *buffer)
+{
+    if (buffer != NULL)
+        munmap((size_t *)buffer - 1, ((size_t *)buffer)[-1]);
+    return STATUS_SUCCESS;
 }
 
 /* The policy handle only stands for the open policy. */
@@ -221,8 +233,7 @@ uint32_t LsaOpenPolicy(LSA_UNICODE_STRING *systemName, void *objectAttributes, u
 
 uint32_t LsaClose(void *handle)
 {
-    munmap(handle, 1);
-    return STATUS_SUCCESS;
+    return LsaFreeMemory(handle);
 }
 
 /* Lists the account's rights; STATUS_OBJECT_NAME_NOT_FOUND when it has none. */

@@ -183,17 +183,25 @@ namespace SoftwareManagerDeploymentService.Commands
 
             string privilege = string.Empty;
 
-            for (int i = 0; i < privilegeCount; i++)
+            try
             {
-                // Walks the LSA_UNICODE_STRING array returned by LsaEnumerateAccountRights; entry
-                // i starts at privileges + i * sizeof(LSA_UNICODE_STRING).
-                Win32Api.LSA_UNICODE_STRING lusPrivilege =
-                    (Win32Api.LSA_UNICODE_STRING)Marshal.PtrToStructure(IntPtr.Add(privileges, i * Marshal.SizeOf(typeof(Win32Api.LSA_UNICODE_STRING))),
-                            typeof(Win32Api.LSA_UNICODE_STRING));
+                for (int i = 0; i < privilegeCount; i++)
+                {
+                    // Walks the LSA_UNICODE_STRING array returned by LsaEnumerateAccountRights; entry
+                    // i starts at privileges + i * sizeof(LSA_UNICODE_STRING).
+                    Win32Api.LSA_UNICODE_STRING lusPrivilege =
+                        (Win32Api.LSA_UNICODE_STRING)Marshal.PtrToStructure(IntPtr.Add(privileges, i * Marshal.SizeOf(typeof(Win32Api.LSA_UNICODE_STRING))),
+                                typeof(Win32Api.LSA_UNICODE_STRING));
 
-                privilege = (lusPrivilege).ToString();
-                if (privilege == privilegeName)
-                    return true;
+                    privilege = (lusPrivilege).ToString();
+                    if (privilege == privilegeName)
+                        return true;
+                }
+            }
+            finally
+            {
+                // The array is LSA's memory, released with LsaFreeMemory.
+                Win32Api.LsaFreeMemory(privileges);
             }
 
             return false;

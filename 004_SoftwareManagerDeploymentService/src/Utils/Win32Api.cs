@@ -511,6 +511,12 @@ namespace SoftwareManagerDeploymentService.Utils
         internal static extern uint LsaClose(IntPtr ObjectHandle);
 
         /// <summary>
+        /// LSA free memory
+        /// </summary>
+        [DllImport("advapi32.dll", PreserveSig = true)]
+        internal static extern uint LsaFreeMemory(IntPtr Buffer);
+
+        /// <summary>
         /// Calls LocalFree WIN32 API
         /// </summary>
         [DllImport("kernel32.dll")]

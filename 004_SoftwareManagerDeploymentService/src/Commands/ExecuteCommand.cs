@@ -117,6 +117,7 @@ namespace SoftwareManagerDeploymentService.Commands
                 _watcherThreadStartedEvent.WaitOne();
             }
 
+            Process ext = null;
             try
             {
                 // The program is started without the quotes that SplitArguments keeps around it.
@@ -125,7 +126,7 @@ namespace SoftwareManagerDeploymentService.Commands
                 processStartInfo.UseShellExecute = false;
                 processStartInfo.CreateNoWindow = true;
 
-                Process ext = new Process();
+                ext = new Process();
                 ext.StartInfo = processStartInfo;
 
                 ext.Start();
@@ -210,6 +211,8 @@ namespace SoftwareManagerDeploymentService.Commands
 
                 if (watcherThread != null)
                     watcherThread.Join();
+                if (ext != null)
+                    ext.Dispose();
             }
         }
 

@@ -16,10 +16,11 @@ namespace VideoOS.Administrator.Framework
 
 		public ContextIdentifier(IContextIdentifier Original)
 		{
-			// The values are copied, so changes here never reach the original. The Type assignment
-			// after the copy is redundant.
+			// The values are copied, so changes here never reach the original. A context without a
+			// Type (e.g. made with the default constructor) is copied without one.
 			Values_ = new Dictionary<string, string>(Original.Values);
-			this.Type = Original.Type;
+			if (Original.Values.ContainsKey("Type"))
+				this.Type = Original.Type;
 		}
 
 		public string this[string index]

@@ -497,12 +497,13 @@ namespace VideoOS.Administrator.Framework
         /// </summary>
         public static void HideSplashScreen()
         {
-            // The form is closed from the calling thread and the splash thread is then joined.
-            // Without ShowSplashScreen first, SplashForm and SplashThread are null and there is
-            // nothing to close.
+            // The form is closed on the splash thread, which owns it, and that thread is then
+            // joined. Without ShowSplashScreen first, SplashForm and SplashThread are null and
+            // there is nothing to close; once closed, the thread has ended.
             if (SplashForm == null)
                 return;
-            SplashForm.Close();
+            if (SplashThread.IsAlive)
+                SplashForm.Invoke(new MethodInvoker(SplashForm.Close));
             SplashThread.Join();
         }
 

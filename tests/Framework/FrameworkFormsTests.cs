@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using VideoOS.Administrator.Framework;
 using VideoOS.Administrator.Framework.PropertyDialogs;
@@ -17,7 +20,7 @@ namespace Tests.Framework
         class Provider : ITreeChildNodeProvider10, IPropertyDialogTabProvider10, IContextMenuItemProvider10
         {
             public string Id { get; set; }
-            public string DialogId { get { return "TestDialog"; } }
+            public string DialogId { get; set; } = "TestDialog";
             public string DisplayText { get { return "Test dialog"; } }
             public List<TestNode> Nodes = new List<TestNode>();
             public List<IContextMenuItem10> Items = new List<IContextMenuItem10>();
@@ -43,12 +46,22 @@ namespace Tests.Framework
         {
             public List<string> Calls = new List<string>();
             public bool CancelSave;
-            public string Id { get { return "TestPane"; } }
+            public string Id { get; set; } = "TestPane";
             public void PreparePane(IContextIdentifier Context, out Control Panel) { Calls.Add("Prepare"); Panel = new Panel(); }
             public void SaveConfigData(IContextIdentifier Context, Control Panel, CancelEventArgs Cancel) { Calls.Add("Save"); Cancel.Cancel = CancelSave; }
             public void LoadConfigData(IContextIdentifier Context, Control Panel) { Calls.Add("Load"); }
             public void ClosePane(IContextIdentifier Context, Control Panel) { Calls.Add("Close"); }
             public void ConfigDataChanged(IContextIdentifier Context, Control Panel) { }
+        }
+
+        class Service : IService10
+        {
+            public string Id { get; set; }
+            public string Group { get { return "Test"; } }
+            public string DisplayText { get { return Id; } }
+            public int Priority { get { return 12000; } }
+            public bool IsLinkedToConfiguration { get { return false; } }
+            public void RestartService() { }
         }
 
         static IQuestionDialog10 Navigate
@@ -127,6 +140,54 @@ namespace Tests.Framework
         }
 
         [Fact]
+        public void ClosingTheQuestionKeepsTheChangedPane()
+        {
+            Pane pane = new Pane { Id = "KeptPane" };
+            ((IStatusPaneServer10)FrameworkManagers.StatusPaneManager).RegisterStatusPane(pane);
+            Assert.True(FrameworkManagers.StatusPaneManager.ShowStatusPane("KeptPane", new ContextIdentifier { Type = "A" }));
+            FrameworkManagers.StatusPaneManager.SetStatusPaneDirty(true);
+            try
+            {
+                // Closed from its title bar, the question answers Cancel: showing another pane
+                // does not drop the edits.
+                WhenShown<QuestionDialogForm>(f => f.Close());
+                Assert.False(FrameworkManagers.StatusPaneManager.ShowStatusPane("KeptPane", new ContextIdentifier { Type = "B" }));
+                Assert.Equal(new[] { "Prepare", "Load" }, pane.Calls);
+            }
+            finally
+            {
+                FrameworkManagers.StatusPaneManager.SetStatusPaneDirty(false);
+                FrameworkManagers.StatusPaneManager.ShowStatusPane("No status pane", null);
+            }
+        }
+
+        [Fact]
+        public void MenusAndToolbarsWithoutTopLevelItemsStayEmpty()
+        {
+            Provider children = new Provider { Id = "ChildrenOnly" };
+            children.Items.Add(new VideoOS.Administrator.Framework.ContextMenus.ContextMenuItem { DisplayText = "Child", Id = "Child", ParentId = "Parent" });
+            FrameworkManagers.ContextMenuManager.RegisterContextMenuType(children);
+            MenuStrip menu = new MenuStrip();
+            ToolStrip strip = new ToolStrip();
+            FrameworkManagers.ContextMenuManager.FillMenu(menu.Items, "ChildrenOnly", new ContextIdentifier { Type = "ChildrenOnly" });
+            FrameworkManagers.ContextMenuManager.FillToolbar(strip.Items, "ChildrenOnly", new ContextIdentifier { Type = "ChildrenOnly" });
+            Assert.Empty(menu.Items);
+            Assert.Empty(strip.Items);
+        }
+
+        [Fact]
+        public void MainMenuTakesAContextWithoutTypeAndServicesOfOnePriority()
+        {
+            IServiceServer10 services = FrameworkManagers.ServiceManager;
+            services.RegisterService(new Service { Id = "Recorder" });
+            services.RegisterService(new Service { Id = "Events" });
+            MenuStrip menu = new MenuStrip();
+            FrameworkManagers.ContextMenuManager.FillMenu(menu.Items, "MainMenu", new ContextIdentifier());
+            ToolStripMenuItem servicesMenu = (ToolStripMenuItem)menu.Items[1];
+            Assert.Equal(2, servicesMenu.DropDownItems.Cast<ToolStripItem>().Count(i => i.Text.Contains("Recorder") || i.Text.Contains("Events")));
+        }
+
+        [Fact]
         public void MenusAndToolbarsFillFromProvidersAndClicksRunUnderTheWriteLock()
         {
             bool locked = false;
@@ -175,6 +236,64 @@ namespace Tests.Framework
             Assert.Equal(new[] { "Load", "Save", "Close" }, tabs.Nodes[0].Calls);
             Assert.Equal(new[] { "Load", "Close" }, tabs.Nodes[1].Calls);
             Assert.Equal("original", Value("Dialog/Value"));
+        }
+
+        [Fact]
+        public void AnotherPropertyDialogOpensOnceTheOpenOneHasSavedAndReleasedItsTab()
+        {
+            Provider outer = new Provider { Id = "Root", DialogId = "OuterDialog" };
+            outer.Nodes.Add(new TestNode("General", "General", 1));
+            Provider inner = new Provider { Id = "Root", DialogId = "InnerDialog" };
+            inner.Nodes.Add(new TestNode("Inner", "Inner", 1));
+            ((IPropertyDialogServer10)FrameworkManagers.PropertyDialogManager).RegisterPropertyDialog(outer);
+            ((IPropertyDialogServer10)FrameworkManagers.PropertyDialogManager).RegisterPropertyDialog(inner);
+
+            WhenShown<PropertyDialogForm>(f =>
+            {
+                // The open dialog is hidden while the other one shows.
+                WhenShown<PropertyDialogForm>(n => ((Button)Find(n, c => c.Name == "DialogCancelButton")).PerformClick());
+                FrameworkManagers.PropertyDialogManager.ShowPropertyDialog("InnerDialog", new ContextIdentifier { Type = "Camera" });
+                ((Button)Find(f, c => c.Name == "DialogCancelButton")).PerformClick();
+            });
+            FrameworkManagers.PropertyDialogManager.ShowPropertyDialog("OuterDialog", new ContextIdentifier { Type = "Camera" });
+
+            // Saved and released before the other dialog, loaded again after it.
+            Assert.Equal(new[] { "Load", "Save", "Load", "Close" }, outer.Nodes[0].Calls);
+            Assert.Equal(new[] { "Load", "Close" }, inner.Nodes[0].Calls);
+        }
+
+        [Fact]
+        public void HelpInAPropertyDialogWithoutATabIsTheDialogsOwn()
+        {
+            using (PropertyDialogForm form = new PropertyDialogForm())
+                typeof(Control).GetMethod("OnHelpRequested", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { new HelpEventArgs(Point.Empty) });
+        }
+
+        [Fact]
+        public void TheSplashScreenIsClosedOnItsOwnThread()
+        {
+            // The splash screen shows once per framework: this one runs in a domain of its own,
+            // with a configuration folder of its own.
+            string configuration = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(configuration, "Splash"));
+            AppDomain domain = AppDomain.CreateDomain("Splash", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.DoCallBack(ShowAndHideTheSplashScreen);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configuration);
+                AppDomain.Unload(domain);
+            }
+        }
+
+        static void ShowAndHideTheSplashScreen()
+        {
+            // A control used from a thread that does not own it throws, as under a debugger.
+            Control.CheckForIllegalCrossThreadCalls = true;
+            FrameworkManagers.ShowSplashScreen();
+            FrameworkManagers.HideSplashScreen();
         }
     }
 }

@@ -88,10 +88,11 @@ namespace VideoOS.Administrator.Framework.ContextMenus
 					}
 				}
 
-				// With no items at all, BuildMenu below would throw, because it looks up the ""
-				// key without checking it. An item whose ParentId names no item is never shown,
-				// since only ids reachable from "" are visited.
-				if (ContextMenuItems.Count == 0)
+				// With no top-level items (none at all, or only child items) there is no menu to
+				// show, and BuildMenu below would throw, because it looks up the "" key without
+				// checking it. An item whose ParentId names no item is never shown, since only ids
+				// reachable from "" are visited.
+				if (!ContextMenuItems.ContainsKey(""))
 					return;
 
 				FrameworkManagers.SetFocusedControl(this);
@@ -158,7 +159,9 @@ namespace VideoOS.Administrator.Framework.ContextMenus
 				}
 			}
 
-			BuildMenu(menu, ContextMenuItems, "");
+			// With no top-level items the menu stays empty.
+			if (ContextMenuItems.ContainsKey(""))
+				BuildMenu(menu, ContextMenuItems, "");
 		}
 
 		private void BuildMenu(ToolStripItemCollection menuItemCollection, Dictionary<string, List<IContextMenuItem10>> ContextMenuItems, string ParentId)
@@ -304,7 +307,9 @@ namespace VideoOS.Administrator.Framework.ContextMenus
 				}
 			}
 
-			BuildToolbar(toolbar, ContextMenuItems, "");
+			// With no top-level items the toolbar stays empty.
+			if (ContextMenuItems.ContainsKey(""))
+				BuildToolbar(toolbar, ContextMenuItems, "");
 		}
 
         private void BuildToolbar(ToolStripItemCollection toolbar, Dictionary<string, List<IContextMenuItem10>> ContextMenuItems, string ParentId)

@@ -153,9 +153,9 @@ namespace VideoOS.Administrator.Framework.ContextMenus
             {
                 if (a.Group != "Hidden")
                 {
-                    // SortedList.Add throws ArgumentException if two visible services share a
-                    // priority.
-                    services.Add(a.Priority, a);
+                    // Only the priorities are read below, so services that share a priority
+                    // share one entry.
+                    services[a.Priority] = a;
 
                     // Restart specific service
                     MenuItems.Add(new ContextMenuItem

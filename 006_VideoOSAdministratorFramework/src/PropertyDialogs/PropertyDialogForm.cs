@@ -436,6 +436,7 @@ namespace VideoOS.Administrator.Framework.PropertyDialogs
                     pdi.Type.RemoveTreeChildNodeEvent -= new VideoOS.Administrator.Framework.Tree.BaseTreeManager<VideoOS.Administrator.PluginInterfaces.ITabTreeNode10>.RemoveTreeChildNodeDelegate(TreeManager_RemoveTreeChildNodeEvent);
                     pdi.Type.UpdateTreeNodeEvent -= new VideoOS.Administrator.Framework.Tree.BaseTreeManager<VideoOS.Administrator.PluginInterfaces.ITabTreeNode10>.UpdateTreeNodeDelegate(TreeManager_UpdateTreeNodeEvent);
                     pdi.Type.SelectTreeNodeEvent -= new VideoOS.Administrator.Framework.Tree.BaseTreeManager<VideoOS.Administrator.PluginInterfaces.ITabTreeNode10>.SelectTreeNodeDelegate(TreeManager_SelectTreeNodeEvent);
+                    pdi.Type.DeleteSelectedTreeNodeEvent -= new BaseTreeManager<PluginInterfaces.ITabTreeNode10>.DeleteSelectedTreeNodeDelegate(Type_DeleteSelectedTreeNodeEvent);
                     pdi.Type.BeginUpdateEvent -= new EventHandler(Type_BeginUpdateEvent);
                     pdi.Type.EndUpdateEvent -= new EventHandler(Type_EndUpdateEvent);
 
@@ -820,7 +821,9 @@ namespace VideoOS.Administrator.Framework.PropertyDialogs
 
         private void PropertyDialogForm_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            FrameworkManagers.HelpManager.ShowHelp(ActiveControl, "Framework/", SelectedTab.Id);
+            // With no tab selected (none loaded yet, or its node deleted) the dialog's own help is
+            // asked for.
+            FrameworkManagers.HelpManager.ShowHelp(ActiveControl, "Framework/", SelectedTab == null ? "" : SelectedTab.Id);
         }
 
         /// <summary>

@@ -84,7 +84,7 @@ namespace VideoOS.Administrator.Framework.PropertyDialogs
 
 					// The open dialog must give up its current node before the new dialog opens,
 					// so that pending edits on the current tab are settled.
-					if(!ActiveDialog.Type.TrySelectNode(CurrentNode))
+					if(!ActiveDialog.Type.TrySelectNode(null))
 						return false;
 
 					// Ask to save config changes by first level PropertyDialog
@@ -143,19 +143,27 @@ namespace VideoOS.Administrator.Framework.PropertyDialogs
 
 						// A dialog with no tabs is never shown or pushed.
 						if (NewDialog.Tabs.Count < 1)
+						{
+							FrameworkManagers.SetFocusedControl(null);
 							return RetVal;
+						}
 
 						NewDialog.Prepare();
-						// The instance is pushed before ShowDialog and popped after it, so
-						// ActiveDialog always points to the dialog on screen.
+						// The instance is pushed before ShowDialog and popped after it, also when
+						// it throws, so ActiveDialog always points to the dialog on screen.
 						this.ActiveDialogs.Push(NewDialog);
 						PropertyDialogForm PrevVisibleDialog = this.VisibleDialog;
 						this.VisibleDialog = NewDialog.Dialog;
 
-						RetVal = NewDialog.Dialog.ShowDialog(NewDialog, PrevVisibleDialog);
-
-						ActiveDialogs.Pop();
-						this.VisibleDialog = PrevVisibleDialog;
+						try
+						{
+							RetVal = NewDialog.Dialog.ShowDialog(NewDialog, PrevVisibleDialog);
+						}
+						finally
+						{
+							ActiveDialogs.Pop();
+							this.VisibleDialog = PrevVisibleDialog;
+						}
 					}
 					FrameworkManagers.SetFocusedControl(null);
 				}

@@ -61,11 +61,13 @@ namespace VideoOS.Administrator.Framework.StatusPanes
                 StatusPaneControl_.BeginInvoke(new ChangeConfigDataActiveStatusPaneDelegate(ChangeConfigDataActiveStatusPane));
                 return;
             }
-            // The finally block makes sure EndWrite runs even if the pane's callback throws.
+            // The finally block makes sure EndWrite runs even if the pane's callback throws. A
+            // queued call finds no pane when the pane was closed meanwhile.
             FrameworkManagers.ConfigurationManager.BeginWrite();
             try
             {
-                ActiveStatusPane.ConfigDataChanged(ActiveContext, ActiveControl);
+                if (ActiveStatusPane != null)
+                    ActiveStatusPane.ConfigDataChanged(ActiveContext, ActiveControl);
             }
             finally
             {
@@ -164,9 +166,12 @@ namespace VideoOS.Administrator.Framework.StatusPanes
                     FrameworkManagers.ConfigurationManager.BeginWrite();
                     try
                     {
-                        // Any answer other than "Save" discards the edits: the flag is cleared
-                        // without saving.
-                        if (FrameworkManagers.QuestionDialogManager.ShowQuestionDialog("Navigate", null) == "Save")
+                        // "Discard" clears the flag without saving; "Cancel" (the dialog closed)
+                        // keeps the pane and its edits.
+                        string answer = FrameworkManagers.QuestionDialogManager.ShowQuestionDialog("Navigate", null);
+                        if (answer == "Cancel")
+                            return false;
+                        if (answer == "Save")
                         {
                             CancelEventArgs cancelEventArgs = new CancelEventArgs();
                             Save(cancelEventArgs);
@@ -356,7 +361,11 @@ namespace VideoOS.Administrator.Framework.StatusPanes
                 }
                 if (IsActiveDirty)
                 {
-                    if (FrameworkManagers.QuestionDialogManager.ShowQuestionDialog("Navigate", null) == "Save")
+                    string answer = FrameworkManagers.QuestionDialogManager.ShowQuestionDialog("Navigate", null);
+                    // "Cancel" (the dialog closed) keeps the focus, the pane and its edits.
+                    if (answer == "Cancel")
+                        Cancel.Cancel = true;
+                    else if (answer == "Save")
                     {
                         // The caller's Cancel is passed through, so a pane that cancels its save
                         // also cancels the focus change.

@@ -24,7 +24,7 @@ namespace VideoOS.Administrator.Framework
 		{
 			get
 			{
-				return string.Format("{0} Management Application", "XProtect Management Application");
+				return string.Format(GetResourceString("ProductName_1"), GetResourceString("ProductSeries"));
 			}
 		}
 

@@ -89,6 +89,7 @@ namespace VideoOS.Administrator.Framework.Configuration
                 foreach (XmlElement ChildRestorePoint in RestorePointNode.SelectNodes("RestorePoint"))
                 {
                     RestorePoint ChildRestorePoint_ = new RestorePoint();
+                    ChildRestorePoint_.Parent = this;
                     // Invalid children are skipped silently, while valid siblings are kept.
                     if (ChildRestorePoint_.Load(ChildRestorePoint))
                         RestorePoints.Add(ChildRestorePoint_);

@@ -43,9 +43,10 @@ namespace VideoOS.Administrator.Framework.QuestionDialogs
             HeaderCenterIcon.BackgroundImage = Center;
             HeaderRightIcon.Image = Right;
 
-            // The bar height follows the left image, so Left must not be null. A changed Height
-            // raises Resize, which positions the images.
+            // The bar height follows the left image, so Left must not be null. The images are
+            // positioned also when the Height is unchanged and raises no Resize.
             this.Height = HeaderLeftIcon.Image.Height;
+            DialogTopBar_Resize(this, EventArgs.Empty);
             this.Update();
         }
         /// <summary> 

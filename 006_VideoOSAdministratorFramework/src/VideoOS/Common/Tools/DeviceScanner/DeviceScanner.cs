@@ -140,10 +140,11 @@ namespace VideoOS.Common.Tools.DeviceScanner
             {
                 Device.State = Device.DeviceState.UnDetermined;
 
-                // The count drops only when the state has left UnDetermined. This runs outside
-                // lockObject.
+                // The count drops only when the state has left UnDetermined, under lockObject as
+                // the other threads' reads and writes.
                 if (Device.State != Device.DeviceState.UnDetermined)
-                    UnDeterminedCount--;
+                    lock (lockObject)
+                        UnDeterminedCount--;
             }
             finally
             {

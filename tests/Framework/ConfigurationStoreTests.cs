@@ -51,6 +51,46 @@ namespace Tests.Framework
         }
 
         [Fact]
+        public void SavesNamesThatAreNoXmlNamesAndReadsAFileEditedByHand()
+        {
+            ConfigurationManager store = FrameworkManagers.ConfigurationManager;
+            ((IConfigurationNode10)store.RootNode["Names"]).CreateNamedNode("Camera {0}")["Name"].Value = "front";
+            SetValue("Names/2nd", "back");
+            store.Save();
+            ConfigurationManager next = new ConfigurationManager();
+            Assert.Equal("front", next.RootNode["Names/Camera 0/Name"].Value);
+            Assert.Equal("back", next.RootNode["Names/2nd"].Value);
+
+            // The tree's own writer, from the top node.
+            var doc = new System.Xml.XmlDocument();
+            doc.AppendChild(doc.CreateElement("Configuration"));
+            store.RootNode.AddToXmlDocument(doc, doc.DocumentElement);
+            doc.LoadXml(doc.OuterXml);
+            next.Load(doc.DocumentElement);
+            Assert.Equal("back", next.RootNode["Names/2nd"].Value);
+
+            // Comments, and a section written as an element with attributes.
+            File.WriteAllText(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "VideoOS", "Administrator", "Configuration.xml"),
+                "<Configuration><!-- servers --><Hosts><Host Name=\"SRV1\" /></Hosts><Mode><!-- kept -->Save</Mode></Configuration>");
+            next = new ConfigurationManager();
+            Assert.Equal(new[] { "Hosts/", "Mode" }, next.RootNode.Children.Select(c => c.NodeName));
+            Assert.Equal("SRV1", next.RootNode["Hosts/Host/Name"].Value);
+            Assert.Equal("Save", next.RootNode["Mode"].Value);
+        }
+
+        [Fact]
+        public void AMoveOntoATakenNameKeepsTheNode()
+        {
+            SetValue("Move/Camera/Name", "one");
+            SetValue("Move/Other/Name", "two");
+            SetValue("Move/Host/Camera/Name", "three");
+            VideoOS.Administrator.Configuration.ConfigurationNode move = FrameworkManagers.ConfigurationManager.RootNode["Move"];
+            Assert.Throws<ArgumentException>(() => move.RenameNode("Camera", "Other"));
+            Assert.Throws<ArgumentException>(() => move.MoveNode("Camera", move["Host"]));
+            Assert.Equal("one", Value("Move/Camera/Name"));
+        }
+
+        [Fact]
         public void RestorePointLevelRollsBackOrKeepsItsChanges()
         {
             ConfigurationManager store = FrameworkManagers.ConfigurationManager;

@@ -14,9 +14,9 @@ namespace VideoOS.Administrator.Configuration
         {
             if (Node.HasValue)
             {
-                // NodeName of a value node has no "/" suffix, so it can be used as an element
-                // name.
-                XmlElement e = doc.CreateElement(Node.NodeName);
+                // NodeName of a value node has no "/" suffix; names that are no XML names (a
+                // space, a leading digit) are written encoded and decoded again when read.
+                XmlElement e = doc.CreateElement(XmlConvert.EncodeLocalName(Node.NodeName));
                 e.InnerText = Node.Value;
                 currentElem.AppendChild(e);
                 return true;
@@ -27,7 +27,7 @@ namespace VideoOS.Administrator.Configuration
             // currentElem with no wrapping element.
             if (Node.NodeName.Replace("/","") != "")
             {
-                XmlElement e = doc.CreateElement(Node.NodeName.Replace("/", ""));
+                XmlElement e = doc.CreateElement(XmlConvert.EncodeLocalName(Node.NodeName.Replace("/", "")));
                 foreach (IConfigurationNode10 node in Node.Children)
                 {
                     if (AddToXmlDocument(node, doc, e))
@@ -64,24 +64,32 @@ namespace VideoOS.Administrator.Configuration
 
             foreach (XmlNode child in nodeToAdd.ChildNodes)
             {
+                // Comments and stray text between elements are no settings.
+                if (child.NodeType != XmlNodeType.Element)
+                    continue;
+                string name = XmlConvert.DecodeName(child.Name);
                 if (child.HasChildNodes)
                 {
-                    // An element whose first child is text or CDATA is stored as a value, and any
-                    // other children it has are ignored.
-                    if (child.FirstChild.NodeType == XmlNodeType.Text || child.FirstChild.NodeType == XmlNodeType.CDATA)
-                        node[child.Name].Value = child.InnerText;
+                    // An element whose first child is text or CDATA, or that holds no elements
+                    // (text after a comment), is stored as a value, and any other children it has
+                    // are ignored.
+                    if (child.FirstChild.NodeType == XmlNodeType.Text || child.FirstChild.NodeType == XmlNodeType.CDATA || child.SelectSingleNode("*") == null)
+                        node[name].Value = child.InnerText;
                     else if (recursive)
                     {
-                        IConfigurationNode10 child1 = node[child.Name];
+                        IConfigurationNode10 child1 = node[name];
                         AddXmlNodeToConfigurationNode(child1, child, recursive);
 
                     }
                     continue;
                 }
-                // An element written as a start and end tag with no content becomes an
-                // empty-string value, while a self-closing "<x/>" is skipped.
-                if (!child.OuterXml.EndsWith("/>"))
-                    node[child.Name].Value = "";
+                // Read recursively, an element with attributes and no content is a section of its
+                // attributes. Otherwise an element written as a start and end tag with no content
+                // becomes an empty-string value, while a self-closing "<x/>" is skipped.
+                if (recursive && child.Attributes.Count > 0)
+                    AddXmlNodeToConfigurationNode(node[name], child, recursive);
+                else if (!child.OuterXml.EndsWith("/>"))
+                    node[name].Value = "";
             }
         }
     }

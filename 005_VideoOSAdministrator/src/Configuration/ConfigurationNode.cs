@@ -360,8 +360,11 @@ namespace VideoOS.Administrator.Configuration
             // The indexer creates the child if it does not exist, so moving a missing name moves a
             // new empty node instead of failing.
             ConfigurationNode node = this[nodeid];
-            // The old key is removed before the new host adds it, so moving a node onto its own
-            // parent under the same name does not collide.
+            // A host that holds another node of that name refuses it before the node leaves this
+            // parent. The old key is removed before the new host adds it, so moving a node onto
+            // its own parent under the same name does not collide.
+            if (NewHostNode.HasNode(nodeid) && NewHostNode.SubNodes_[nodeid.ToLower()] != node)
+                throw new ArgumentException("The node already has a child named " + nodeid + ".");
             SubNodes_.Remove(nodeid.ToLower());
             NewHostNode.AddNode(nodeid.ToLower(), node);
             FireConfigurationChange();
@@ -378,10 +381,12 @@ namespace VideoOS.Administrator.Configuration
             if (SubNodes_ == null)
                 throw new InvalidOperationException("Cannot move a node from a parent node that have no children.");
             ConfigurationNode node = this[nodeid];
+            // A host that already has another node of the new name refuses it before the node
+            // leaves this parent, so the node is kept.
+            if (NewHostNode.HasNode(newnodeid) && NewHostNode.SubNodes_[newnodeid.ToLower()] != node)
+                throw new ArgumentException("The node already has a child named " + newnodeid + ".");
             SubNodes_.Remove(nodeid.ToLower());
             // The new name is set before re-adding so NodeName and the dictionary key agree.
-            // Adding to a host that already has that key throws from Dictionary.Add after the node
-            // has left this parent.
             node.NodeName = newnodeid;
             NewHostNode.AddNode(newnodeid.ToLower(), node);
             FireConfigurationChange();
@@ -485,10 +490,11 @@ namespace VideoOS.Administrator.Configuration
         public bool AddToXmlDocument(XmlDocument doc, XmlElement currentElem)
         {
             // Writes NodeName_ rather than NodeName, so the "/" suffix never reaches the XML
-            // element name.
+            // element name; names that are no XML names (a space, a leading digit) are written
+            // encoded, as ConfigurationHelperMethods writes and reads them.
             if (Value_ != null)
             {
-                XmlElement e = doc.CreateElement(NodeName_);
+                XmlElement e = doc.CreateElement(XmlConvert.EncodeLocalName(NodeName_));
                 e.InnerText = Value_;
                 currentElem.AppendChild(e);
                 return true;
@@ -497,11 +503,11 @@ namespace VideoOS.Administrator.Configuration
             bool wasAnyChildren = false;
             if (SubNodes_ != null && SubNodes_.Count > 0)
             {
-                // The unnamed top node writes its children straight into currentElem instead of
-                // wrapping them in an element.
-                if (NodeName_ != null)
+                // The unnamed top node (no name or "") writes its children straight into
+                // currentElem instead of wrapping them in an element.
+                if (!string.IsNullOrEmpty(NodeName_))
                 {
-                    XmlElement e = doc.CreateElement(NodeName_);
+                    XmlElement e = doc.CreateElement(XmlConvert.EncodeLocalName(NodeName_));
                     foreach (ConfigurationNode node in this)
                     {
                         if (node.AddToXmlDocument(doc, e))
@@ -633,8 +639,11 @@ namespace VideoOS.Administrator.Configuration
         /// </summary>
         public void DeleteUnchangedValues()
         {
+            if (SubNodes_ == null)
+                return;
             List<ConfigurationNode> toDelete = new List<ConfigurationNode>();
-            foreach (ConfigurationNode node in this.Children)
+            // All subsections, as Children hides the empty ones this removes.
+            foreach (ConfigurationNode node in SubNodes_.Values)
             {
                 if (node.HasValue)
                 {
@@ -649,8 +658,7 @@ namespace VideoOS.Administrator.Configuration
                 else
                     node.DeleteUnchangedValues();
             }
-            // Removal happens after the loop because Children is a live enumeration over
-            // SubNodes_.
+            // Removal happens after the loop because the loop enumerates SubNodes_.
             foreach (ConfigurationNode node in toDelete)
             {
                 SubNodes_.Remove(node.NodeName_.ToLower());

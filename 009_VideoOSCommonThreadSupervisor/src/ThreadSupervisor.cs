@@ -12,23 +12,25 @@ namespace VideoOS.Common.ThreadSupervisor
     {
         public static bool WaitAll(WaitHandle[] waitHandles, int millisecondsTimeout)
         {
-            // Milliseconds go through TimeSpan; a value of -1 becomes a negative span, which the
-            // STA path treats as already expired.
+            // Milliseconds go through TimeSpan; a value of -1 (Timeout.Infinite) becomes
+            // Timeout.InfiniteTimeSpan, which waits without end.
             return WaitAll(waitHandles, new TimeSpan(0, 0, 0, 0, millisecondsTimeout));
         }
         public static bool WaitAll(WaitHandle[] waitHandles, TimeSpan timeout)
         {
             // WaitHandle.WaitAll with several handles throws on an STA thread, so here each handle
             // is awaited in turn against one shared deadline; any timeout returns false at once.
-            if (System.Threading.Thread.CurrentThread.GetApartmentState() == ApartmentState.STA)
+            // WaitHandle.WaitAll also throws on no handles, which this loop finds all set.
+            if (System.Threading.Thread.CurrentThread.GetApartmentState() == ApartmentState.STA || waitHandles.Length == 0)
             {
                 DateTime start = DateTime.Now;
                 foreach (WaitHandle wh in waitHandles)
                 {
                     // Remaining budget, not elapsed time: with a 5000 ms timeout and 1200 ms
-                    // already spent, the next handle gets 3800 ms.
-                    TimeSpan elapsedTime = timeout - (DateTime.Now - start);
-                    if (elapsedTime <= TimeSpan.Zero)
+                    // already spent, the next handle gets 3800 ms. An infinite timeout stays
+                    // infinite for every handle.
+                    TimeSpan elapsedTime = timeout == Timeout.InfiniteTimeSpan ? timeout : timeout - (DateTime.Now - start);
+                    if (elapsedTime <= TimeSpan.Zero && timeout != Timeout.InfiniteTimeSpan)
                         return false;
                     if (!wh.WaitOne(elapsedTime))
                         return false;
@@ -75,7 +77,12 @@ namespace VideoOS.Common.ThreadSupervisor
         public List<Thread> Abort()
         {
             List<Thread> allHanging = new List<Thread>();
-            foreach (IThreadManager10 tm in _threadManagers)
+            // A copy taken under the lock, as in Shutdown, so managers can register and unregister
+            // meanwhile.
+            IList<IThreadManager10> threadManagers;
+            lock (_thisLock)
+                threadManagers = new List<IThreadManager10>(_threadManagers);
+            foreach (IThreadManager10 tm in threadManagers)
             {
                 IList<Thread> hanging = tm.HangingThreads();
                 if (hanging != null)

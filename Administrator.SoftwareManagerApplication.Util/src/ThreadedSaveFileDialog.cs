@@ -100,7 +100,7 @@ namespace Administrator.SoftwareManagerApplication.Util
 			set { _overwritePrompt = value; }
 		}
 
-		private void ShowDialog(object data)
+		private void ShowDialog(object owner)
 		{
 			_threadStartedEvent.Set();
 
@@ -113,7 +113,7 @@ namespace Administrator.SoftwareManagerApplication.Util
 			dialog.DefaultExt = _defaultExt;
 			dialog.OverwritePrompt = _overwritePrompt;
 			
-			DialogResult result = dialog.ShowDialog((IWin32Window)data);
+			DialogResult result = dialog.ShowDialog((IWin32Window)owner);
 			
 			// Raised on the dialog thread, which is not the owner's thread except under Mono;
 			// handlers must marshal any work on controls back to their own thread.

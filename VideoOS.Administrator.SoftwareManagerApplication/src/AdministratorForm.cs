@@ -194,20 +194,20 @@ namespace VideoOS.Administrator.SoftwareManagerApplication
         /// rest of the collection is still sorted. If it is out of order, it is removed and
         /// re-inserted with the same binary search.
         /// </summary>
-        private void UpdateTreeNode(Aga.Controls.Tree.Node.NodeCollection ParentCollection, AdministratorTreeNode newNode)
+        private void UpdateTreeNode(Aga.Controls.Tree.Node.NodeCollection ParentCollection, AdministratorTreeNode existingNode)
         {
-            int existingNodeIndex = ParentCollection.IndexOf(newNode);
+            int existingNodeIndex = ParentCollection.IndexOf(existingNode);
 
             // Check down
             if (existingNodeIndex > 0)
             {
-                int compareResult = newNode.CompareTo(ParentCollection[existingNodeIndex - 1] as AdministratorTreeNode);
+                int compareResult = existingNode.CompareTo(ParentCollection[existingNodeIndex - 1] as AdministratorTreeNode);
                 if (compareResult > 0)
                 {
                     ParentCollection.RemoveAt(existingNodeIndex);
 
                     // Now try and put it back in the correct position
-                    AddTreeNode(ParentCollection, newNode);
+                    AddTreeNode(ParentCollection, existingNode);
 
                     return;
                 }
@@ -216,13 +216,13 @@ namespace VideoOS.Administrator.SoftwareManagerApplication
             // Check Up
             if (existingNodeIndex < ParentCollection.Count - 1)
             {
-                int compareResult = newNode.CompareTo(ParentCollection[existingNodeIndex + 1] as AdministratorTreeNode);
+                int compareResult = existingNode.CompareTo(ParentCollection[existingNodeIndex + 1] as AdministratorTreeNode);
                 if (compareResult < 0)
                 {
                     ParentCollection.RemoveAt(existingNodeIndex);
 
                     // Now try and put it back in the correct position
-                    AddTreeNode(ParentCollection, newNode);
+                    AddTreeNode(ParentCollection, existingNode);
 
                     return;
                 }

@@ -18,7 +18,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin
         /// Fixed column index of the status cell in the pane's grid; it has to match the pane's
         /// column layout or the text lands in another column.
         /// </summary>
-        private int statusCol = 7;
+        private int statusCol = (int)ServerGridColumn.Status;
 
         #endregion // Private Members
 

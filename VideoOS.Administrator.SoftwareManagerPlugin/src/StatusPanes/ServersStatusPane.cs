@@ -305,7 +305,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.StatusPanes
 
                 // Tasks for the host are stopped before its state and configuration are removed,
                 // so running tasks do not report back for a host that is gone.
-                Plugin.SMManager.StopHostTasks(new[] { hostID }, (StopLevels)2);
+                Plugin.SMManager.StopHostTasks(new[] { hostID }, StopLevels.STOPALLRUNS);
                 Plugin.SMManagerTest.StopHostTasks(new[] { hostID });
 
                 _packageInformation.Remove(hostID);

@@ -136,7 +136,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.Configuration
                         // Username including domain, "DOMAIN\USER" or "USER"
                         string user = host.Attributes["UserName"] != null ? host.Attributes["UserName"].InnerText : string.Empty;
                         string[] split = user.Split('\\');
-                        string password, domain;
+                        string username, domain;
                         // One part keeps the whole value with an empty domain. Two parts put the
                         // domain first. Three or more parts leave both empty, which sends the host
                         // to default credentials below. A missing or empty UserName also ends up
@@ -146,18 +146,18 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.Configuration
                             case 1:
                                 {
                                     domain = "";
-                                    password = user;
+                                    username = user;
                                     break;
                                 }
                             case 2:
                                 {
                                     domain = split[0];
-                                    password = split[1];
+                                    username = split[1];
                                     break;
                                 }
                             default:
                                 domain = "";
-                                password = "";
+                                username = "";
                                 break;
                         }
 
@@ -182,10 +182,10 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.Configuration
                             // leave unknown ID
                         }
                         Guid immutableHostId;
-                        bool validImutableHostIdProvided = Guid.TryParse(immutableHostIdString, out immutableHostId);
+                        bool validImmutableHostIdProvided = Guid.TryParse(immutableHostIdString, out immutableHostId);
                         // An absent or unparseable ID gets a fresh GUID. It is written to the file
                         // only when Save next runs.
-                        if (!validImutableHostIdProvided)
+                        if (!validImmutableHostIdProvided)
                         {
                             immutableHostId = Guid.NewGuid();
                         }
@@ -195,7 +195,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.Configuration
                         // An empty user value or the DefaultCredentials flag shares the single
                         // default credentials object. ChangeDefaultCredentials later rebuilds
                         // exactly these hosts.
-                        if (string.IsNullOrEmpty(password) || useDefaultCredentials)
+                        if (string.IsNullOrEmpty(username) || useDefaultCredentials)
                         {
                             info = new ExtendedHostInfo(hostName, _defaultCredentials, true, immutableHostId);   // Credentials are needed for managing WMI connection
                         }
@@ -203,7 +203,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.Configuration
                         {
                             // The file never holds a password, so an empty one is passed here. It
                             // can only be set again through the change methods.
-                            info = new ExtendedHostInfo(hostName, password, "", domain, false, immutableHostId);  // Credentials are needed for managing WMI connection
+                            info = new ExtendedHostInfo(hostName, username, "", domain, false, immutableHostId);  // Credentials are needed for managing WMI connection
                         }
 
                         ServerHost server = HostFactory.WMIServerHost(info, hostRepositoryLocation);
@@ -216,9 +216,9 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.Configuration
                 // Only the first Path is read, so one library is active at a time.
                 if (repository != null)
                 {
-                    SoftwareManager.Core.Repository.Repository e = RepositoryFactory.FileShareRepository(repository.InnerText);
-                    _repositoryID = e.ID;
-                    _repositoryConfiguration.Add(e);
+                    SoftwareManager.Core.Repository.Repository library = RepositoryFactory.FileShareRepository(repository.InnerText);
+                    _repositoryID = library.ID;
+                    _repositoryConfiguration.Add(library);
                 }
             }
             catch (System.Exception)
@@ -356,15 +356,15 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.Configuration
         {
             // Hosts are collected first so the host collection is not changed while it is being
             // enumerated.
-            var hostIDs = new System.Collections.Generic.List<Host>();
+            var hostsToChange = new System.Collections.Generic.List<Host>();
             foreach (Host host in _hostConfigurations)
             {
                 if (host.LocalRepository != repositoryLocation)
                 {
-                    hostIDs.Add(host);
+                    hostsToChange.Add(host);
                 }
             }
-            foreach (Host host in hostIDs)
+            foreach (Host host in hostsToChange)
             {
                 _hostConfigurations.Remove(host.ID);
                 // The existing host info is reused, so only the library location changes.
@@ -401,7 +401,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.Configuration
                 username = userNameAndDomain[0];
             }
 
-            var hostIds = new List<Host>();
+            var hostsToChange = new List<Host>();
             foreach (Host host in _hostConfigurations)
             {
                 var existingInfo = host.Info as ExtendedHostInfo;
@@ -411,10 +411,10 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.Configuration
                 if (existingInfo.DefaultCredentials != useDefaultCredentials ||
                     (!useDefaultCredentials && existingInfo.User != username) || existingInfo.Domain != domain || existingInfo.Password != password)
                 {
-                    hostIds.Add(host);
+                    hostsToChange.Add(host);
                 }
             }
-            foreach (Host host in hostIds)
+            foreach (Host host in hostsToChange)
             {
                 var existingInfo = host.Info as ExtendedHostInfo;
                 // The existing immutable ID is kept so the rebuilt host keeps its identity in the
@@ -468,7 +468,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.Configuration
 
             // The password is held in memory only; Save writes just the user and domain.
             _defaultCredentials = new Credentials(username, password, domain);
-            var hostIds = new List<Host>();
+            var hostsToChange = new List<Host>();
             foreach (Host host in _hostConfigurations)
             {
                 var existingInfo = host.Info as ExtendedHostInfo;
@@ -476,10 +476,10 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.Configuration
                 // object. Hosts with explicit credentials keep theirs.
                 if (existingInfo!= null && existingInfo.DefaultCredentials)
                 {
-                    hostIds.Add(host);
+                    hostsToChange.Add(host);
                 }
             }
-            foreach (Host host in hostIds)
+            foreach (Host host in hostsToChange)
             {
                 var existingInfo = host.Info as ExtendedHostInfo;
                 Guid immutableHostId = Guid.NewGuid();
@@ -645,8 +645,8 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.Configuration
                     // read in Initialize.
                     defaultCredentialsAttr.Value = info.DefaultCredentials ? "true" : "false";
 
-                    XmlAttribute validImmutableHostIdProvidedAttr = doc.CreateAttribute("ImmutableHostId");
-                    validImmutableHostIdProvidedAttr.Value = info.ImmutableHostId.ToString();
+                    XmlAttribute immutableHostIdAttr = doc.CreateAttribute("ImmutableHostId");
+                    immutableHostIdAttr.Value = info.ImmutableHostId.ToString();
 
                     // Add attributes to host element
                     hostElem.Attributes.Append(nameAttr);
@@ -654,7 +654,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.Configuration
                     hostElem.Attributes.Append(qualifiedDNSNameAttr);
                     hostElem.Attributes.Append(userAttr);
                     hostElem.Attributes.Append(defaultCredentialsAttr);
-                    hostElem.Attributes.Append(validImmutableHostIdProvidedAttr);
+                    hostElem.Attributes.Append(immutableHostIdAttr);
 
                     // Add host to configuration element
                     serverConfElem.AppendChild(hostElem);
@@ -662,12 +662,12 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.Configuration
                 configElem.AppendChild(serverConfElem);
                 // Only the user and domain are written; no password attribute is ever stored.
                 var defaultCredentialsElem = doc.CreateElement("DefaultCredentials");
-                var username = doc.CreateAttribute("Username");
-                username.Value = _defaultCredentials.User;
-                var domain = doc.CreateAttribute("Domain");
-                domain.Value = _defaultCredentials.Domain;
-                defaultCredentialsElem.Attributes.Append(username);
-                defaultCredentialsElem.Attributes.Append(domain);
+                var usernameAttr = doc.CreateAttribute("Username");
+                usernameAttr.Value = _defaultCredentials.User;
+                var domainAttr = doc.CreateAttribute("Domain");
+                domainAttr.Value = _defaultCredentials.Domain;
+                defaultCredentialsElem.Attributes.Append(usernameAttr);
+                defaultCredentialsElem.Attributes.Append(domainAttr);
                 configElem.AppendChild(defaultCredentialsElem);
                 // Add Configuration to document and save document
                 doc.AppendChild(configElem);

@@ -32,8 +32,8 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin
 			{
 				if (task.Result == TaskResult.Success)
 				{
-					System.Collections.Generic.List<Package> _packages = task.Packages;
-					for (int i = 0; i < _packages.Count(); i++)
+					System.Collections.Generic.List<Package> packages = task.Packages;
+					for (int i = 0; i < packages.Count(); i++)
 					{
 						_control.UpdateGrid(task.Packages[i]);
 					}

@@ -489,14 +489,14 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.StatusPanes
             ServersStatusPaneControl pane = (ServersStatusPaneControl)Panel;
             pane.ServerGrid.OnValueChanged -= OnValueChanged;
             _stopThreads = true;
-            Guid[] tasks;
+            Guid[] testHostIDs;
             bool taken = false;
             try
             {
                 Monitor.Enter(_testLock, ref taken);
                 // The IDs are copied under the lock, so the stop and wait below work on a fixed
                 // set while the test thread may still change the list.
-                tasks = _lastTestIDs.ToArray();
+                testHostIDs = _lastTestIDs.ToArray();
             }
             finally
             {
@@ -504,12 +504,12 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.StatusPanes
                     Monitor.Exit(_testLock);
             }
 
-            if (tasks.Length > 0 && Plugin.SMManagerTest.IsTasksRunning(tasks))
+            if (testHostIDs.Length > 0 && Plugin.SMManagerTest.IsTasksRunning(testHostIDs))
             {
-                Plugin.SMManagerTest.StopHostTasks(tasks);
+                Plugin.SMManagerTest.StopHostTasks(testHostIDs);
 
                 WaitForTaskCompletionForm waitForTask = new WaitForTaskCompletionForm();
-                waitForTask.WaitForTestTasks(Plugin.SMManagerTest, tasks);
+                waitForTask.WaitForTestTasks(Plugin.SMManagerTest, testHostIDs);
             }
             _taskCounterThread.Join();
             // _testThread is only created by a test run. Joining an unstarted thread would throw.

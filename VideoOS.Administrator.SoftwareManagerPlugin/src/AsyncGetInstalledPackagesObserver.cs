@@ -60,11 +60,9 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin
                             // here.
                             if (task.Result == TaskResult.Success )
                             {
-                                List<InstalledPackage> installedPackages = task.Packages;
-
                                 // Package names are de-duplicated, keeping first-seen order; for
                                 // names A, B, A the cell gets A, B.
-                                foreach (InstalledPackage package in installedPackages)
+                                foreach (InstalledPackage package in task.Packages)
                                 {
                                     if (!packages.Contains(package.Name))
                                         packages.Add(package.Name);

@@ -20,7 +20,6 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.ResourceManagers
         {
             Assembly execAssembly = Assembly.GetExecutingAssembly();
             string baseName = execAssembly.GetName().Name;
-            string[] names = execAssembly.GetManifestResourceNames();
             // The name must match the embedded resource exactly, spaces and case included. For an
             // assembly named A, "Refresh 16 n p.png" becomes "A.OEM.Bitmaps.Refresh 16 n p.png".
             string finalName = baseName + ".OEM.Bitmaps." + resourcename;

@@ -80,7 +80,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin
                         // Result values not listed fall back to the Unknown text rather than
                         // leaving the cell stale.
                         default:
-                            _pane.UpdateGridCell(statusCol, _host.ID, String.Format(OEM.Localized.LocalizedStrings.Test, OEM.Localized.LocalizedStrings.TaskResultUnknown), task.Result); ;
+                            _pane.UpdateGridCell(statusCol, _host.ID, String.Format(OEM.Localized.LocalizedStrings.Test, OEM.Localized.LocalizedStrings.TaskResultUnknown), task.Result);
                             break;
                     }
                     break;

@@ -225,7 +225,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.Configuration
             {
                 // Any load failure ends up here. It keeps whatever hosts and library were read
                 // before the failure and shows an error dialog.
-                string message = Plugin.LocalizedStrings.GetString("MsgBoxErrorLoadingConfiguration", Plugin.Culture); ;
+                string message = Plugin.LocalizedStrings.GetString("MsgBoxErrorLoadingConfiguration", Plugin.Culture);
                 string caption = Plugin.LocalizedStrings.GetString("MsgBoxErrorCaption", Plugin.Culture);
                 Plugin.QuestionDialogServer.ShowQuestionDialog("Error", new string[] { message, caption });
             }
@@ -675,7 +675,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.Configuration
             }
             catch (System.Exception)
             {
-                string message = Plugin.LocalizedStrings.GetString("MsgBoxErrorSavingConfiguration", Plugin.Culture); ;
+                string message = Plugin.LocalizedStrings.GetString("MsgBoxErrorSavingConfiguration", Plugin.Culture);
                 string caption = Plugin.LocalizedStrings.GetString("MsgBoxErrorCaption", Plugin.Culture);
                 Plugin.QuestionDialogServer.ShowQuestionDialog("Error", new string[] { message, caption });
             }

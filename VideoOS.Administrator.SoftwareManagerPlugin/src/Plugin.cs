@@ -449,7 +449,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin
         }
         #endregion
 
-        #region Not supported functionality in draft 1.
+        #region Private delegates
         /// <summary>
         /// The signature matches FrameworkManagers.Shutdown, so BeginInvoke can pass the (Save,
         /// RestartServices) pair as an object array.

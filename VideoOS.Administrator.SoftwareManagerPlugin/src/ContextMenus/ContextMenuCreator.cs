@@ -20,7 +20,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.ContextMenus
     /// </summary>
     public class SoftwareManagerToolBarContextMenu : IContextMenuItemProvider10
     {
-        #region IContextMenuProvider2 Members
+        #region IContextMenuItemProvider10 Members
 
         public string Id
         {
@@ -82,7 +82,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.ContextMenus
     /// </summary>
     public class SoftwareManagerMenu : IContextMenuItemProvider10
     {
-        #region IContextMenuProvider2 Members
+        #region IContextMenuItemProvider10 Members
 
         public string Id
         {

@@ -15,7 +15,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.ContextMenus
         private string Id_;
         #endregion // Private members
 
-        #region IContextMenu10 Members
+        #region IContextMenuItem10 Members
 
         /// <summary>
         /// Gets or sets the priority (ie: the order they appear in the context menu).
@@ -72,6 +72,6 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.ContextMenus
         /// </summary>
         public IContextIdentifier Context { get; set; }
 
-        #endregion // IContextMenu10 Members
+        #endregion // IContextMenuItem10 Members
     }
 }

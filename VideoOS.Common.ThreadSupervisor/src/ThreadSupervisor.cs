@@ -26,13 +26,13 @@ namespace VideoOS.Common.ThreadSupervisor
                 DateTime start = DateTime.Now;
                 foreach (WaitHandle wh in waitHandles)
                 {
-                    // Remaining budget, not elapsed time: with a 5000 ms timeout and 1200 ms
+                    // The time left of the budget: with a 5000 ms timeout and 1200 ms
                     // already spent, the next handle gets 3800 ms. An infinite timeout stays
                     // infinite for every handle.
-                    TimeSpan elapsedTime = timeout == Timeout.InfiniteTimeSpan ? timeout : timeout - (DateTime.Now - start);
-                    if (elapsedTime <= TimeSpan.Zero && timeout != Timeout.InfiniteTimeSpan)
+                    TimeSpan remainingTime = timeout == Timeout.InfiniteTimeSpan ? timeout : timeout - (DateTime.Now - start);
+                    if (remainingTime <= TimeSpan.Zero && timeout != Timeout.InfiniteTimeSpan)
                         return false;
-                    if (!wh.WaitOne(elapsedTime))
+                    if (!wh.WaitOne(remainingTime))
                         return false;
                 }
                 return true;

@@ -619,17 +619,17 @@ namespace VideoOS.Administrator.Configuration
         {
             get
             {
-                StringBuilder reader = new StringBuilder();
-                reader.AppendFormat("Name: {0}\nPath: {1}\nValue{2}\n", NodeName, NodePath, Value == null ? "" : Value);
+                StringBuilder builder = new StringBuilder();
+                builder.AppendFormat("Name: {0}\nPath: {1}\nValue{2}\n", NodeName, NodePath, Value == null ? "" : Value);
                 if (SubNodes_ != null)
                 {
                     foreach (ConfigurationNode node in SubNodes_.Values)
                     {
                         if (!node.IsEmpty)
-                            reader.Append(node.DebugDisplayNode);
+                            builder.Append(node.DebugDisplayNode);
                     }
                 }
-                return reader.ToString();
+                return builder.ToString();
             }
         }
 

@@ -77,8 +77,7 @@ namespace VideoOS.Administrator.Configuration
                         node[name].Value = child.InnerText;
                     else if (recursive)
                     {
-                        IConfigurationNode10 child1 = node[name];
-                        AddXmlNodeToConfigurationNode(child1, child, recursive);
+                        AddXmlNodeToConfigurationNode(node[name], child, recursive);
 
                     }
                     continue;

@@ -90,7 +90,7 @@ namespace SoftwareManagerDeploymentService
                     try
                     {
                                 // wait until the service is stopped.
-                                DateTime timeout = DateTime.UtcNow;
+                                DateTime waitStart = DateTime.UtcNow;
                                 while ( true )
                                 {
                                     Svc.SERVICE_STATUS svcStatus = new Svc.SERVICE_STATUS();
@@ -103,7 +103,7 @@ namespace SoftwareManagerDeploymentService
                                         logger.Log("Service has stopped.");
                                         break;
                                     }
-                                    if (timeout.AddMilliseconds(Consts.STOP_SERVICE_TIMEOUT).CompareTo(DateTime.UtcNow) < 0 )
+                                    if (waitStart.AddMilliseconds(Consts.STOP_SERVICE_TIMEOUT).CompareTo(DateTime.UtcNow) < 0 )
                                     {
                                         throw new Exception( "Waited for 5 minutes for service to stop, giving up");
                                     }

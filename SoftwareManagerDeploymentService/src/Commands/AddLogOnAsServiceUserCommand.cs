@@ -105,8 +105,7 @@ namespace SoftwareManagerDeploymentService.Commands
             {
                 err = Marshal.GetLastWin32Error();
 
-                // ERROR_INSUFFICIENT_BUFFER
-                if (err != 122)
+                if (err != Win32Api.Win32ErrorCodes.ERROR_INSUFFICIENT_BUFFER)
                 {
                     throw new Win32Exception(err);
                 }
@@ -171,7 +170,7 @@ namespace SoftwareManagerDeploymentService.Commands
             int winErrorCode = (int)Win32Api.LsaNtStatusToWinError(ret);
 
             // ERROR_FILE_NOT_FOUND means we successfully queried, but the user had no privileges.
-            if (winErrorCode == 2)
+            if (winErrorCode == Win32Api.Win32ErrorCodes.ERROR_FILE_NOT_FOUND)
             {
                 return false;
             }

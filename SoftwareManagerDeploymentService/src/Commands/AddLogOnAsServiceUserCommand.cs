@@ -232,23 +232,23 @@ namespace SoftwareManagerDeploymentService.Commands
 
         public override int Execute()
         {
-            Parameter p = Parameter("username");
+            Parameter userNameParameter = Parameter("username");
 
-            if (p == null)
+            if (userNameParameter == null)
             {
                 throw new Exception("Missing parameter: username");
             }
 
             // An empty system name targets the local machine, so the right is checked and granted
             // in the local security policy.
-            if (!HasAccountAccountRight(string.Empty, p.Value, "SeServiceLogonRight"))
+            if (!HasAccountAccountRight(string.Empty, userNameParameter.Value, "SeServiceLogonRight"))
             {
-                Logger.Log($"Adding Log On As Service rights to user {p.Value}");
-                AddAccountRightToAccount(string.Empty, p.Value, "SeServiceLogonRight");
+                Logger.Log($"Adding Log On As Service rights to user {userNameParameter.Value}");
+                AddAccountRightToAccount(string.Empty, userNameParameter.Value, "SeServiceLogonRight");
             }
             else
             {
-                Logger.Log($"{p.Value} allready has Log On As Service rights, skipping");
+                Logger.Log($"{userNameParameter.Value} allready has Log On As Service rights, skipping");
             }
 
             // Returns 0 whether the right was added or was already there; every failure is raised

@@ -117,7 +117,7 @@ namespace SoftwareManagerDeploymentService.Commands
                 _watcherThreadStartedEvent.WaitOne();
             }
 
-            Process ext = null;
+            Process startedProcess = null;
             try
             {
                 // The program is started without the quotes that SplitArguments keeps around it.
@@ -126,14 +126,14 @@ namespace SoftwareManagerDeploymentService.Commands
                 processStartInfo.UseShellExecute = false;
                 processStartInfo.CreateNoWindow = true;
 
-                ext = new Process();
-                ext.StartInfo = processStartInfo;
+                startedProcess = new Process();
+                startedProcess.StartInfo = processStartInfo;
 
-                ext.Start();
+                startedProcess.Start();
 
                 // A process that exits at once has no readable Id or name, so those are only read
                 // while it runs.
-                if (ext.HasExited)
+                if (startedProcess.HasExited)
                 {
                     Logger.Log("New process started but finished before retriving id and name");
                 }
@@ -141,7 +141,7 @@ namespace SoftwareManagerDeploymentService.Commands
                 {
                     try
                     {
-                        Logger.Log(string.Format("New process started: {0} {1}", ext.Id, ext.ProcessName));
+                        Logger.Log(string.Format("New process started: {0} {1}", startedProcess.Id, startedProcess.ProcessName));
                     }
                     catch (InvalidOperationException)
                     {
@@ -186,17 +186,17 @@ namespace SoftwareManagerDeploymentService.Commands
                                 break;
                         }
 
-                        if (ext.HasExited && !watchedProcessFound)
+                        if (startedProcess.HasExited && !watchedProcessFound)
                             break;
                     }
                     while (true);
                 }
                 else
                 {
-                    ext.WaitForExit();
+                    startedProcess.WaitForExit();
                 }
                 
-                int exitCode = ext.ExitCode;
+                int exitCode = startedProcess.ExitCode;
                 Logger.Log(string.Format("Process ended with exitcode: {0}", exitCode));
                 
                 // return exit code
@@ -211,8 +211,8 @@ namespace SoftwareManagerDeploymentService.Commands
 
                 if (watcherThread != null)
                     watcherThread.Join();
-                if (ext != null)
-                    ext.Dispose();
+                if (startedProcess != null)
+                    startedProcess.Dispose();
             }
         }
 

@@ -650,7 +650,7 @@ namespace SoftwareManagerDeploymentService.Utils
             if (errorCode <= 0)
                 return errorCode;
             else
-                return (unchecked(((int)0x0000FFFF) & errorCode | 0x00070000) | unchecked((int)0x80000000));
+                return (unchecked(0x0000FFFF & errorCode | 0x00070000) | unchecked((int)0x80000000));
         }
         #endregion
     }

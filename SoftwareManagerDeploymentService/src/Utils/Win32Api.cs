@@ -300,7 +300,7 @@ namespace SoftwareManagerDeploymentService.Utils
         }
 
         /// <summary>
-        /// Access rights for the service.
+        /// Access rights to an LSA policy object (LsaOpenPolicy).
         /// </summary>
         public enum LSA_AccessPolicy : long
         {

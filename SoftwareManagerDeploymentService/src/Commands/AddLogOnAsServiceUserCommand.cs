@@ -105,8 +105,7 @@ namespace SoftwareManagerDeploymentService.Commands
             {
                 err = Marshal.GetLastWin32Error();
 
-                // ERROR_INSUFFICIENT_BUFFER
-                if (err != 122)
+                if (err != Win32Api.Win32ErrorCodes.ERROR_INSUFFICIENT_BUFFER)
                 {
                     throw new Win32Exception(err);
                 }
@@ -171,7 +170,7 @@ namespace SoftwareManagerDeploymentService.Commands
             int winErrorCode = (int)Win32Api.LsaNtStatusToWinError(ret);
 
             // ERROR_FILE_NOT_FOUND means we successfully queried, but the user had no privileges.
-            if (winErrorCode == 2)
+            if (winErrorCode == Win32Api.Win32ErrorCodes.ERROR_FILE_NOT_FOUND)
             {
                 return false;
             }
@@ -233,23 +232,23 @@ namespace SoftwareManagerDeploymentService.Commands
 
         public override int Execute()
         {
-            Parameter p = Parameter("username");
+            Parameter userNameParameter = Parameter("username");
 
-            if (p == null)
+            if (userNameParameter == null)
             {
                 throw new Exception("Missing parameter: username");
             }
 
             // An empty system name targets the local machine, so the right is checked and granted
             // in the local security policy.
-            if (!HasAccountAccountRight(string.Empty, p.Value, "SeServiceLogonRight"))
+            if (!HasAccountAccountRight(string.Empty, userNameParameter.Value, "SeServiceLogonRight"))
             {
-                Logger.Log($"Adding Log On As Service rights to user {p.Value}");
-                AddAccountRightToAccount(string.Empty, p.Value, "SeServiceLogonRight");
+                Logger.Log($"Adding Log On As Service rights to user {userNameParameter.Value}");
+                AddAccountRightToAccount(string.Empty, userNameParameter.Value, "SeServiceLogonRight");
             }
             else
             {
-                Logger.Log($"{p.Value} allready has Log On As Service rights, skipping");
+                Logger.Log($"{userNameParameter.Value} allready has Log On As Service rights, skipping");
             }
 
             // Returns 0 whether the right was added or was already there; every failure is raised

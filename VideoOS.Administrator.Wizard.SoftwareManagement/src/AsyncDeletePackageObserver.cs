@@ -42,56 +42,56 @@ namespace VideoOS.Administrator.Wizard.SoftwareManagement
         {
             // The subject is treated as a TaskSuite; a subject of any other type makes the cast
             // yield null and the status check below throws.
-            TaskSuite uploadTask = subject as TaskSuite;
-            if ((uploadTask as Task).Status == TaskStatus.Started)
+            TaskSuite task = subject as TaskSuite;
+            if (task.Status == TaskStatus.Started)
             {
                 // Start and running states show progress 0; only a finished task moves the row to
                 // 100.
                 _uploadPage.UpdateGridCell(_host.ID, 0, LocalizedStrings.TaskDeletePackage, ObserverHelper
-                    .TranslateTask(uploadTask.CurrentTask), LocalizedStrings.TaskStatusStarted, 
+                    .TranslateTask(task.CurrentTask), LocalizedStrings.TaskStatusStarted, 
                     ObserverType.DeletePackage, false);
             }
-            else if ((uploadTask as Task).Status == TaskStatus.Running)
+            else if (task.Status == TaskStatus.Running)
             {
                 _uploadPage.UpdateGridCell(_host.ID, 0, LocalizedStrings.TaskDeletePackage, ObserverHelper
-                    .TranslateTask(uploadTask.CurrentTask), LocalizedStrings.TaskStatusRunning, 
+                    .TranslateTask(task.CurrentTask), LocalizedStrings.TaskStatusRunning, 
                     ObserverType.DeletePackage, false);
             }
-            else if ((uploadTask as Task).Status == TaskStatus.Termination)
+            else if (task.Status == TaskStatus.Termination)
             {
                 // A stopped task passes true as the last argument, as soft and hard failures do,
                 // while success, warning and unknown results pass false.
                 _uploadPage.UpdateGridCell(_host.ID, 0, LocalizedStrings.TaskDeletePackage, ObserverHelper
-                    .TranslateTask(uploadTask.CurrentTask), LocalizedStrings.TaskStatusTermination, 
+                    .TranslateTask(task.CurrentTask), LocalizedStrings.TaskStatusTermination, 
                     ObserverType.DeletePackage, true);
             }
-            else if ((uploadTask as Task).Status == TaskStatus.Completed)
+            else if (task.Status == TaskStatus.Completed)
             {
-                if ((uploadTask as Task).Result == TaskResult.Success)
+                if (task.Result == TaskResult.Success)
                 {
                     _uploadPage.UpdateGridCell(_host.ID, 100, LocalizedStrings.TaskDeletePackage, ObserverHelper
-                        .TranslateTask(uploadTask.CurrentTask), LocalizedStrings.TaskResultSuccess, 
+                        .TranslateTask(task.CurrentTask), LocalizedStrings.TaskResultSuccess, 
                         ObserverType.DeletePackage, false);
                 }
-                else if ((uploadTask as Task).Result == TaskResult.TerminatedByUser)
+                else if (task.Result == TaskResult.TerminatedByUser)
                 {
                     _uploadPage.UpdateGridCell(_host.ID, 100, LocalizedStrings.TaskDeletePackage, ObserverHelper
-                        .TranslateTask(uploadTask.CurrentTask), LocalizedStrings.Stopped, 
+                        .TranslateTask(task.CurrentTask), LocalizedStrings.Stopped, 
                         ObserverType.DeletePackage, true);
                 }
-                else if ((uploadTask as Task).Result == TaskResult.Error)
+                else if (task.Result == TaskResult.Error)
                 {
                     // Remaining tasks for this host are stopped before the row shows the error, so
                     // nothing queued after a hard failure is left to run on that host.
                     _uploadPage.StopRemainingTasks(_host.ID);
                     _uploadPage.UpdateGridCell(_host.ID, 100, LocalizedStrings.TaskDeletePackage, ObserverHelper
-                        .TranslateTask(uploadTask.CurrentTask), LocalizedStrings.TaskResultError, 
+                        .TranslateTask(task.CurrentTask), LocalizedStrings.TaskResultError, 
                         ObserverType.DeletePackage, true);
                 }
-                else if ((uploadTask as Task).Result == TaskResult.Warning)
+                else if (task.Result == TaskResult.Warning)
                 {
                     _uploadPage.UpdateGridCell(_host.ID, 100, LocalizedStrings.TaskDeletePackage, ObserverHelper
-                    .TranslateTask(uploadTask.CurrentTask), LocalizedStrings.TaskResultWarning, 
+                    .TranslateTask(task.CurrentTask), LocalizedStrings.TaskResultWarning, 
                     ObserverType.DeletePackage, false);
                 }
                 else
@@ -99,13 +99,13 @@ namespace VideoOS.Administrator.Wizard.SoftwareManagement
                     // Any result not matched above still finishes the row at 100 with an
                     // unknown-result text.
                     _uploadPage.UpdateGridCell(_host.ID, 100, LocalizedStrings.TaskDeletePackage, ObserverHelper
-                       .TranslateTask(uploadTask.CurrentTask), LocalizedStrings.TaskResultUnknown, 
+                       .TranslateTask(task.CurrentTask), LocalizedStrings.TaskResultUnknown, 
                        ObserverType.DeletePackage, false);
                 }
 
                 // Every finished task is recorded as completed for the host, whatever its result;
                 // start, running and stop states are never recorded.
-                _uploadPage.AddCompletedTask(_host.ID, uploadTask);
+                _uploadPage.AddCompletedTask(_host.ID, task);
             }
         }
     }

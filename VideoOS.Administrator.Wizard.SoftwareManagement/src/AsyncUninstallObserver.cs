@@ -40,76 +40,75 @@ namespace VideoOS.Administrator.Wizard.SoftwareManagement
         /// <param name="subject">The changed subject.</param>
         public override void Update(Observable subject)
         {
-            // The subject is used both as a PackageUnInstallerTask, for the package name, and as a
-            // TaskSuite, for the current step; a subject of another type yields null and the
-            // status check throws.
-            PackageUnInstallerTask uploadTask = subject as PackageUnInstallerTask;
-            if ((uploadTask as Task).Status == TaskStatus.Started)
+            // The subject is treated as a PackageUnInstallerTask, for the package name and the
+            // current step; a subject of another type yields null and the status check throws.
+            PackageUnInstallerTask task = subject as PackageUnInstallerTask;
+            if (task.Status == TaskStatus.Started)
             {
                 // The task label is built from the package display name, so each uninstall row
                 // names the package it acts on.
                 _uploadPage.UpdateGridCell(_host.ID, 0, string.Format(LocalizedStrings.TaskUninstall, 
-                    uploadTask.Package.DisplayName), ObserverHelper
-                    .TranslateTask((uploadTask as TaskSuite).CurrentTask), LocalizedStrings.TaskStatusStarted, 
+                    task.Package.DisplayName), ObserverHelper
+                    .TranslateTask(task.CurrentTask), LocalizedStrings.TaskStatusStarted, 
                     ObserverType.Uninstall, false);
             }
-            else if ((uploadTask as Task).Status == TaskStatus.Running)
+            else if (task.Status == TaskStatus.Running)
             {
                 _uploadPage.UpdateGridCell(_host.ID, 0, string.Format(LocalizedStrings.TaskUninstall, 
-                    uploadTask.Package.DisplayName), ObserverHelper.TranslateTask
-                    ((uploadTask as TaskSuite).CurrentTask), LocalizedStrings.TaskStatusRunning, 
+                    task.Package.DisplayName), ObserverHelper.TranslateTask
+                    (task.CurrentTask), LocalizedStrings.TaskStatusRunning, 
                     ObserverType.Uninstall, false);
             }
-            else if ((uploadTask as Task).Status == TaskStatus.Termination)
+            else if (task.Status == TaskStatus.Termination)
             {
                 // A stopped task passes true as the last argument, as soft and hard failures do,
                 // while success, warning and unknown results pass false.
                 _uploadPage.UpdateGridCell(_host.ID, 0, string.Format(LocalizedStrings.TaskUninstall, 
-                    uploadTask.Package.DisplayName), ObserverHelper.TranslateTask((uploadTask as TaskSuite)
-                    .CurrentTask), LocalizedStrings.TaskStatusTermination, ObserverType.Uninstall, true);
+                    task.Package.DisplayName), ObserverHelper.TranslateTask(task.CurrentTask),
+                    LocalizedStrings.TaskStatusTermination, ObserverType.Uninstall, true);
             }
-            else if ((uploadTask as Task).Status == TaskStatus.Completed)
+            else if (task.Status == TaskStatus.Completed)
             {
-                if ((uploadTask as Task).Result == TaskResult.Success)
+                if (task.Result == TaskResult.Success)
                 {
                     _uploadPage.UpdateGridCell(_host.ID, 100, string.Format(LocalizedStrings.TaskUninstall, 
-                        uploadTask.Package.DisplayName), ObserverHelper.TranslateTask
-                        ((uploadTask as TaskSuite).CurrentTask), LocalizedStrings.TaskResultSuccess, 
+                        task.Package.DisplayName), ObserverHelper.TranslateTask
+                        (task.CurrentTask), LocalizedStrings.TaskResultSuccess, 
                         ObserverType.Uninstall, false);
                 }
-                else if ((uploadTask as Task).Result == TaskResult.TerminatedByUser)
+                else if (task.Result == TaskResult.TerminatedByUser)
                 {
                     _uploadPage.UpdateGridCell(_host.ID, 100, string.Format(LocalizedStrings.TaskUninstall, 
-                        uploadTask.Package.DisplayName), ObserverHelper.TranslateTask((uploadTask as TaskSuite)
-                        .CurrentTask), LocalizedStrings.Stopped, ObserverType.Uninstall, true);
+                        task.Package.DisplayName), ObserverHelper.TranslateTask(task.CurrentTask),
+                        LocalizedStrings.Stopped, ObserverType.Uninstall, true);
                 }
-                else if ((uploadTask as Task).Result == TaskResult.Error)
+                else if (task.Result == TaskResult.Error)
                 {
                     // Remaining tasks for this host are stopped before the row shows the error, so
                     // nothing queued after a hard failure is left to run on that host.
                     _uploadPage.StopRemainingTasks(_host.ID);
                     _uploadPage.UpdateGridCell(_host.ID, 100, string.Format(LocalizedStrings.TaskUninstall, 
-                        uploadTask.Package.DisplayName), ObserverHelper.TranslateTask((uploadTask as
-                        TaskSuite).CurrentTask), LocalizedStrings.TaskResultError, ObserverType.Uninstall, true);
+                        task.Package.DisplayName), ObserverHelper.TranslateTask(task.CurrentTask),
+                        LocalizedStrings.TaskResultError, ObserverType.Uninstall, true);
                 }
-                else if ((uploadTask as Task).Result == TaskResult.Warning)
+                else if (task.Result == TaskResult.Warning)
                 {
                     _uploadPage.UpdateGridCell(_host.ID, 100, string.Format(LocalizedStrings.TaskUninstall, 
-                        uploadTask.Package.DisplayName), ObserverHelper.TranslateTask((uploadTask as TaskSuite)
-                        .CurrentTask), LocalizedStrings.TaskResultWarning, ObserverType.Uninstall, false);
+                        task.Package.DisplayName), ObserverHelper.TranslateTask(task.CurrentTask),
+                        LocalizedStrings.TaskResultWarning, ObserverType.Uninstall, false);
                 }
                 else
                 {
                     // Any result not matched above still finishes the row at 100 with an
                     // unknown-result text.
                     _uploadPage.UpdateGridCell(_host.ID, 100, string.Format(LocalizedStrings.TaskUninstall, 
-                        uploadTask.Package.DisplayName), ObserverHelper.TranslateTask((uploadTask as TaskSuite)
-                        .CurrentTask), LocalizedStrings.TaskResultUnknown, ObserverType.Uninstall, false);
+                        task.Package.DisplayName), ObserverHelper.TranslateTask(task.CurrentTask),
+                        LocalizedStrings.TaskResultUnknown, ObserverType.Uninstall, false);
                 }
 
                 // Every finished uninstall is recorded as completed for the host, whatever its
                 // result; start, running and stop states are never recorded.
-                _uploadPage.AddCompletedTask(_host.ID, uploadTask);
+                _uploadPage.AddCompletedTask(_host.ID, task);
             }
         }
     }

@@ -207,8 +207,8 @@ namespace VideoOS.Administrator.Wizard.SoftwareManagement
             // the UI thread.
             if (InvokeRequired)
             {
-                UpdateComboboxDelegate updateComboboxDelegateDelegate = UpdateCombobox;
-                BeginInvoke(updateComboboxDelegateDelegate, new object[] { repositoryID, package });
+                UpdateComboboxDelegate updateComboboxDelegate = UpdateCombobox;
+                BeginInvoke(updateComboboxDelegate, new object[] { repositoryID, package });
                 return;
             }
 

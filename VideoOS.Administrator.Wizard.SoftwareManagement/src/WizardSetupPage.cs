@@ -296,9 +296,9 @@ namespace VideoOS.Administrator.Wizard.SoftwareManagement
 
         private void SetDeletePackageState()
         {
-            // Setting SelectedIndex at 305 brings us here before an install package is chosen. The
-            // placeholder has a null Package, so this branch runs and the install selection is not
-            // read.
+            // Setting SelectedIndex in DoLoad brings us here before an install package is chosen.
+            // The placeholder has a null Package, so this branch runs and the install selection is
+            // not read.
             if (SelectedUninstallPackage.Package == null)
             {
                 deleteUninstallPackageCheckBox.Checked = false;

@@ -600,7 +600,7 @@ namespace VideoOS.Administrator.Wizard.SoftwareManagement
             while(cContainer.ActiveControl is ContainerControl)
                 cContainer = cContainer.ActiveControl as ContainerControl;
 
-            string curPageName = ((Control)SoftwareManagementWizard.Page).Name;
+            string curPageName = SoftwareManagementWizard.Page.Name;
         }
 
         private void btnHelp_Click(object sender, EventArgs e)

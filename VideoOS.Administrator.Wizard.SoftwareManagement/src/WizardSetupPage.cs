@@ -207,8 +207,8 @@ namespace VideoOS.Administrator.Wizard.SoftwareManagement
             // the UI thread.
             if (InvokeRequired)
             {
-                UpdateComboboxDelegate updateComboboxDelegateDelegate = UpdateCombobox;
-                BeginInvoke(updateComboboxDelegateDelegate, new object[] { repositoryID, package });
+                UpdateComboboxDelegate updateComboboxDelegate = UpdateCombobox;
+                BeginInvoke(updateComboboxDelegate, new object[] { repositoryID, package });
                 return;
             }
 
@@ -296,9 +296,9 @@ namespace VideoOS.Administrator.Wizard.SoftwareManagement
 
         private void SetDeletePackageState()
         {
-            // Setting SelectedIndex at 305 brings us here before an install package is chosen. The
-            // placeholder has a null Package, so this branch runs and the install selection is not
-            // read.
+            // Setting SelectedIndex in DoLoad brings us here before an install package is chosen.
+            // The placeholder has a null Package, so this branch runs and the install selection is
+            // not read.
             if (SelectedUninstallPackage.Package == null)
             {
                 deleteUninstallPackageCheckBox.Checked = false;

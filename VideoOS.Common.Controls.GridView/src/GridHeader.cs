@@ -96,7 +96,7 @@ namespace VideoOS.Common.Controls.GridView
         {
             // The two unit strings have to match the unit part of the cell text exactly, because
             // the comparison is ordinal and case-sensitive.
-            _comparer = new BGTGHeaderComparer(gB, tB);
+            _comparer = new GBTBHeaderComparer(gB, tB);
         }
 
         /// <summary>
@@ -114,9 +114,9 @@ namespace VideoOS.Common.Controls.GridView
         /// This comparer orders entries of the form "number unit". Every GB value sorts before
         /// every TB value, and values with the same unit sort by their number.
         /// </summary>
-        private class BGTGHeaderComparer : System.Collections.IComparer
+        private class GBTBHeaderComparer : System.Collections.IComparer
         {
-            public BGTGHeaderComparer(string gB, string tB)
+            public GBTBHeaderComparer(string gB, string tB)
             {
                 _gB = gB;
                 _tB = tB;

@@ -134,13 +134,13 @@ namespace VideoOS.Common.Controls.GridView
             public int Compare(object x, object y)
             {
                 // If x or y is null, the call to ToString throws here.
-                string S1 = x.ToString();
-                string S2 = y.ToString();
+                string textX = x.ToString();
+                string textY = y.ToString();
 
                 // Splitting on a single space means an entry such as "500 GB" yields two parts.
                 // Text with no space, or with extra spaces, falls through to the final return.
-                string[] sx = S1.Split(' ');
-                string[] sy = S2.Split(' ');
+                string[] sx = textX.Split(' ');
+                string[] sy = textY.Split(' ');
 
                 if (sx.Length == 2 && sy.Length == 2)
                     {
@@ -177,7 +177,7 @@ namespace VideoOS.Common.Controls.GridView
                 bool knownY = sy.Length == 2 && (sy[1] == _gB || sy[1] == _tB);
                 if (knownX != knownY)
                     return knownX ? -1 : 1;
-                return string.CompareOrdinal(S1, S2);
+                return string.CompareOrdinal(textX, textY);
             }
 
             /// <summary>
@@ -187,16 +187,16 @@ namespace VideoOS.Common.Controls.GridView
             /// </summary>
             private int CompareNum(string x, string y)
             {
-                double X;
-                double Y;
+                double valueX;
+                double valueY;
 
                 bool parsedX = double.TryParse(x, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | 
-                    NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands | NumberStyles.AllowDecimalPoint, CultureInfo.CurrentCulture, out X);
+                    NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands | NumberStyles.AllowDecimalPoint, CultureInfo.CurrentCulture, out valueX);
                 bool parsedY = double.TryParse(y, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | 
-                    NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands | NumberStyles.AllowDecimalPoint, CultureInfo.CurrentCulture, out Y);
+                    NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands | NumberStyles.AllowDecimalPoint, CultureInfo.CurrentCulture, out valueY);
                 if (parsedX && parsedY)
                 {
-                    return X.CompareTo(Y);
+                    return valueX.CompareTo(valueY);
                 }
                 if (parsedX != parsedY)
                     return parsedX ? -1 : 1;

@@ -246,10 +246,10 @@ namespace VideoOS.Common.Controls.GridView
         {
             // This is a local variable, so the inherited Header field is never set for fixed-size
             // headers.
-            var Header = new ColumnHeader(Value);
-            Header.AutomaticSortEnabled = AllowSort;
-            Header.ResizeEnabled = AllowResize;
-            Grid.grid[Row, Col] = Header;
+            var header = new ColumnHeader(Value);
+            header.AutomaticSortEnabled = AllowSort;
+            header.ResizeEnabled = AllowResize;
+            Grid.grid[Row, Col] = header;
             // Auto-sizing is switched off so that the grid does not later override the fixed width
             // set on the next line.
             Grid.grid.Columns[Col].AutoSizeMode = AutoSizeMode.None;

@@ -260,9 +260,9 @@ namespace VideoOS.Common.Controls.GridView
             // The controller raises ValueChanged with the CellContext as sender, and that is why
             // the cast holds.
             CellContext ctx = (CellContext) sender;
-            ICell param = ctx.Cell as ICell;
+            ICell cell = ctx.Cell as ICell;
 
-            param.Tag = true;
+            cell.Tag = true;
         }
     }
 

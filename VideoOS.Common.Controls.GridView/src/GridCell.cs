@@ -101,8 +101,7 @@ namespace VideoOS.Common.Controls.GridView
         /// </summary>
         internal void SetToolTipControl(GridViewControl gridViewControl, int row, int col)
         {
-            var toolTip = new ToolTipText();
-            gridViewControl.grid[row, col].AddController(toolTip);
+            gridViewControl.grid[row, col].AddController(new ToolTipText());
         }
     }
 
@@ -572,8 +571,7 @@ namespace VideoOS.Common.Controls.GridView
             // no default tooltip controller is attached.
             if (_Text.Count > _MaxItemsInCell)
             {
-                ToolTipText tooltip = new ToolTipText();
-                gridViewControl.grid[row, col].AddController(tooltip);
+                gridViewControl.grid[row, col].AddController(new ToolTipText());
 
                 System.Text.StringBuilder text = new System.Text.StringBuilder();
                 // The length limit is checked before each item is appended, so the text can run

@@ -51,17 +51,16 @@ namespace VideoOS.Common.Controls.GridView
             // The rotated text's bounding box: at 90 degrees, for example, the factors are 1 and 0, so
             // the width and height trade places.
             float AngleRadians = Angle * System.Convert.ToSingle(Math.PI) / 180;
-            float sinForX = System.Convert.ToSingle(Math.Sin(AngleRadians));
-            float cosForX = System.Convert.ToSingle(Math.Cos(AngleRadians));
+            float sin = System.Convert.ToSingle(Math.Sin(AngleRadians));
+            float cos = System.Convert.ToSingle(Math.Cos(AngleRadians));
 
-            float x =
-                Math.Abs(preSize.Width * sinForX);
-            float y =
-                Math.Abs(preSize.Width * cosForX);
-            x += Math.Abs(preSize.Height * cosForX);
-            y += Math.Abs(preSize.Height * sinForX);
-            // The width and height are returned in swapped order.
-            return new SizeF(y, x);
+            float height =
+                Math.Abs(preSize.Width * sin);
+            float width =
+                Math.Abs(preSize.Width * cos);
+            height += Math.Abs(preSize.Height * cos);
+            width += Math.Abs(preSize.Height * sin);
+            return new SizeF(width, height);
         }
     }
 }

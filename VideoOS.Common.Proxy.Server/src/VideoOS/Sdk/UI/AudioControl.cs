@@ -160,8 +160,7 @@ namespace VideoOS.Sdk.UI
                 // The state is set before the connect call so the wait loop below has a value to
                 // watch. The callback then replaces it with the result.
                 DeviceConnectionState = ConnectStates.TryingToLogOn;
-                bool returnvalue = _audioPlayerActiveX.ConnectUsingConfigurationXml(SystemInfo.UserName, SystemInfo.Password, audioDevice.ConnectionXml);
-                if (returnvalue)
+                if (_audioPlayerActiveX.ConnectUsingConfigurationXml(SystemInfo.UserName, SystemInfo.Password, audioDevice.ConnectionXml))
                 {
                     // This loop waits for the connection-attempt callback to move the state away
                     // from TryingToLogOn. It checks every 10 ms and exits once the callback has set

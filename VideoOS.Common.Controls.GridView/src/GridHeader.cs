@@ -96,7 +96,7 @@ namespace VideoOS.Common.Controls.GridView
         {
             // The two unit strings have to match the unit part of the cell text exactly, because
             // the comparison is ordinal and case-sensitive.
-            _comparer = new BGTGHeaderComparer(gB, tB);
+            _comparer = new GBTBHeaderComparer(gB, tB);
         }
 
         /// <summary>
@@ -114,9 +114,9 @@ namespace VideoOS.Common.Controls.GridView
         /// This comparer orders entries of the form "number unit". Every GB value sorts before
         /// every TB value, and values with the same unit sort by their number.
         /// </summary>
-        private class BGTGHeaderComparer : System.Collections.IComparer
+        private class GBTBHeaderComparer : System.Collections.IComparer
         {
-            public BGTGHeaderComparer(string gB, string tB)
+            public GBTBHeaderComparer(string gB, string tB)
             {
                 _gB = gB;
                 _tB = tB;
@@ -134,13 +134,13 @@ namespace VideoOS.Common.Controls.GridView
             public int Compare(object x, object y)
             {
                 // If x or y is null, the call to ToString throws here.
-                string S1 = x.ToString();
-                string S2 = y.ToString();
+                string textX = x.ToString();
+                string textY = y.ToString();
 
                 // Splitting on a single space means an entry such as "500 GB" yields two parts.
                 // Text with no space, or with extra spaces, falls through to the final return.
-                string[] sx = S1.Split(' ');
-                string[] sy = S2.Split(' ');
+                string[] sx = textX.Split(' ');
+                string[] sy = textY.Split(' ');
 
                 if (sx.Length == 2 && sy.Length == 2)
                     {
@@ -177,7 +177,7 @@ namespace VideoOS.Common.Controls.GridView
                 bool knownY = sy.Length == 2 && (sy[1] == _gB || sy[1] == _tB);
                 if (knownX != knownY)
                     return knownX ? -1 : 1;
-                return string.CompareOrdinal(S1, S2);
+                return string.CompareOrdinal(textX, textY);
             }
 
             /// <summary>
@@ -187,16 +187,16 @@ namespace VideoOS.Common.Controls.GridView
             /// </summary>
             private int CompareNum(string x, string y)
             {
-                double X;
-                double Y;
+                double valueX;
+                double valueY;
 
                 bool parsedX = double.TryParse(x, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | 
-                    NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands | NumberStyles.AllowDecimalPoint, CultureInfo.CurrentCulture, out X);
+                    NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands | NumberStyles.AllowDecimalPoint, CultureInfo.CurrentCulture, out valueX);
                 bool parsedY = double.TryParse(y, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | 
-                    NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands | NumberStyles.AllowDecimalPoint, CultureInfo.CurrentCulture, out Y);
+                    NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands | NumberStyles.AllowDecimalPoint, CultureInfo.CurrentCulture, out valueY);
                 if (parsedX && parsedY)
                 {
-                    return X.CompareTo(Y);
+                    return valueX.CompareTo(valueY);
                 }
                 if (parsedX != parsedY)
                     return parsedX ? -1 : 1;
@@ -246,10 +246,10 @@ namespace VideoOS.Common.Controls.GridView
         {
             // This is a local variable, so the inherited Header field is never set for fixed-size
             // headers.
-            var Header = new ColumnHeader(Value);
-            Header.AutomaticSortEnabled = AllowSort;
-            Header.ResizeEnabled = AllowResize;
-            Grid.grid[Row, Col] = Header;
+            var header = new ColumnHeader(Value);
+            header.AutomaticSortEnabled = AllowSort;
+            header.ResizeEnabled = AllowResize;
+            Grid.grid[Row, Col] = header;
             // Auto-sizing is switched off so that the grid does not later override the fixed width
             // set on the next line.
             Grid.grid.Columns[Col].AutoSizeMode = AutoSizeMode.None;

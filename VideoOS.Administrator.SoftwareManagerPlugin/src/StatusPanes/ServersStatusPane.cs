@@ -97,7 +97,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.StatusPanes
             _pane.testServersButton.Text = Plugin.StatusPaneStrings.GetString("ButtonTest", Plugin.Culture);
             _pane.rebootButton.Text = Plugin.StatusPaneStrings.GetString("ButtonReboot", Plugin.Culture);
 
-            // Column layout relied on by index throughout: 0 host ID, 1 test checkbox, 2 result
+            // Column layout, in ServerGridColumn order: 0 host ID, 1 test checkbox, 2 result
             // image, 3 host name, 4 local repository, 5 packages, 6 authentication, 7 status, 8
             // immutable host ID. The null entries give the hidden ID columns no header.
             object[] header =
@@ -242,11 +242,11 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.StatusPanes
 
                 _pane.ServerGrid.AddRow(row);
             }
-            // Row 0 is the header, so data rows start at 1. The result image in column 2 is given
-            // the default mouse cursor.
+            // Row 0 is the header, so data rows start at 1. The result image is given the default
+            // mouse cursor.
             for (int i = 1; i < _pane.ServerGrid.grid.RowsCount; i++)
             {
-                _pane.ServerGrid.grid[i, 2].AddController(MouseCursor.Default);
+                _pane.ServerGrid.grid[i, (int)ServerGridColumn.StatusImage].AddController(MouseCursor.Default);
             }
         }
 
@@ -259,7 +259,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.StatusPanes
             bool serverAdded = false;
             for (int i = 1; i < _pane.ServerGrid.grid.RowsCount; i++)
             {
-                Guid currentServerID = new Guid(_pane.ServerGrid.grid[i, 0].Value.ToString());
+                Guid currentServerID = new Guid(_pane.ServerGrid.grid[i, (int)ServerGridColumn.Guid].Value.ToString());
                 if (!_updatePingInformation.ContainsKey(currentServerID))
                 {
                     _updatePingInformation.Add(currentServerID, true);
@@ -297,11 +297,10 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.StatusPanes
         {
             string label = Plugin.LocalizedStrings.GetString("MsgBoxRemoveServerText", Plugin.Culture);
             string caption = Plugin.LocalizedStrings.GetString("MsgBoxRemoveServerCaption", Plugin.Culture);
-            // Column 3 holds the host name that is shown in the confirmation text.
-            string result = Plugin.QuestionDialogServer.ShowQuestionDialog("YesNo", string.Format(label, _pane.ServerGrid.grid[_mousePosition.Row, 3]), string.Format(caption, _pane.ServerGrid.grid[_mousePosition.Row, 3]));
+            string result = Plugin.QuestionDialogServer.ShowQuestionDialog("YesNo", string.Format(label, _pane.ServerGrid.grid[_mousePosition.Row, (int)ServerGridColumn.HostName]), string.Format(caption, _pane.ServerGrid.grid[_mousePosition.Row, (int)ServerGridColumn.HostName]));
             if (result.Equals("Yes"))
             {
-                Guid hostID = new Guid(_pane.ServerGrid.grid[_mousePosition.Row, 0].ToString());
+                Guid hostID = new Guid(_pane.ServerGrid.grid[_mousePosition.Row, (int)ServerGridColumn.Guid].ToString());
 
                 // Tasks for the host are stopped before its state and configuration are removed,
                 // so running tasks do not report back for a host that is gone.
@@ -310,8 +309,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.StatusPanes
 
                 _packageInformation.Remove(hostID);
                 _taskResult.Remove(hostID);
-                // The ticks are keyed by the immutable host ID of column 8.
-                _checkedInformation.Remove(new Guid(_pane.ServerGrid.grid[_mousePosition.Row, 8].ToString()));
+                _checkedInformation.Remove(new Guid(_pane.ServerGrid.grid[_mousePosition.Row, (int)ServerGridColumn.ImmutableHostId].ToString()));
                 _statusInformation.Remove(hostID);
 
                 _updatePackageInformation.Remove(hostID);
@@ -342,16 +340,15 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.StatusPanes
         {
             Process process = new Process();
             process.StartInfo.FileName = "mstsc.exe";
-            // Starts the Remote Desktop client with the /admin and /V options, using the host name
-            // from column 3.
-            process.StartInfo.Arguments = "/admin /V " + _pane.ServerGrid.grid[_mousePosition.Row, 3];
+            // Starts the Remote Desktop client with the /admin and /V options, using the host name.
+            process.StartInfo.Arguments = "/admin /V " + _pane.ServerGrid.grid[_mousePosition.Row, (int)ServerGridColumn.HostName];
             process.Start();
         }
 
         private void ChangeServerInformation(object Sender, EventArgs args)
         {
             Host.Host host;
-            Guid hostID = new Guid(_pane.ServerGrid.grid[_mousePosition.Row, 0].Value.ToString());
+            Guid hostID = new Guid(_pane.ServerGrid.grid[_mousePosition.Row, (int)ServerGridColumn.Guid].Value.ToString());
             if (Plugin.SMConfigurationManager.Hosts.TryGetValue(hostID, out host))
             {
                 ExtendedHostInfo tempExtendedHostInfo = host.Info as ExtendedHostInfo;
@@ -448,18 +445,17 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.StatusPanes
         {
             // Only the checkbox column in data rows updates the stored selection. The button
             // states are refreshed for any change.
-            if (sender.Position.Column == 1 && sender.Position.Row > 0) // test checkbox column and not header
+            if (sender.Position.Column == (int)ServerGridColumn.CheckMark && sender.Position.Row > 0) // test checkbox column and not header
             {
-                // Column 8 holds the immutable host ID that keys _checkedInformation.
-                Guid ID = new Guid(_pane.ServerGrid.grid[sender.Position.Row, 8].ToString());
+                Guid ID = new Guid(_pane.ServerGrid.grid[sender.Position.Row, (int)ServerGridColumn.ImmutableHostId].ToString());
 
                 if (_checkedInformation.ContainsKey(ID))
                 {
-                    _checkedInformation[ID] = (bool)_pane.ServerGrid.grid[sender.Position.Row, 1].Value;
+                    _checkedInformation[ID] = (bool)_pane.ServerGrid.grid[sender.Position.Row, (int)ServerGridColumn.CheckMark].Value;
                 }
                 else
                 {
-                    _checkedInformation.Add(ID, (bool)_pane.ServerGrid.grid[sender.Position.Row, 1].Value);
+                    _checkedInformation.Add(ID, (bool)_pane.ServerGrid.grid[sender.Position.Row, (int)ServerGridColumn.CheckMark].Value);
                 }
             }
             SetEnableDisableButtonStates();
@@ -527,8 +523,8 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.StatusPanes
         {
             for (int i = 1; i < _pane.ServerGrid.grid.RowsCount; i++)
             {
-                _pane.ServerGrid.grid[i, 1].Value = true;
-                Guid ID = new Guid(_pane.ServerGrid.grid[i, 8].ToString());
+                _pane.ServerGrid.grid[i, (int)ServerGridColumn.CheckMark].Value = true;
+                Guid ID = new Guid(_pane.ServerGrid.grid[i, (int)ServerGridColumn.ImmutableHostId].ToString());
                 if (_checkedInformation.ContainsKey(ID))
                 {
                     _checkedInformation[ID] = true;
@@ -545,8 +541,8 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.StatusPanes
         {
             for (int i = 1; i < _pane.ServerGrid.grid.RowsCount; i++)
             {
-                _pane.ServerGrid.grid[i, 1].Value = false;
-                Guid ID = new Guid(_pane.ServerGrid.grid[i, 8].ToString());
+                _pane.ServerGrid.grid[i, (int)ServerGridColumn.CheckMark].Value = false;
+                Guid ID = new Guid(_pane.ServerGrid.grid[i, (int)ServerGridColumn.ImmutableHostId].ToString());
                 if (_checkedInformation.ContainsKey(ID))
                 {
                     _checkedInformation[ID] = false;
@@ -569,7 +565,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.StatusPanes
             Guid currentServerID;
             for (int i = 1; i < _pane.ServerGrid.grid.RowsCount; i++)
             {
-                currentServerID = new Guid(_pane.ServerGrid.grid[i, 0].Value.ToString());
+                currentServerID = new Guid(_pane.ServerGrid.grid[i, (int)ServerGridColumn.Guid].Value.ToString());
                 if (!_updatePingInformation.ContainsKey(currentServerID) || _updatePingInformation[currentServerID])
                 {
                     Host.Host host = Plugin.SMManager.GetHost(currentServerID);
@@ -590,7 +586,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.StatusPanes
             List<ObservableHost> observableHosts = new List<ObservableHost>();
             for (int i = 1; i < _pane.ServerGrid.grid.RowsCount; i++)
             {
-                currentServerID = new Guid(_pane.ServerGrid.grid[i, 0].Value.ToString());
+                currentServerID = new Guid(_pane.ServerGrid.grid[i, (int)ServerGridColumn.Guid].Value.ToString());
                 if (_updatePackageInformation.ContainsKey(currentServerID) && _updatePackageInformation[currentServerID])
                 {
                     Host.Host host = Plugin.SMManager.GetHost(currentServerID);
@@ -609,10 +605,9 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.StatusPanes
             for (int i = 1; i < _pane.ServerGrid.grid.RowsCount; i++)
             {
                 // The checkbox value is a bool, so its string form is "True" when checked.
-                string test = _pane.ServerGrid.grid[i, 1].Value.ToString();
-                if (test == "True")
+                if (_pane.ServerGrid.grid[i, (int)ServerGridColumn.CheckMark].Value.ToString() == "True")
                 {
-                    currentServerID = new Guid(_pane.ServerGrid.grid[i, 0].Value.ToString());
+                    currentServerID = new Guid(_pane.ServerGrid.grid[i, (int)ServerGridColumn.Guid].Value.ToString());
                     Host.Host host = Plugin.SMManager.GetHost(currentServerID);
                     observableHosts.Add(new ObservableHost(currentServerID, new AsyncTestObserver(this, host, true)));
                     testIDs.Add(currentServerID);
@@ -649,10 +644,9 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.StatusPanes
             List<ObservableHost> observableHosts = new List<ObservableHost>();
             for (int i = 1; i < _pane.ServerGrid.grid.RowsCount; i++)
             {
-                string test = _pane.ServerGrid.grid[i, 1].Value.ToString();
-                if (test == "True")
+                if (_pane.ServerGrid.grid[i, (int)ServerGridColumn.CheckMark].Value.ToString() == "True")
                 {
-                    currentServerID = new Guid(_pane.ServerGrid.grid[i, 0].Value.ToString());
+                    currentServerID = new Guid(_pane.ServerGrid.grid[i, (int)ServerGridColumn.Guid].Value.ToString());
                     Host.Host host = Plugin.SMManager.GetHost(currentServerID);
                     observableHosts.Add(new ObservableHost(currentServerID, new AsyncRebootObserver(this, host)));
                 }
@@ -838,10 +832,9 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.StatusPanes
             List<Guid> selectedServers = new List<Guid>();
             for (int i = 1; i < _pane.ServerGrid.grid.RowsCount; i++)
             {
-                string test = _pane.ServerGrid.grid[i, 1].Value.ToString();
-                if (test == "True")
+                if (_pane.ServerGrid.grid[i, (int)ServerGridColumn.CheckMark].Value.ToString() == "True")
                 {
-                    Guid currentServerID = new Guid(_pane.ServerGrid.grid[i, 0].Value.ToString());
+                    Guid currentServerID = new Guid(_pane.ServerGrid.grid[i, (int)ServerGridColumn.Guid].Value.ToString());
                     selectedServers.Add(currentServerID);
                     // The selected hosts are flagged so that InstalledPackages re-queries them
                     // after the wizard returns.
@@ -880,7 +873,7 @@ namespace VideoOS.Administrator.SoftwareManagerPlugin.StatusPanes
                 bool anyServerChecked = false;
                 for (int i = 1; i < _pane.ServerGrid.grid.RowsCount; i++)
                 {
-                    if (_pane.ServerGrid.grid[i, 1].Value.ToString() == "True")
+                    if (_pane.ServerGrid.grid[i, (int)ServerGridColumn.CheckMark].Value.ToString() == "True")
                     {
                         anyServerChecked = true;
                         break;

@@ -184,15 +184,14 @@ namespace VideoOS.Administrator.Framework.ContextMenus
 					// MenuItemClick reads the item back from Tag. FillMenu's removal step also
 					// depends on this Tag being set.
 					mi.Tag = I;
-					ToolStripMenuItem D = mi;
 					// Children are keyed by their parent's Id, so an item whose Id appears as some
 					// ParentId becomes a submenu. An item that lists itself as its parent would
 					// recurse without end.
 					if (ContextMenuItems.ContainsKey(I.Id))
 					{
-						BuildMenu(D.DropDownItems, ContextMenuItems, I.Id);
+						BuildMenu(mi.DropDownItems, ContextMenuItems, I.Id);
 					}
-					menuItemCollection.Add(D);
+					menuItemCollection.Add(mi);
 				}
 			}
 		}
@@ -322,8 +321,7 @@ namespace VideoOS.Administrator.Framework.ContextMenus
 			{
 				if (I.DisplayText == "-")
 				{
-					ToolStripSeparator S = new ToolStripSeparator();
-					toolbar.Add(S);
+					toolbar.Add(new ToolStripSeparator());
 				}
 				else
 				{
@@ -331,8 +329,7 @@ namespace VideoOS.Administrator.Framework.ContextMenus
 					mi.ToolTipText = I.DisplayText;
 					mi.DisplayStyle = ToolStripItemDisplayStyle.Image;
 					mi.Tag = I;
-					ToolStripButton B = mi;
-					toolbar.Add(B);
+					toolbar.Add(mi);
 				}
 			}
 		}

@@ -149,23 +149,23 @@ namespace VideoOS.Administrator.Framework.ContextMenus
         {
             SortedList<int, IService10> services = new SortedList<int, IService10>();
 
-            foreach (IService10 a in FrameworkManagers.ServiceManager.Services)
+            foreach (IService10 service in FrameworkManagers.ServiceManager.Services)
             {
-                if (a.Group != "Hidden")
+                if (service.Group != "Hidden")
                 {
                     // Only the priorities are read below, so services that share a priority
                     // share one entry.
-                    services[a.Priority] = a;
+                    services[service.Priority] = service;
 
                     // Restart specific service
                     MenuItems.Add(new ContextMenuItem
                     {
-                        Id = a.Id,
-                        DisplayText = FrameworkManagers.GetLocalizedString(@"RestartServiceMenuFormat", a.DisplayText),
+                        Id = service.Id,
+                        DisplayText = FrameworkManagers.GetLocalizedString(@"RestartServiceMenuFormat", service.DisplayText),
                         ParentId = "MainMenu_Services",
                         Image = FrameworkManagers.BitmapResources.RestartIcon,
                         Context = MenuContext,
-                        Priority = a.Priority,
+                        Priority = service.Priority,
                         OnClick = RestartServiceClick
                     });
                 }
@@ -177,22 +177,22 @@ namespace VideoOS.Administrator.Framework.ContextMenus
 
             // Add a split for each group
             {
-                foreach (int p in services.Keys)
+                foreach (int priority in services.Keys)
                 {
                     // Services are grouped by priority / 10000; e.g. 12000 and 15000 share group
                     // 1, 21000 starts group 2 and gets a separator at priority 20000.
-                    if (SavedPriority != -1 && (SavedPriority / 10000) != (p / 10000))
+                    if (SavedPriority != -1 && (SavedPriority / 10000) != (priority / 10000))
                     {
                         MenuItems.Add(new ContextMenuItem
                         {
-                            Id = "ServicesMenu_Split" + (p / 10000).ToString(),
+                            Id = "ServicesMenu_Split" + (priority / 10000).ToString(),
                             DisplayText = "-",
                             ParentId = "MainMenu_Services",
                             Context = MenuContext,
-                            Priority = (p / 10000) * 10000
+                            Priority = (priority / 10000) * 10000
                         });
                     }
-                    SavedPriority = p;
+                    SavedPriority = priority;
                 }
             }
 
@@ -226,18 +226,18 @@ namespace VideoOS.Administrator.Framework.ContextMenus
         /// </summary>
         private void SetupWizardMenu(IContextIdentifier MenuContext, IList<IContextMenuItem10> MenuItems)
         {
-            foreach (IWizardType10 a in FrameworkManagers.WizardManager.Wizards)
+            foreach (IWizardType10 wizard in FrameworkManagers.WizardManager.Wizards)
             {
-                if (a.Group != "Hidden")
+                if (wizard.Group != "Hidden")
                 {  
                     MenuItems.Add(new ContextMenuItem
                     {
-                        Id = a.Id,
-                        DisplayText = a.DisplayText,
+                        Id = wizard.Id,
+                        DisplayText = wizard.DisplayText,
                         ParentId = "MainMenu_Wizards",
-                        Image = a.Icon,
+                        Image = wizard.Icon,
                         Context = MenuContext,
-                        Priority = a.Priority,
+                        Priority = wizard.Priority,
                         OnClick = ShowWizardClick
                     });
                 }
@@ -552,8 +552,8 @@ namespace VideoOS.Administrator.Framework.ContextMenus
             }
 
             // Restarts every service, including those in group "Hidden" that have no menu item.
-            foreach (IService10 a in FrameworkManagers.ServiceManager.Services)
-                a.RestartService();
+            foreach (IService10 service in FrameworkManagers.ServiceManager.Services)
+                service.RestartService();
         }
 
         private void ResetApplicationLayoutClick(object Sender, EventArgs args)

@@ -132,8 +132,7 @@ namespace VideoOS.Administrator.Framework
             // IContextIdentifier.
             get
             {
-                IContextIdentifier sc = PluginManager.QueryInterface("SurveillanceContext") as IContextIdentifier;
-                return sc;
+                return PluginManager.QueryInterface("SurveillanceContext") as IContextIdentifier;
             }
         }
 

@@ -515,32 +515,32 @@ namespace VideoOS.Administrator.Framework
         private static void Splash_ThreadMethod()
         {
             SplashForm = new Forms.SplashScreen();
-            var splashImage = (System.Drawing.Image)null;
-            // The app setting holds a file name relative to this assembly's folder, not a class
-            // name. Any failure to load or create the provider falls back to the built-in image.
-            string splashImageProviderClassName = System.Configuration.ConfigurationManager.AppSettings["ISplashScreenImageProvider10"];
-            if (splashImageProviderClassName != null)
+            System.Drawing.Image splashImage = null;
+            // The app setting holds a file name relative to this assembly's folder. Any failure
+            // to load or create the provider falls back to the built-in image.
+            string splashImageProviderFileName = System.Configuration.ConfigurationManager.AppSettings["ISplashScreenImageProvider10"];
+            if (splashImageProviderFileName != null)
             {
                 try
                 {
-                    string entryAssemblyPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-                    Assembly customTreeNodeProviderAssembly =
-                        Assembly.LoadFile(Path.Combine(entryAssemblyPath, splashImageProviderClassName));
+                    string assemblyFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+                    Assembly splashImageProviderAssembly =
+                        Assembly.LoadFile(Path.Combine(assemblyFolder, splashImageProviderFileName));
 
-                    Type[] customTreeNodeProviderAssemblyTypes = customTreeNodeProviderAssembly.GetTypes();
-                    Type classTypeImplementingInterface = typeof (ISplashScreenImageProvider10);
-                    foreach (Type type in customTreeNodeProviderAssemblyTypes)
+                    Type[] splashImageProviderTypes = splashImageProviderAssembly.GetTypes();
+                    Type providerInterface = typeof (ISplashScreenImageProvider10);
+                    foreach (Type type in splashImageProviderTypes)
                     {
                         // Only the first class that implements the interface is used. If it cannot
                         // be created, the search stops without trying the others.
-                        if (type.IsClass && classTypeImplementingInterface.IsAssignableFrom(type))
+                        if (type.IsClass && providerInterface.IsAssignableFrom(type))
                         {
-                            var classImplementingInterface =
-                                customTreeNodeProviderAssembly.CreateInstance(type.FullName) as ISplashScreenImageProvider10;
-                            if (classImplementingInterface == null)
+                            var provider =
+                                splashImageProviderAssembly.CreateInstance(type.FullName) as ISplashScreenImageProvider10;
+                            if (provider == null)
                                 break;
 
-                            splashImage = classImplementingInterface.GetSplashScreenImage();
+                            splashImage = provider.GetSplashScreenImage();
                             break;
                         }
                     }

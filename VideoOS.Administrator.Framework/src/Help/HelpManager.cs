@@ -131,8 +131,8 @@ namespace VideoOS.Administrator.Framework.Help
                         var regex = new Regex(child.RegularExpressionFragment);
                         if (regex.IsMatch(path))
                         {
-                            var remaingPath = regex.Replace(path, "", 1);
-                            return FindHelpNode(child, remaingPath);
+                            var remainingPath = regex.Replace(path, "", 1);
+                            return FindHelpNode(child, remainingPath);
                         }
                     }
                     catch (ArgumentException)

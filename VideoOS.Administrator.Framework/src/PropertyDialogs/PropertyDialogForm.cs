@@ -196,8 +196,8 @@ namespace VideoOS.Administrator.Framework.PropertyDialogs
             while (lower < upper)
             {
                 int i = (upper + lower) / 2;
-                PropertyTreeNode newNode2 = ParentCollection[i] as PropertyTreeNode;
-                int r = newNode.CompareTo(newNode2);
+                PropertyTreeNode probedNode = ParentCollection[i] as PropertyTreeNode;
+                int r = newNode.CompareTo(probedNode);
                 if(r > 0)
                 {
                     upper = i;
@@ -209,8 +209,8 @@ namespace VideoOS.Administrator.Framework.PropertyDialogs
             // replaced rather than a duplicate being added.
             if (lower > 0)
             {
-                PropertyTreeNode propertyTreeNode2 = ParentCollection[lower - 1] as PropertyTreeNode;
-                if (propertyTreeNode2 != null && propertyTreeNode2.NodeKey == newNode.NodeKey)
+                PropertyTreeNode previousNode = ParentCollection[lower - 1] as PropertyTreeNode;
+                if (previousNode != null && previousNode.NodeKey == newNode.NodeKey)
                 {
                     ParentCollection[lower - 1] = newNode;
                     return;
@@ -794,7 +794,7 @@ namespace VideoOS.Administrator.Framework.PropertyDialogs
             if (!node.IsAlreadyExpanding)
             {
                 node.IsAlreadyExpanding = true;
-                TreeList.AddExpandingNode(sender as TreeNodeAdv);
+                TreeList.AddExpandingNode(tn);
             }
         }
 

@@ -133,7 +133,7 @@ namespace VideoOS.Administrator.Framework.PropertyDialogs
 					{
 						NewDialog.Context = NewContext;
 						NewDialog.Dialog = new PropertyDialogForm();
-						NewDialog.Type = TreeNodeTypes[id];
+						NewDialog.Type = DialogType;
 						NewDialog.Caption = "";
 
 						// Create root node to start with

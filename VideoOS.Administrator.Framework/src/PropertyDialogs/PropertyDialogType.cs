@@ -20,8 +20,8 @@ namespace VideoOS.Administrator.Framework.PropertyDialogs
         public string DialogId { get; private set; }
 
         /// <summary>
-        /// Key to provider list; not read by the manager shown here, which builds from
-        /// TreeNodeTypes.
+        /// Provider id to provider list; PropertyDialogInstance lists its tabs and passes OnShow and
+        /// OnHide through these, while the tree itself is built from TreeNodeTypes.
         /// </summary>
         internal Dictionary<string, List<IPropertyDialogTabProvider10>> ChildNodeProviders = new Dictionary<string, List<IPropertyDialogTabProvider10>>();
 

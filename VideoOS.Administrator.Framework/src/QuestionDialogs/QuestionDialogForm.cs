@@ -100,17 +100,16 @@ namespace VideoOS.Administrator.Framework.QuestionDialogs
                             // Every answer button closes with OK; which answer was picked is
                             // carried only by Result, set from the Tag in newButton_Click.
                             button.DialogResult = DialogResult.OK;
-                            Button newButton = button;
 
                             if( IQD.FocusedAction == QDO.Id )
                             {
-                                FocusedAction = newButton;
+                                FocusedAction = button;
                                 FocusWasSet = true;
                             }
 
-                            newButton.Click += newButton_Click;
+                            button.Click += newButton_Click;
 
-                            Controls.Add(newButton);
+                            Controls.Add(button);
 
                             x += 81;
                         }
@@ -138,31 +137,29 @@ namespace VideoOS.Administrator.Framework.QuestionDialogs
 
                             RadioButton radioButton = new RadioButton();
 
-                            RadioButton newRadioButton = radioButton;
-
                             radioButton.Tag = QDO.Id;
                             radioButton.Anchor = (AnchorStyles.Top | AnchorStyles.Left);
                             radioButton.Location = new Point(0, YPos);
                             radioButton.AutoSize = true;
-                            SetTextInControl(newRadioButton, String.Format(QDO.DisplayText, Parameters));
-                            newRadioButton.Click += newRadioButton_Click;
+                            SetTextInControl(radioButton, String.Format(QDO.DisplayText, Parameters));
+                            radioButton.Click += newRadioButton_Click;
 
                             if ( IQD.FocusedAction == QDO.Id )
                             {
                                 // A preselected answer is stored now, so pressing OK without a
                                 // click still returns it.
                                 Result = QDO.Id;
-                                newRadioButton.Checked = true;
+                                radioButton.Checked = true;
                                 bOptionSelected = true;
                             }
 
-                            ContentPanel.Controls.Add(newRadioButton);
+                            ContentPanel.Controls.Add(radioButton);
 
-                            YPos += newRadioButton.Height + 3;
+                            YPos += radioButton.Height + 3;
 
-                            if (newRadioButton.Width > ContentPanel.Width)
+                            if (radioButton.Width > ContentPanel.Width)
                             {
-                                Width += newRadioButton.Width - ContentPanel.Width;
+                                Width += radioButton.Width - ContentPanel.Width;
                             }
                         }
 
@@ -189,15 +186,14 @@ namespace VideoOS.Administrator.Framework.QuestionDialogs
 
                         x += 81;
 
-                        Button button1 = new Button();
-                        button1.Text = ProductInfo.GetResourceString("CancelText");
-                        button1.Size = new Size(75, 23);
-                        button1.Anchor = (AnchorStyles.Bottom | AnchorStyles.Right);
-                        button1.Location = new Point(x, ClientRectangle.Bottom - 28);
-                        button1.DialogResult = DialogResult.Cancel;
-                        Button newButton = button1;
-                        newButton.Click += CancelButton_Click;
-                        Controls.Add(newButton);
+                        Button cancelButton = new Button();
+                        cancelButton.Text = ProductInfo.GetResourceString("CancelText");
+                        cancelButton.Size = new Size(75, 23);
+                        cancelButton.Anchor = (AnchorStyles.Bottom | AnchorStyles.Right);
+                        cancelButton.Location = new Point(x, ClientRectangle.Bottom - 28);
+                        cancelButton.DialogResult = DialogResult.Cancel;
+                        cancelButton.Click += CancelButton_Click;
+                        Controls.Add(cancelButton);
 
                         x += 81;
 

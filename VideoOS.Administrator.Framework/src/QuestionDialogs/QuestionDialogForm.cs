@@ -306,7 +306,7 @@ namespace VideoOS.Administrator.Framework.QuestionDialogs
             // Flushes the last pending line. An empty message still passes one empty word, so i is
             // 1 here.
             if (i > 0)
-                control.Text += curLine.ToString();
+                control.Text += curLine;
         }
         
     }

@@ -46,12 +46,12 @@ namespace VideoOS.Administrator.Framework.QuestionDialogs
         {
             // The theme supplies the three top bar images. Only the center icon comes from the
             // caller.
-            ITheme10 ITheme = FrameworkManagers.ThemeManager[Theme];
+            ITheme10 theme = FrameworkManagers.ThemeManager[Theme];
 
             Layout Layout = new Layout();
-            Layout.TopLeftIcon = ITheme.HorizontalLeft;
-            Layout.TopCenterIcon = ITheme.HorizontalCenter;
-            Layout.TopRightIcon = ITheme.HorizontalRight;
+            Layout.TopLeftIcon = theme.HorizontalLeft;
+            Layout.TopCenterIcon = theme.HorizontalCenter;
+            Layout.TopRightIcon = theme.HorizontalRight;
 
             Layout.CenterIcon = Icon;
 
@@ -106,7 +106,7 @@ namespace VideoOS.Administrator.Framework.QuestionDialogs
                 // A null parameter array is replaced by a one-element array so the layout code
                 // always gets an array.
                 QuestionDialogForm.LayoutQuestionDialog(QuestionDialog, Layouts[QuestionDialog.IconId], Parameters == null ? new string[1] : Parameters);
-                Form Icon = FrameworkManagers.TopFrameworkForm;
+                Form previousTopForm = FrameworkManagers.TopFrameworkForm;
                 // The dialog becomes the top framework form while it is open. The previous form is
                 // restored in finally even if ShowDialog throws.
                 FrameworkManagers.TopFrameworkForm = QuestionDialogForm;
@@ -114,8 +114,8 @@ namespace VideoOS.Administrator.Framework.QuestionDialogs
                 {
                     // Use the previous top form as owner only if it is still alive and has a
                     // window handle. Otherwise center the dialog on the screen with no owner.
-                    if ((Icon != null) && (!Icon.IsDisposed) && (Icon.IsHandleCreated))
-                        QuestionDialogForm.ShowDialog(Icon);
+                    if ((previousTopForm != null) && (!previousTopForm.IsDisposed) && (previousTopForm.IsHandleCreated))
+                        QuestionDialogForm.ShowDialog(previousTopForm);
                     else
                     {
                         System.Drawing.Rectangle screenBounds = Screen.PrimaryScreen.Bounds;
@@ -125,8 +125,8 @@ namespace VideoOS.Administrator.Framework.QuestionDialogs
                 }
                 finally
                 {
-                    FrameworkManagers.TopFrameworkForm = Icon;
-                    if (Icon != null) Icon.Refresh();
+                    FrameworkManagers.TopFrameworkForm = previousTopForm;
+                    if (previousTopForm != null) previousTopForm.Refresh();
                 }
 
                 string SelectedOption = QuestionDialogForm.Result;

@@ -199,13 +199,13 @@ namespace VideoOS.Administrator.Framework.StatusPanes
 		/// <param name="e"></param>
 		private void StatusPaneControl_Load(object sender, EventArgs e)
 		{
-			TopLeftIcon.Image = (Image)ProductInfo.LoadResource("StatusPaneTopLeft.png");
+			TopLeftIcon.Image = ProductInfo.LoadResource("StatusPaneTopLeft.png");
 			TopLeftIcon.Width = TopLeftIcon.Image.Width;
 			// The centre artwork starts where the left artwork ends, so this must follow the width
 			// set from the left image.
 			TopCenterIcon.Left = TopLeftIcon.Width;
-			TopCenterIcon.BackgroundImage = (Image)ProductInfo.LoadResource("StatusPaneTopCenter.png");
-			TopRightIcon.Image = (Image)ProductInfo.LoadResource("StatusPaneTopRight.png");
+			TopCenterIcon.BackgroundImage = ProductInfo.LoadResource("StatusPaneTopCenter.png");
+			TopRightIcon.Image = ProductInfo.LoadResource("StatusPaneTopRight.png");
 			TopRightIcon.Width = TopRightIcon.Image.Width;
 		}
 

@@ -678,11 +678,11 @@ namespace VideoOS.Administrator.Framework.Tree
                 // the event.
                 if (Node != SelectedNode)
                 {
-                    bool sucess = TrySelectNode(Node);
+                    bool success = TrySelectNode(Node);
                     // Raised even when the switch was refused, passing the unchanged selection so
                     // the view can reselect it.
                     FireSelectTreeNodeEvent(SelectedNode);
-                    return sucess;
+                    return success;
                 }
                 else
                 {
@@ -700,8 +700,8 @@ namespace VideoOS.Administrator.Framework.Tree
         public bool TrySelectNode(BaseTreeNode<T> Node)
         {
             BaseTreeNode<T> oldNode = SelectedNode;
-            bool sucess = DoSelectNode(Node);
-            if (sucess)
+            bool success = DoSelectNode(Node);
+            if (success)
             {
                 SelectedNode = Node;
             }
@@ -710,7 +710,7 @@ namespace VideoOS.Administrator.Framework.Tree
                 // A refused switch keeps the previous node, including null.
                 SelectedNode = oldNode;
             }
-            return sucess;
+            return success;
         }
 
         /// <summary>

@@ -463,7 +463,7 @@ namespace VideoOS.Administrator.Framework.Tree
                         else
                         {
                             // Add
-                            BaseTreeNode<T> BaseTreeNode = new BaseTreeNode<T>(); ;
+                            BaseTreeNode<T> BaseTreeNode = new BaseTreeNode<T>();
 
                             BaseTreeNode.TreeNodeDescription = childnode;
                             BaseTreeNode.UniqueUpdateObject = uniqueupdateobject;

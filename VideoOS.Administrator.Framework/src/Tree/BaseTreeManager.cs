@@ -372,35 +372,35 @@ namespace VideoOS.Administrator.Framework.Tree
             // Cleared first so that SelectNode below never compares equal to the node being
             // deleted and always fires selection.
             SelectedNode = null; // This avoids SelectGroup or remembering the selected guys....
-            BaseTreeNode<T> firstNodeAfterDeleteIt = null;
-            bool deletedFoundIt = false;
+            BaseTreeNode<T> survivorBeforeDeleted = null;
+            bool deletedNodeFound = false;
             // Children are enumerated in dictionary order: the sibling that still exists and
-            // follows the deleted reference node wins, else the first surviving sibling, else the
-            // parent.
+            // follows the deleted reference node wins, else the nearest surviving sibling before
+            // it, else the parent.
             foreach (BaseTreeNode<T> tn in Node.ChildNodes.Values)
             {
                 if (tn.UniqueUpdateObject == uniqueupdateobject) // we may still be looking for the deleted guy
                 {
-                    if (deletedFoundIt)
+                    if (deletedNodeFound)
                     {
                         DeletingSelectedNode = false;
                         DeletingReferenceNode = null;
                         SelectNode(tn);
                         return;
                     }
-                    firstNodeAfterDeleteIt = tn;
+                    survivorBeforeDeleted = tn;
                 }
                 else
                 {
                     if (DeletingReferenceNode == tn)
-                        deletedFoundIt = true;
+                        deletedNodeFound = true;
                 }
             }
-            if (firstNodeAfterDeleteIt != null)
+            if (survivorBeforeDeleted != null)
             {
                 DeletingSelectedNode = false;
                 DeletingReferenceNode = null;
-                SelectNode(firstNodeAfterDeleteIt);
+                SelectNode(survivorBeforeDeleted);
             }
             else
             {   // Select the ParentGroup

@@ -201,8 +201,8 @@ namespace VideoOS.Administrator.Framework.Tree
         /// NOTE! This may cause a BeginInvoke of the control object (re-building the tree in the correct thread) 
         /// so do not call during actions in tree - expect re-build sometime soon after returns!
         /// </summary>
-        /// <param name="Synchronious"></param>
-        void InvalidateWorkerMethod(bool Synchronious)
+        /// <param name="Synchronous"></param>
+        void InvalidateWorkerMethod(bool Synchronous)
         {
             if (!needsbuild)
                 return;
@@ -210,7 +210,7 @@ namespace VideoOS.Administrator.Framework.Tree
             // Invoke and BeginInvoke take an argument array; passing the null object gives the
             // WaitCallback its single null argument.
             object none = null;
-            if (Synchronious)
+            if (Synchronous)
             {
                 // Synchronous path: the caller waits until the UI thread has finished the rebuild.
                 Control.Invoke(new WaitCallback(InvalidateWorkerMethodInvoked), none);

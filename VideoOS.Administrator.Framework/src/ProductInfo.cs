@@ -33,13 +33,13 @@ namespace VideoOS.Administrator.Framework
 			if (OEMResources == null)
 			{
 				Assembly OEMResourceAssembly;
-				String OEMResourceAsseblyName;
+				String OEMResourceAssemblyName;
 				// Fetch the resource name
 				OEMResourceAssembly = Assembly.GetExecutingAssembly();
-				OEMResourceAsseblyName = OEMResourceAssembly.GetName().Name;
+				OEMResourceAssemblyName = OEMResourceAssembly.GetName().Name;
 				// Strings come from "<assembly name>.OEM.Localized.strings" in this assembly. A
 				// null Language means the current UI culture.
-				OEMResources = new ResourceManager(OEMResourceAsseblyName + ".OEM.Localized.strings", OEMResourceAssembly);
+				OEMResources = new ResourceManager(OEMResourceAssemblyName + ".OEM.Localized.strings", OEMResourceAssembly);
 			}
 			return OEMResources.GetString(key, Language);
 		}
@@ -53,12 +53,12 @@ namespace VideoOS.Administrator.Framework
 			if (ResourceDictionary.ContainsKey(resourcename))
 				return ResourceDictionary[resourcename];
 			Assembly OEMResourceAssembly;
-			String OEMResourceAsseblyName;
+			String OEMResourceAssemblyName;
 			// Fetch the resource name
 			OEMResourceAssembly = Assembly.GetExecutingAssembly();
-			OEMResourceAsseblyName = OEMResourceAssembly.GetName().Name;
+			OEMResourceAssemblyName = OEMResourceAssembly.GetName().Name;
 			// Load the corresponding resource file from disk
-			Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(OEMResourceAsseblyName + ".OEM.Bitmaps." + resourcename);
+			Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(OEMResourceAssemblyName + ".OEM.Bitmaps." + resourcename);
 			// A missing resource gives a null stream, and Bitmap then throws, so nothing is cached
 			// for that name.
 			Bitmap returnvalue = new Bitmap(stream);

@@ -86,13 +86,13 @@ namespace VideoOS.Administrator.Framework.Configuration
                 // The timestamp must match this exact invariant format, e.g.
                 // 2010-03-04-13-05-09-123. Any other text throws FormatException.
                 Timestamp = DateTime.ParseExact(TimestampElement.InnerText, "yyyy-MM-dd-HH-mm-ss-fff", CultureInfo.InvariantCulture);
-                foreach (XmlElement ChildRestorePoint in RestorePointNode.SelectNodes("RestorePoint"))
+                foreach (XmlElement ChildRestorePointNode in RestorePointNode.SelectNodes("RestorePoint"))
                 {
-                    RestorePoint ChildRestorePoint_ = new RestorePoint();
-                    ChildRestorePoint_.Parent = this;
+                    RestorePoint ChildRestorePoint = new RestorePoint();
+                    ChildRestorePoint.Parent = this;
                     // Invalid children are skipped silently, while valid siblings are kept.
-                    if (ChildRestorePoint_.Load(ChildRestorePoint))
-                        RestorePoints.Add(ChildRestorePoint_);
+                    if (ChildRestorePoint.Load(ChildRestorePointNode))
+                        RestorePoints.Add(ChildRestorePoint);
                 }
                 return true;
             }

@@ -51,12 +51,12 @@ namespace VideoOS.Administrator.Framework.ResourceManagers
             // The name is the assembly name plus ".OEM.Bitmaps." plus the given name, and it must
             // match the embedded resource name exactly, case included. If it does not, the stream
             // is null and the Bitmap constructor throws.
-            Assembly iasm = Assembly.GetExecutingAssembly();
-            string assemblyName = iasm.GetName().Name;
+            Assembly assembly = Assembly.GetExecutingAssembly();
+            string assemblyName = assembly.GetName().Name;
             // The stream is left open on purpose: GDI+ may read from it for the whole life of the
             // Bitmap, so disposing it here could break later drawing of the image.
-            Stream strm = Assembly.GetExecutingAssembly().GetManifestResourceStream(assemblyName + ".OEM.Bitmaps." + resourcename);
-            Bitmap bitmap = new Bitmap(strm);
+            Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(assemblyName + ".OEM.Bitmaps." + resourcename);
+            Bitmap bitmap = new Bitmap(stream);
             return bitmap;
         }
 
@@ -68,10 +68,10 @@ namespace VideoOS.Administrator.Framework.ResourceManagers
         {
             // The lookup is the same as in LoadBitmapResource. An unknown name gives a null
             // stream, and the Icon constructor then throws.
-            Assembly iasm = Assembly.GetExecutingAssembly();
-            string assemblyName = iasm.GetName().Name;
-            Stream strm = Assembly.GetExecutingAssembly().GetManifestResourceStream(assemblyName + ".OEM.Bitmaps." + resourcename);
-            Icon icon = new Icon(strm);
+            Assembly assembly = Assembly.GetExecutingAssembly();
+            string assemblyName = assembly.GetName().Name;
+            Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(assemblyName + ".OEM.Bitmaps." + resourcename);
+            Icon icon = new Icon(stream);
             return icon;
         }
         #endregion

@@ -86,9 +86,9 @@ namespace VideoOS.Administrator.Framework.QuestionDialogs
         protected FrameworkQuestionDialogOption CreateOption(string OptionId, bool Radio, bool Default)
         {
             // A missing table entry falls back to the lookup key itself, so the dialog still shows
-            // something. For this dialog that would be "DeleteDirectoryError_Retry", with
-            // description "DeleteDirectoryError_RetryDescription" (no underscore before
-            // "Description").
+            // something. For the directory-delete dialog's Retry that is
+            // "DeleteDirectoryError_Retry", with description "DeleteDirectoryError_RetryDescription"
+            // (no underscore before "Description").
             string caption = Strings.GetString(DialogName + "_" + OptionId, FrameworkManagers.Culture);
             string description = Strings.GetString(DialogName + "_" + OptionId + "Description", FrameworkManagers.Culture);
             if (caption == null)

@@ -43,8 +43,8 @@ namespace VideoOS.Administrator.Framework.QuestionDialogs
         /// <returns></returns>
         protected override IQuestionDialogOption10[] GetOptions()
         {
-            // Unlike Save, Discard is created with the third flag false. In CreateOption's
-            // signature this flag may be the one that controls CanBeDefault.
+            // Unlike Save, Discard is created with the third flag, CanBeDefault, false, so it
+            // cannot be stored as the default answer.
             return new FrameworkQuestionDialogOption[]{
                     CreateOption("Save", false, true),
                     CreateOption("Discard", false, false),

@@ -53,11 +53,11 @@ namespace VideoOS.Administrator.Framework.ContextMenus
             if (!ContextMenuTypes.ContainsKey(id))
 				return;
 
-			ContextIdentifier ContextV = new ContextIdentifier(Context);
+			ContextIdentifier MenuContext = new ContextIdentifier(Context);
 
 			// The copied context carries the menu id under "ContextMenu", so providers can tell
 			// which menu they are filling.
-			ContextV.Values["ContextMenu"] = id;
+			MenuContext.Values["ContextMenu"] = id;
 			// build the menu from the context menu providers
 
 			Menu.Items.Clear();
@@ -76,7 +76,7 @@ namespace VideoOS.Administrator.Framework.ContextMenus
 				foreach (IContextMenuItemProvider10 ContextMenuItemProvider in ContextMenuType.MenuItemProviders)
 				{
 					List<IContextMenuItem10> menuItems = new List<IContextMenuItem10>();
-					ContextMenuItemProvider.SetupContextMenuEvent(ContextV, menuItems);
+					ContextMenuItemProvider.SetupContextMenuEvent(MenuContext, menuItems);
 					foreach (IContextMenuItem10 Item in menuItems)
 					{
 						string ParentId = Item.ParentId;
@@ -135,9 +135,9 @@ namespace VideoOS.Administrator.Framework.ContextMenus
 			if (!ContextMenuTypes.ContainsKey(id))
 				return;
 
-			ContextIdentifier ContextV = new ContextIdentifier(Context);
+			ContextIdentifier MenuContext = new ContextIdentifier(Context);
 
-			ContextV.Values["ContextMenu"] = id;
+			MenuContext.Values["ContextMenu"] = id;
 
 			ContextMenuType ContextMenuType = ContextMenuTypes[id];
 
@@ -147,7 +147,7 @@ namespace VideoOS.Administrator.Framework.ContextMenus
 			foreach (IContextMenuItemProvider10 ContextMenuItemProvider in ContextMenuType.MenuItemProviders)
 			{
 				List<IContextMenuItem10> menuItems = new List<IContextMenuItem10>();
-				ContextMenuItemProvider.SetupContextMenuEvent(ContextV, menuItems);
+				ContextMenuItemProvider.SetupContextMenuEvent(MenuContext, menuItems);
 				foreach (IContextMenuItem10 Item in menuItems)
 				{
 					string ParentId = Item.ParentId;
@@ -282,9 +282,9 @@ namespace VideoOS.Administrator.Framework.ContextMenus
 			if (!ContextMenuTypes.ContainsKey(id))
 				return;
 
-			ContextIdentifier ContextV = new ContextIdentifier(Context);
+			ContextIdentifier MenuContext = new ContextIdentifier(Context);
 
-			ContextV.Values["ContextMenu"] = id;
+			MenuContext.Values["ContextMenu"] = id;
 
 			ContextMenuType ContextMenuType = ContextMenuTypes[id];
 
@@ -294,7 +294,7 @@ namespace VideoOS.Administrator.Framework.ContextMenus
 			foreach (IContextMenuItemProvider10 ContextMenuItemProvider in ContextMenuType.MenuItemProviders)
 			{
 				List<IContextMenuItem10> menuItems = new List<IContextMenuItem10>();
-				ContextMenuItemProvider.SetupContextMenuEvent(ContextV, menuItems);
+				ContextMenuItemProvider.SetupContextMenuEvent(MenuContext, menuItems);
 				foreach (IContextMenuItem10 Item in menuItems)
 				{
 					string ParentId = Item.ParentId;

@@ -55,11 +55,11 @@ namespace VideoOS.Administrator.Framework.Plugins
             try
             {
                 // We need to create a plugin-scanner in the scanner domain identified by the domain variable
-                Assembly exe = System.Reflection.Assembly.GetExecutingAssembly();
+                Assembly frameworkAssembly = System.Reflection.Assembly.GetExecutingAssembly();
                 // The scanner is created by assembly and type name inside the scanner domain and
                 // used through a proxy.
                 PluginScanner scanner = domain.CreateInstanceAndUnwrap(
-                                                                exe.FullName,
+                                                                frameworkAssembly.FullName,
                                                                 typeof(PluginScanner).FullName)
                                                                 as PluginScanner;
 

@@ -393,7 +393,7 @@ namespace VideoOS.Administrator.Framework.ContextMenus
                 {
                     // Runs with no owner control; the menu context is passed through to the
                     // wizard.
-                    FrameworkManagers.WizardManager.GetWizardType(menuItem.Id).RunWizard((Control)null, menuItem.Context);
+                    FrameworkManagers.WizardManager.GetWizardType(menuItem.Id).RunWizard(null, menuItem.Context);
                 }
                 finally
                 {

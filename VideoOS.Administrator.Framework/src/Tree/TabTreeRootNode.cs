@@ -79,7 +79,7 @@ namespace VideoOS.Administrator.Framework.Tree
 
         IDictionary<String, String> IContextIdentifier.Values
         {
-            get { return ((IContextIdentifier)Identifier).Values; }
+            get { return Identifier.Values; }
         }
 
         Control ITabTreeNode10.TabControl

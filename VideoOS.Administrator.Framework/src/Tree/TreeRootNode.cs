@@ -94,7 +94,7 @@ namespace VideoOS.Administrator.Framework.Tree
 
         IDictionary<String,String> IContextIdentifier.Values
         {
-            get { return ((IContextIdentifier)Identifier).Values; }
+            get { return Identifier.Values; }
         }
 
     }

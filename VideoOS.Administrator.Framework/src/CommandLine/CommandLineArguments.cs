@@ -15,7 +15,7 @@ namespace VideoOS.Administrator.Framework.CommandLine
 		private int ArgumentPosition = 0;
 		//The arguments are kept in a LinkedList so that strings can be removed as we go
 		private LinkedList<string> Arguments;
-		//When we're paking arguments, we need an iterator
+		//When we're peeking arguments, we need an iterator
 		private LinkedListNode<string> ArgumentsIterator;
 
 		public CommandLineArguments(string[] Args)

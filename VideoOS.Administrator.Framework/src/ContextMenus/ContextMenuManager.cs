@@ -53,11 +53,11 @@ namespace VideoOS.Administrator.Framework.ContextMenus
             if (!ContextMenuTypes.ContainsKey(id))
 				return;
 
-			ContextIdentifier ContextV = new ContextIdentifier(Context);
+			ContextIdentifier MenuContext = new ContextIdentifier(Context);
 
 			// The copied context carries the menu id under "ContextMenu", so providers can tell
 			// which menu they are filling.
-			ContextV.Values["ContextMenu"] = id;
+			MenuContext.Values["ContextMenu"] = id;
 			// build the menu from the context menu providers
 
 			Menu.Items.Clear();
@@ -76,7 +76,7 @@ namespace VideoOS.Administrator.Framework.ContextMenus
 				foreach (IContextMenuItemProvider10 ContextMenuItemProvider in ContextMenuType.MenuItemProviders)
 				{
 					List<IContextMenuItem10> menuItems = new List<IContextMenuItem10>();
-					ContextMenuItemProvider.SetupContextMenuEvent(ContextV, menuItems);
+					ContextMenuItemProvider.SetupContextMenuEvent(MenuContext, menuItems);
 					foreach (IContextMenuItem10 Item in menuItems)
 					{
 						string ParentId = Item.ParentId;
@@ -135,9 +135,9 @@ namespace VideoOS.Administrator.Framework.ContextMenus
 			if (!ContextMenuTypes.ContainsKey(id))
 				return;
 
-			ContextIdentifier ContextV = new ContextIdentifier(Context);
+			ContextIdentifier MenuContext = new ContextIdentifier(Context);
 
-			ContextV.Values["ContextMenu"] = id;
+			MenuContext.Values["ContextMenu"] = id;
 
 			ContextMenuType ContextMenuType = ContextMenuTypes[id];
 
@@ -147,7 +147,7 @@ namespace VideoOS.Administrator.Framework.ContextMenus
 			foreach (IContextMenuItemProvider10 ContextMenuItemProvider in ContextMenuType.MenuItemProviders)
 			{
 				List<IContextMenuItem10> menuItems = new List<IContextMenuItem10>();
-				ContextMenuItemProvider.SetupContextMenuEvent(ContextV, menuItems);
+				ContextMenuItemProvider.SetupContextMenuEvent(MenuContext, menuItems);
 				foreach (IContextMenuItem10 Item in menuItems)
 				{
 					string ParentId = Item.ParentId;
@@ -184,15 +184,14 @@ namespace VideoOS.Administrator.Framework.ContextMenus
 					// MenuItemClick reads the item back from Tag. FillMenu's removal step also
 					// depends on this Tag being set.
 					mi.Tag = I;
-					ToolStripMenuItem D = mi;
 					// Children are keyed by their parent's Id, so an item whose Id appears as some
 					// ParentId becomes a submenu. An item that lists itself as its parent would
 					// recurse without end.
 					if (ContextMenuItems.ContainsKey(I.Id))
 					{
-						BuildMenu(D.DropDownItems, ContextMenuItems, I.Id);
+						BuildMenu(mi.DropDownItems, ContextMenuItems, I.Id);
 					}
-					menuItemCollection.Add(D);
+					menuItemCollection.Add(mi);
 				}
 			}
 		}
@@ -283,9 +282,9 @@ namespace VideoOS.Administrator.Framework.ContextMenus
 			if (!ContextMenuTypes.ContainsKey(id))
 				return;
 
-			ContextIdentifier ContextV = new ContextIdentifier(Context);
+			ContextIdentifier MenuContext = new ContextIdentifier(Context);
 
-			ContextV.Values["ContextMenu"] = id;
+			MenuContext.Values["ContextMenu"] = id;
 
 			ContextMenuType ContextMenuType = ContextMenuTypes[id];
 
@@ -295,7 +294,7 @@ namespace VideoOS.Administrator.Framework.ContextMenus
 			foreach (IContextMenuItemProvider10 ContextMenuItemProvider in ContextMenuType.MenuItemProviders)
 			{
 				List<IContextMenuItem10> menuItems = new List<IContextMenuItem10>();
-				ContextMenuItemProvider.SetupContextMenuEvent(ContextV, menuItems);
+				ContextMenuItemProvider.SetupContextMenuEvent(MenuContext, menuItems);
 				foreach (IContextMenuItem10 Item in menuItems)
 				{
 					string ParentId = Item.ParentId;
@@ -322,8 +321,7 @@ namespace VideoOS.Administrator.Framework.ContextMenus
 			{
 				if (I.DisplayText == "-")
 				{
-					ToolStripSeparator S = new ToolStripSeparator();
-					toolbar.Add(S);
+					toolbar.Add(new ToolStripSeparator());
 				}
 				else
 				{
@@ -331,8 +329,7 @@ namespace VideoOS.Administrator.Framework.ContextMenus
 					mi.ToolTipText = I.DisplayText;
 					mi.DisplayStyle = ToolStripItemDisplayStyle.Image;
 					mi.Tag = I;
-					ToolStripButton B = mi;
-					toolbar.Add(B);
+					toolbar.Add(mi);
 				}
 			}
 		}

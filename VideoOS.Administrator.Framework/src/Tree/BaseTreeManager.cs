@@ -201,8 +201,8 @@ namespace VideoOS.Administrator.Framework.Tree
         /// NOTE! This may cause a BeginInvoke of the control object (re-building the tree in the correct thread) 
         /// so do not call during actions in tree - expect re-build sometime soon after returns!
         /// </summary>
-        /// <param name="Synchronious"></param>
-        void InvalidateWorkerMethod(bool Synchronious)
+        /// <param name="Synchronous"></param>
+        void InvalidateWorkerMethod(bool Synchronous)
         {
             if (!needsbuild)
                 return;
@@ -210,7 +210,7 @@ namespace VideoOS.Administrator.Framework.Tree
             // Invoke and BeginInvoke take an argument array; passing the null object gives the
             // WaitCallback its single null argument.
             object none = null;
-            if (Synchronious)
+            if (Synchronous)
             {
                 // Synchronous path: the caller waits until the UI thread has finished the rebuild.
                 Control.Invoke(new WaitCallback(InvalidateWorkerMethodInvoked), none);
@@ -372,35 +372,35 @@ namespace VideoOS.Administrator.Framework.Tree
             // Cleared first so that SelectNode below never compares equal to the node being
             // deleted and always fires selection.
             SelectedNode = null; // This avoids SelectGroup or remembering the selected guys....
-            BaseTreeNode<T> firstNodeAfterDeleteIt = null;
-            bool deletedFoundIt = false;
+            BaseTreeNode<T> survivorBeforeDeleted = null;
+            bool deletedNodeFound = false;
             // Children are enumerated in dictionary order: the sibling that still exists and
-            // follows the deleted reference node wins, else the first surviving sibling, else the
-            // parent.
+            // follows the deleted reference node wins, else the nearest surviving sibling before
+            // it, else the parent.
             foreach (BaseTreeNode<T> tn in Node.ChildNodes.Values)
             {
                 if (tn.UniqueUpdateObject == uniqueupdateobject) // we may still be looking for the deleted guy
                 {
-                    if (deletedFoundIt)
+                    if (deletedNodeFound)
                     {
                         DeletingSelectedNode = false;
                         DeletingReferenceNode = null;
                         SelectNode(tn);
                         return;
                     }
-                    firstNodeAfterDeleteIt = tn;
+                    survivorBeforeDeleted = tn;
                 }
                 else
                 {
                     if (DeletingReferenceNode == tn)
-                        deletedFoundIt = true;
+                        deletedNodeFound = true;
                 }
             }
-            if (firstNodeAfterDeleteIt != null)
+            if (survivorBeforeDeleted != null)
             {
                 DeletingSelectedNode = false;
                 DeletingReferenceNode = null;
-                SelectNode(firstNodeAfterDeleteIt);
+                SelectNode(survivorBeforeDeleted);
             }
             else
             {   // Select the ParentGroup
@@ -463,7 +463,7 @@ namespace VideoOS.Administrator.Framework.Tree
                         else
                         {
                             // Add
-                            BaseTreeNode<T> BaseTreeNode = new BaseTreeNode<T>(); ;
+                            BaseTreeNode<T> BaseTreeNode = new BaseTreeNode<T>();
 
                             BaseTreeNode.TreeNodeDescription = childnode;
                             BaseTreeNode.UniqueUpdateObject = uniqueupdateobject;
@@ -678,11 +678,11 @@ namespace VideoOS.Administrator.Framework.Tree
                 // the event.
                 if (Node != SelectedNode)
                 {
-                    bool sucess = TrySelectNode(Node);
+                    bool success = TrySelectNode(Node);
                     // Raised even when the switch was refused, passing the unchanged selection so
                     // the view can reselect it.
                     FireSelectTreeNodeEvent(SelectedNode);
-                    return sucess;
+                    return success;
                 }
                 else
                 {
@@ -700,8 +700,8 @@ namespace VideoOS.Administrator.Framework.Tree
         public bool TrySelectNode(BaseTreeNode<T> Node)
         {
             BaseTreeNode<T> oldNode = SelectedNode;
-            bool sucess = DoSelectNode(Node);
-            if (sucess)
+            bool success = DoSelectNode(Node);
+            if (success)
             {
                 SelectedNode = Node;
             }
@@ -710,7 +710,7 @@ namespace VideoOS.Administrator.Framework.Tree
                 // A refused switch keeps the previous node, including null.
                 SelectedNode = oldNode;
             }
-            return sucess;
+            return success;
         }
 
         /// <summary>
